@@ -1,0 +1,30 @@
+/*
+ * Command that stores the PositionViewModel it is built with. CanExecute always returns true, and
+ * nothing in the shown code raises CanExecuteChanged.
+ */
+using IsokorbKST.ViewModels;
+using System;
+using System.Windows.Input;
+
+namespace IsokorbKST.Projekt
+{
+    public class NeuePositionKommando : ICommand
+    {
+        private PositionViewModel _viewModel;
+        public NeuePositionKommando(PositionViewModel viewModel)
+        {
+            _viewModel = viewModel;
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public void Execute(object parameter)
+        {
+        }
+
+        public event EventHandler CanExecuteChanged;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Sollavex.CAD.EngineDWG.Ansicht
+{
+    /// <summary>
+    /// Zeichnung geändert Ereignis
+    /// </summary>
+    public delegate void ZeichnungGeändertEvent();
+}

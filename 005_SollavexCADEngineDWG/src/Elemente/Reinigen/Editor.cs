@@ -1,0 +1,8 @@
+namespace Sollavex.CAD.EngineDWG.Elemente.Reinigen;
+
+/// <summary>
+///     Editor
+/// </summary>
+internal class Editor
+{
+}
