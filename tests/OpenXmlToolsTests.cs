@@ -1,0 +1,50 @@
+using System.IO;
+using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using Ixlavio.Common.OpenXmlTools;
+using Xunit;
+
+public class OpenXmlToolsTests
+{
+	// A sheet "Daten" with a shared-string cell and a number cell.
+	static string ErzeugeMappe()
+	{
+		var pfad = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + "\\mappe.xlsx");
+		using (var dok = SpreadsheetDocument.Create(pfad, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+		{
+			var mappe = dok.AddWorkbookPart();
+			mappe.Workbook = new Workbook();
+			var strings = mappe.AddNewPart<SharedStringTablePart>();
+			strings.SharedStringTable = new SharedStringTable(new SharedStringItem(new Text("Profil")), new SharedStringItem(new Text("true")));
+			var blatt = mappe.AddNewPart<WorksheetPart>();
+			var zeile = new Row(new Cell { CellValue = new CellValue("0"), DataType = CellValues.SharedString },
+				new Cell { CellValue = new CellValue("1.5") },
+				new Cell { CellValue = new CellValue("1"), DataType = CellValues.SharedString });
+			blatt.Worksheet = new Worksheet(new SheetData(zeile));
+			mappe.Workbook.AppendChild(new Sheets(new Sheet { Id = mappe.GetIdOfPart(blatt), SheetId = 1, Name = "Daten" }));
+		}
+		return pfad;
+	}
+
+	[Fact]
+	public void LiestZellenEinesBlattesAusDatei()
+	{
+		var tools = new XmlTools(ErzeugeMappe());
+		tools.SetBlattData("Daten");
+		var zellen = tools.BlattData.Descendants<Cell>().ToList();
+		Assert.Equal("Profil", tools.GetStringVonXml(zellen[0]));
+		Assert.Equal(1.5, XmlTools.GetZahlVonXml(zellen[1]));
+		Assert.True(tools.GetBoolVonXml(zellen[2]));
+	}
+
+	[Fact]
+	public void UnbekanntesBlattWirdGemeldetUndDefaultBlattGenommen()
+	{
+		var tools = new XmlTools(ErzeugeMappe());
+		var fehler = Assert.Throws<System.Exception>(() => tools.SetBlattData("Fehlt"));
+		Assert.StartsWith("Worksheet could not be found", fehler.Message);
+		tools.SetBlattData("Fehlt", "Daten");
+		Assert.NotNull(tools.BlattData);
+	}
+}
