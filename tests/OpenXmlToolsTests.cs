@@ -10,7 +10,9 @@ public class OpenXmlToolsTests
 	// A sheet "Daten" with a shared-string cell and a number cell.
 	static string ErzeugeMappe()
 	{
-		var pfad = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + "\\mappe.xlsx");
+		// XmlTools opens a file only by a path with a backslash; MONO_IOMAP maps it to a folder.
+		var ordner = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+		var pfad = ordner + "\\mappe.xlsx";
 		using (var dok = SpreadsheetDocument.Create(pfad, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
 		{
 			var mappe = dok.AddWorkbookPart();
