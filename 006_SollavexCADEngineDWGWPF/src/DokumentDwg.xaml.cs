@@ -199,7 +199,7 @@ namespace Sollavex.CAD.EngineDWG.WPF
 
 		  try
 		  {
-			Programm.Info(Assembly.GetExecutingAssembly(), ref name, ref pfad, ref version);
+			Programm.Info(Assembly.GetExecutingAssembly(), out name, out pfad, out version);
 			Fehler.Info("Das Programm: '" + name + "' liegt hier: '" + pfad + "', " + version, false, true);
 
 			// Only when the editor control sits in the editor are the font folder and services

@@ -152,7 +152,7 @@ namespace Sollavex.Gemeinsam.Allgemein
 
                 // Only the product name is used in the text; version and company are read but not
                 // shown.
-                Programm.Info(dll, ref version, ref produkt, ref firma);
+                Programm.Info(dll, out version, out produkt, out firma);
                 beschreibung = "Dll [" + produkt + "] " + Environment.NewLine
                                + (ergebnis ? "Debugging aktiv" : "Release mit coompilertoptimierung")
                                + Environment.NewLine + (fertig ? "fertig" : "preview/luna")

@@ -405,7 +405,7 @@ namespace Sollavex.Einstellung.Programm.GUI
             string exeName = null;
             string path = null;
             string version = null;
-            Gemeinsam.Basis.Allgemein.Programm.Info(Assembly.GetEntryAssembly(), ref exeName, ref version, ref path);
+            Gemeinsam.Basis.Allgemein.Programm.Info(Assembly.GetEntryAssembly(), out exeName, out version, out path);
             Version = version;
         }
         /// <summary>

@@ -56,7 +56,7 @@ namespace Sollavex.Einstellung.Programm.Lizenz
                 {
                     Allgemein.Lizenz lizenz = Einstellungen.Programm.Lizenz;
                     string exeName = null;
-                    Gemeinsam.Basis.Allgemein.Programm.Info(ref exeName);
+                    Gemeinsam.Basis.Allgemein.Programm.Info(out exeName);
                     istControl = lizenz.IstControl && lizenz.ProgrammName == exeName;
                     if (!istControl.Value)
                     {
@@ -86,7 +86,7 @@ namespace Sollavex.Einstellung.Programm.Lizenz
                 {
                     Allgemein.Lizenz lizenz = Einstellungen.Programm.Lizenz;
                     string exeName = null;
-                    Gemeinsam.Basis.Allgemein.Programm.Info(ref exeName);
+                    Gemeinsam.Basis.Allgemein.Programm.Info(out exeName);
                     istProgramm = lizenz.IstProgramm && lizenz.ProgrammName == exeName;
                     if (!istProgramm.Value)
                     {

@@ -72,7 +72,7 @@ namespace Sollavex.Support
         {
             var programmInfo = new ProgrammInfo();
             string name = null, version = null, copyright = null;
-            Programm.Info(Assembly.GetEntryAssembly(), ref name, ref version, ref copyright);
+            Programm.Info(Assembly.GetEntryAssembly(), out name, out version, out copyright);
             programmInfo.Programmname = name;
             programmInfo.Version = version;
             programmInfo.Copyright = copyright;
