@@ -1,5 +1,4 @@
 using Sollavex.Gemeinsam.Basis.Einstellung;
-using Sollavex.Gemeinsam.Basis.GUI;
 
 namespace Sollavex.Einstellung.Programm.Allgemein
 {

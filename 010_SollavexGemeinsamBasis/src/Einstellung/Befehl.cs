@@ -341,7 +341,8 @@ namespace Sollavex.Gemeinsam.Basis.Einstellung
         {
             Nicht,
             Absolut,
-            Relativ
+            Relativ,
+            Andocken_Oben
         }
 
         public enum Relative

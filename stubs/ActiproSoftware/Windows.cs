@@ -1,0 +1,112 @@
+// Stand-in for ActiproSoftware.Windows (not served): plain types that let the project's code build.
+using System.Collections;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace ActiproSoftware.Windows
+{
+    public class DeferrableObservableCollection<T> : ObservableCollection<T> { }
+}
+
+namespace ActiproSoftware.Windows.Controls.Navigation
+{
+    public enum BreadcrumbConvertItemTargetType { Path, Trail }
+
+    public class BreadcrumbConvertItemEventArgs : RoutedEventArgs
+    {
+        public BreadcrumbConvertItemTargetType TargetType { get; set; }
+        public object Item { get; set; }
+        public object RootItem { get; set; }
+        public string Path { get; set; }
+        public IList Trail { get; set; }
+    }
+}
+
+namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
+{
+    public class ExecuteRoutedEventArgs : RoutedEventArgs { }
+
+    public class Button : ContentControl
+    {
+        public string Label { get; set; }
+        public event System.EventHandler<ExecuteRoutedEventArgs> Click;
+    }
+
+    public class TextBox : System.Windows.Controls.TextBox { }
+
+    public class Group : ContentControl { }
+}
+
+namespace ActiproSoftware.Windows.Controls.Ribbon.Collections
+{
+    public class RibbonControlCollection<T> : Collection<T> { }
+}
+
+namespace ActiproSoftware.Windows.Controls.DataGrid
+{
+    public class ThemedDataGrid : System.Windows.Controls.DataGrid { }
+}
+
+namespace ActiproSoftware.Windows.Controls.Docking
+{
+    public class DockSite : Decorator { }
+
+    public class SplitContainer : StackPanel
+    {
+        public void ResizeSlots(double[] anteile) { }
+    }
+}
+
+namespace ActiproSoftware.Windows.Controls.Docking.Serialization
+{
+    public enum DockingWindowDeserializationBehavior { Discard }
+    public enum DockSiteSerializationBehavior { All }
+
+    public class DockSiteLayoutSerializer
+    {
+        public DockingWindowDeserializationBehavior DocumentWindowDeserializationBehavior { get; set; }
+        public DockingWindowDeserializationBehavior ToolWindowDeserializationBehavior { get; set; }
+        public DockSiteSerializationBehavior SerializationBehavior { get; set; }
+        public string SaveToString(DockSite dockSite) => "<DockSiteLayout />";
+        public void LoadFromString(string layout, DockSite dockSite) { }
+    }
+}
+
+namespace ActiproSoftware.Windows.Themes
+{
+    public enum ThemeName { Acrylic }
+    public enum TintGroupSets { All, State, ApplicationMenu, Default }
+
+    public class TintGroupCollection : Collection<TintGroupSets>
+    {
+        public void AddRange(TintGroupSets gruppen, Color farbe) => Add(gruppen);
+    }
+
+    public class ThemeCatalog { }
+    public class SharedThemeCatalog : ThemeCatalog { }
+    public class DockingThemeCatalog : ThemeCatalog { }
+
+    public class TintedThemeCatalog : ThemeCatalog
+    {
+        public TintedThemeCatalog(string name, string basis, Color farbe) { }
+        public TintGroupCollection TintGroups { get; } = new TintGroupCollection();
+    }
+
+    public static class AssetResourceKeys
+    {
+        public static readonly ComponentResourceKey WindowBorderActiveBrushKey = new ComponentResourceKey(typeof(AssetResourceKeys), nameof(WindowBorderActiveBrushKey));
+    }
+
+    public static class ThemeManager
+    {
+        public static string CurrentTheme { get; set; }
+        public static void RegisterThemeCatalog(ThemeCatalog catalog) { }
+    }
+
+    public static class ThemeCatalogRegistrarBase<T> where T : ThemeCatalog
+    {
+        public static void Register() { }
+    }
+}
