@@ -18,11 +18,11 @@ namespace Sollavex.Support.WPF
 
         public Fehler()
         {
-            Sprache.Lokalisation.SetzeDefaultAssemblyAufParent();
+            Gemeinsam.WPF.Sprache.Lokalisation.SetzeDefaultAssemblyAufParent();
             InitializeComponent();
         }
 
-        internal void Initialisiere(SupportSender e)
+        internal void NeuerSupportGrund(SupportSender e)
         {
             SupportSenderOnj = e;
         }

@@ -5,6 +5,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
+[assembly: System.Windows.Markup.XmlnsDefinition("http://schemas.actiprosoftware.com/winfx/xaml/ribbon", "ActiproSoftware.Windows.Controls.Ribbon.Controls")]
+
 namespace ActiproSoftware.Windows
 {
     public class DeferrableObservableCollection<T> : ObservableCollection<T> { }
@@ -31,6 +33,7 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
     public class Button : ContentControl
     {
         public string Label { get; set; }
+        public bool? IsChecked { get; set; }
         public event System.EventHandler<ExecuteRoutedEventArgs> Click;
     }
 
