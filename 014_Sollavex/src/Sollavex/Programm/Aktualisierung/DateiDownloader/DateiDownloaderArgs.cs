@@ -29,6 +29,11 @@ namespace Sollavex.Programm.Aktualisierung.DateiDownloader
         public long BytesEmpfangen { get; }
 
         public long BytesGesamtZuEmpfangen { get; }
+
+        public int ProgressPercentage
+        {
+            get { return BytesGesamtZuEmpfangen > 0 ? (int)(BytesEmpfangen * 100 / BytesGesamtZuEmpfangen) : 0; }
+        }
     }
 
     public class StromKopierenAbgeschlossenArgs : EventArgs
