@@ -1,4 +1,3 @@
-using Verschleierung;
 using Sollavex.CAD.EngineDWG.Auswahl;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften;

@@ -1,8 +1,6 @@
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften;
-using Sollavex.CAD.EngineDWG.Entwurfsdaten;
 using Sollavex.CAD.EngineDWG.Modus;
-using Sollavex.CAD.EngineDWG.XdatenAnwendungen;
 
 using Sollavex.Gemeinsam.Logbuch;
 

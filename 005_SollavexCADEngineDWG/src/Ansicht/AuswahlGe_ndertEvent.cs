@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Sollavex.Gemeinsam.Basis.Einstellung.Befehl;
 
 namespace Sollavex.CAD.EngineDWG.Ansicht
 {

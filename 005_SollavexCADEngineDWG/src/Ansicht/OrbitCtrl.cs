@@ -3,27 +3,17 @@ using System.Linq;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften;
 using Sollavex.CAD.EngineDWG.Modus;
-using Sollavex.CAD.EngineDWG.Modus.Befehle;
 using Sollavex.Einstellung.Programm;
 using Sollavex.Gemeinsam.Allgemein;
 using Sollavex.Gemeinsam.Basis;
-using Sollavex.Gemeinsam.Basis.Dateien;
 using Sollavex.Gemeinsam.Logbuch;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Teigha.Runtime;
-using Sollavex.Gemeinsam.Basis.Erweiterungen.Konvertieren;
 using Sollavex.CAD.EngineDWG.Modus.Griffe;
-using Sollavex.Gemeinsam.Basis.Erweiterungen;
 using Teigha.GraphicsInterface;
 using Teigha.GraphicsSystem;
 using Teigha.Colors;
-using Sollavex.Gemeinsam.Basis.Erweiterungen.Laufzeit;
-using Sollavex.Gemeinsam.Basis.Mathematik;
-using Sollavex.CAD.EngineDWG.Werkzeuge;
-using Sollavex.Gemeinsam.Basis.Wirtschaft;
-using Sollavex.CAD.Basis.Griffe;
-using Sollavex.CAD.EngineDWG.Klassen;
 
 using System.Runtime.CompilerServices;
 

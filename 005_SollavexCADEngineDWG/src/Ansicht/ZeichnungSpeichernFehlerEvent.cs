@@ -1,4 +1,3 @@
-using Sollavex.Gemeinsam.Logbuch.Fehler;
 
 namespace Sollavex.CAD.EngineDWG.Ansicht
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Sollavex.CAD.EngineDWG.Elemente;
-using Sollavex.CAD.EngineDWG.Static;
 using Teigha.DatabaseServices;
 using Teigha.GraphicsInterface;
 using Teigha.GraphicsSystem;

@@ -4,13 +4,11 @@ using System.Linq;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus;
 using Sollavex.Einstellung.Programm;
-using Sollavex.Gemeinsam.Basis.Einstellung.Befehl;
 using Sollavex.Gemeinsam.Logbuch;
 using Sollavex.Gemeinsam.WPF.Sprache;
 using Teigha.DatabaseServices;
 using Teigha.GraphicsSystem;
 using Teigha.Geometry;
-using Sollavex.CAD.Format.STL.Common;
 using Teigha.Runtime;
 
 namespace Sollavex.CAD.EngineDWG.Auswahl

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using Sollavex.CAD.EngineDWG.Ansicht;
-using Sollavex.CAD.EngineDWG.Basis;
 using Sollavex.Gemeinsam.Logbuch;
 using Sollavex.Gemeinsam.WPF.Sprache;
 

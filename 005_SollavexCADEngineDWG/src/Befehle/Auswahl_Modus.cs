@@ -1,7 +1,6 @@
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus.Griffe;
 using Schranke = Sollavex.Einstellung.Programm.Einstellungen;
-using Sollavex.Einstellung.Zuordnung;
 using System.Runtime.CompilerServices;
 
 namespace Sollavex.CAD.EngineDWG.Befehle

@@ -2,7 +2,6 @@ using Sollavex.CAD.EngineDWG.Ansicht;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus;
 using Sollavex.Gemeinsam.Allgemein;
-using Sollavex.Gemeinsam.Basis.Einstellung.Befehl;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

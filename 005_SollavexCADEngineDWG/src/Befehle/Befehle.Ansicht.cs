@@ -9,13 +9,11 @@ using Sollavex.CAD.EngineDWG.Layerly;
 
 using Sollavex.CAD.EngineDWG.Modus;
 using Sollavex.CAD.EngineDWG.Modus.Zeichnen;
-using Sollavex.CAD.EngineDWG.Modus.Feature;
 
 using Sollavex.Gemeinsam.Logbuch;
 
 using Sollavex.Gemeinsam.WPF.Sprache;
 using Sollavex.Gemeinsam.Basis.Konsole;
-using Sollavex.Gemeinsam.Basis.MathematikGeometrie;
 
 
 namespace Sollavex.CAD.EngineDWG.Befehle

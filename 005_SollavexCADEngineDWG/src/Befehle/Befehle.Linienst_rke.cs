@@ -14,7 +14,6 @@ using Teigha.DatabaseServices;
 
 using Sollavex.Gemeinsam.Logbuch;
 using Sollavex.Gemeinsam.WPF.Sprache;
-using Sollavex.Gemeinsam.Basis.MathematikGeometrie;
 
 namespace Sollavex.CAD.EngineDWG.Befehle
 {

@@ -9,7 +9,6 @@ using Sollavex.CAD.EngineDWG.Modus.Zeichnen;
 
 using Sollavex.Gemeinsam.Logbuch;
 using Sollavex.Gemeinsam.WPF.Sprache;
-using Sollavex.Gemeinsam.Basis.MathematikGeometrie;
 
 namespace Sollavex.CAD.EngineDWG.Befehle
 {

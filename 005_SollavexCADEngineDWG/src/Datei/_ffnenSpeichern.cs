@@ -12,7 +12,6 @@ using Teigha.Runtime;
 using Teigha.Colors;
 
 using Sollavex.CAD.Basis;
-using Sollavex.CAD.Basis.Elemente;
 using Sollavex.CAD.EngineDWG.Modus;
 
 namespace Sollavex.CAD.EngineDWG.Datei {

@@ -4,7 +4,6 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using Sollavex.CAD.EngineDWG.Modus;
-using Sollavex.CAD.EngineDWG.Print;
 using Sollavex.Einstellung.Programm;
 using Sollavex.Gemeinsam.Logbuch;
 using Teigha.DatabaseServices;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using Teigha.Export_Import;
 using Teigha.GraphicsInterface;
 using Teigha.GraphicsSystem;
 using Teigha.Runtime;

@@ -1,9 +1,7 @@
-using Sollavex.CAD.Basis.Elemente;
 using Sollavex.Gemeinsam.Logbuch;
 using System;
 using System.Collections.Generic;
 using Teigha.DatabaseServices;
-using Sollavex.Gemeinsam.Basis.Tool;
 
 namespace Sollavex.CAD.EngineDWG.Elemente
 {

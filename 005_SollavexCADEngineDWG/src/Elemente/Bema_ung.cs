@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Sollavex.Sprache.Elemente.Laden;
 using Clo = Sollavex.Gemeinsam.Logbuch;
 using Clf = Sollavex.Gemeinsam.Logbuch.Fehler;
 using Tdb = Teigha.DatabaseServices;
@@ -8,7 +7,6 @@ using Teigha.Runtime;
 using Teigha.Geometry;
 using Teigha.DatabaseServices;
 using System.Windows;
-using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften.Farben;
 using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften;
 using Ec = Sollavex.CAD.EngineDWG.CADengineService;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sollavex.CAD.EngineDWG.Elemente;
-using Sollavex.Gemeinsam.Basiswerte;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Logbuch = Sollavex.Gemeinsam.Logbuch;

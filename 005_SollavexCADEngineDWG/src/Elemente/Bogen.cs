@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Sollavex.Sprache.Elemente.Laden;
 using Clo = Sollavex.Gemeinsam.Logbuch;
 using Clf = Sollavex.Gemeinsam.Logbuch.Fehler;
 using Tdb = Teigha.DatabaseServices;
@@ -9,7 +8,6 @@ using Teigha.Geometry;
 using Teigha.DatabaseServices;
 using System.Windows;
 using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften;
-using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften.Farben;
 using Ec = Sollavex.CAD.EngineDWG.CADengineService;
 
 namespace Sollavex.CAD.EngineDWG.Elemente

@@ -1,5 +1,4 @@
 using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften;
-using Sollavex.CAD.EngineDWG.Elemente.Vorbereitung;
 using Sollavex.CAD.EngineDWG.Xrecordly;
 using Sollavex.Gemeinsam.Logbuch;
 using System;

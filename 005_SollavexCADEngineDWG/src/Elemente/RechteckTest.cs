@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 
-using Sollavex.CAD.Basis.Geometrie;
 using Sollavex.CAD.EngineDWG.Elemente.Reinigen;
 using Sollavex.CAD.EngineDWG.Layerly;
 using Sollavex.CAD.EngineDWG.Modus;

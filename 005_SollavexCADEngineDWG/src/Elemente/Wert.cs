@@ -1,6 +1,4 @@
-using Sollavex.CAD.Format.STL;
 using Sollavex.CAD.EngineDWG.Xrecordly;
-using Sollavex.CAD.EngineDWG.Elemente.Vorbereitung;
 using Sollavex.Gemeinsam.Logbuch;
 using System;
 using System.Collections.Generic;

@@ -11,8 +11,6 @@ using Teigha.Runtime;
 using Sollavex.Einstellung;
 using Sollavex.Gemeinsam.Logbuch;
 
-using Sollavex.CAD.EngineDWG.CADFunktion;
-using Sollavex.CAD.Basis.Allgemein.Datentyp;
 
 namespace Sollavex.CAD.EngineDWG.Elemente
 {

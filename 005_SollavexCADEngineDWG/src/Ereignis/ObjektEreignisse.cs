@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using Sollavex.CAD.EngineDWG.Elemente;
-using Sollavex.CAD.EngineDWG.Static;
 using Teigha.DatabaseServices;
 using Teigha.GraphicsInterface;
 using Sollavex.CAD.EngineDWG.Auswahl;

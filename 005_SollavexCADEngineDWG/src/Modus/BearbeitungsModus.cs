@@ -1,5 +1,3 @@
-using Sollavex.Gemeinsam.Basis.Einstellung.Befehl;
-using Sollavex.CAD.Basis.Einstellung;
 using Sollavex.CAD.EngineDWG.Ansicht;
 using System;
 using System.Collections.Generic;

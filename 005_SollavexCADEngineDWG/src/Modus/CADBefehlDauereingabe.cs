@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using Sollavex.CAD.EngineDWG.Ansicht;
 using System.Windows.Forms;
 using System.Windows.Input;
-using Sollavex.CAD.EngineDWG.Zeichnen;
 
 
 namespace Sollavex.CAD.EngineDWG.Modus

@@ -1,4 +1,3 @@
-using Sollavex.Gemeinsam.Basis.Exceptions;
 using Sollavex.Gemeinsam.Logbuch;
 using System.Runtime.CompilerServices;
 

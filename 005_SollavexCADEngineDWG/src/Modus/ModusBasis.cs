@@ -3,7 +3,6 @@ using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Layerly;
 using Sollavex.CAD.EngineDWG.Properties;
 using Sollavex.Einstellung.Programm;
-using Sollavex.Einstellung.Programm.EigenschaftenBasis;
 using Sollavex.Gemeinsam.Logbuch;
 using System;
 using System.Drawing;

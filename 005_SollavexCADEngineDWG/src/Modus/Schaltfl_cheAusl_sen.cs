@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Sollavex.CAD.EngineDWG.Auswahl;
-using Sollavex.CAD.EngineDWG.BäumeListenV;
 using Sollavex.CAD.EngineDWG.Elemente;
-using Sollavex.CAD.EngineDWG.Eventargs;
 using Sollavex.Gemeinsam.Allgemein.Dummy;
 
 namespace Sollavex.CAD.EngineDWG.Modus

@@ -1,6 +1,5 @@
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften;
-using Sollavex.CAD.EngineDWG.Elemente.Text;
 using Sollavex.CAD.EngineDWG.Layerly;
 using Sollavex.CAD.EngineDWG.Properties;
 using Sollavex.Gemeinsam.Logbuch;

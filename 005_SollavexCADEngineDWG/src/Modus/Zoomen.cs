@@ -1,7 +1,5 @@
 using ModusWinHilfsFormular = Sollavex.CAD.EngineDWG.Modus.Gummiband.WinGummibandForm;
 using Sollavex.CAD.EngineDWG.Modus.Griffe;
-using Sollavex.CAD.EngineDWG.Modus.Icon;
-using Sollavex.CAD.EngineDWG.Modus.Gummiband;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Teigha.DatabaseServices;
 using Teigha.DatabaseServices.Filters;

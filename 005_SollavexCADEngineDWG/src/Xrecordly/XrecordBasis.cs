@@ -7,7 +7,6 @@ using Teigha.Geometry;
 using Teigha.Runtime;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.Gemeinsam.Logbuch;
-using Sollavex.Gemeinsam.Allgemein.Text;
 namespace Sollavex.CAD.EngineDWG.Xrecordly
 {
   /// <summary>

@@ -1,4 +1,3 @@
-using Sollavex.CAD.Format.STL.Common;
 using Sollavex.Gemeinsam.Logbuch;
 using System;
 using System.Collections.Generic;

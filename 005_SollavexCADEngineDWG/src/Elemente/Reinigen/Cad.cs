@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 
-using Sollavex.Gemeinsam.Allgemein.Extern;
-using Sollavex.Gemeinsam.Allgemein.Erweiterungen;
 using Sollavex.Gemeinsam.Logbuch;
 
 using Teigha.Geometry;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Runtime.CompilerServices;
 
 using Sollavex.CAD.EngineDWG.Layerly;
-using Sollavex.Gemeinsam.Allgemein.Extern;
 using Sollavex.Gemeinsam.Logbuch;
 
 using Teigha.DatabaseServices;

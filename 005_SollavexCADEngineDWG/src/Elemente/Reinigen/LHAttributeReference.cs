@@ -1,11 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 
-using Sollavex.CAD.Basis.Geometrie;
 using Sollavex.CAD.EngineDWG.Layerly;
-using Sollavex.Gemeinsam.Allgemein.Extern;
-using Sollavex.Gemeinsam.Allgemein.Erweiterungen;
-using Sollavex.Gemeinsam.Allgemein.Verwalten;
 using Sollavex.Gemeinsam.Logbuch;
 
 using Teigha.DatabaseServices;

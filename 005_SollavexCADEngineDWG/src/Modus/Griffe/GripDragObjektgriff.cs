@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Sollavex.CAD.EngineDWG.Modus.Vorschau;
-using Sollavex.CAD.EngineDWG.Schnittstelle;
 using Sollavex.Gemeinsam.Logbuch;
 using Teigha.DatabaseServices;
 using Teigha.GraphicsInterface;

@@ -1,7 +1,5 @@
-using Sollavex.CAD.EngineDWG.Bemaßung;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Ereignis;
-using Sollavex.CAD.EngineDWG.Modus.Root.Befehle.Basis;
 using System;
 using System.Linq;
 using Teigha.DatabaseServices;

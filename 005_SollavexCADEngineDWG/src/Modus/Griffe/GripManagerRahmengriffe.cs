@@ -1,7 +1,5 @@
 using Sollavex.CAD.EngineDWG.Auswahl;
 using Sollavex.CAD.EngineDWG.Elemente;
-using Sollavex.CAD.EngineDWG.Export;
-using Sollavex.Gemeinsam.Darstellung;
 using Sollavex.Gemeinsam.Logbuch;
 using System;
 using System.Collections.Generic;
@@ -11,16 +9,7 @@ using Teigha.Geometry;
 using Teigha.DatabaseServices;
 using Teigha.GraphicsInterface;
 using Teigha.GraphicsSystem;
-using Sollavex.CAD.EngineDWG.Elemente.Linien;
-using Sollavex.Gemeinsam.Extensions;
-using Sollavex.CAD.Basis.Datentypen;
-using Sollavex.CAD.EngineDWG.Dienste;
-using Sollavex.CAD.EngineDWG.Modus.Daten;
-using Sollavex.CAD.Format.STL.Datentypen;
 using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften;
-using Sollavex.Gemeinsam.Allgemein.Datentypen;
-using Sollavex.Gemeinsam.Allgemein.Dienste;
-using Sollavex.CAD.EngineDWG.Extensions;
 
 namespace Sollavex.CAD.EngineDWG.Modus.Griffe
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using btFy13pd5uf4WC4h18;
 using Sollavex.Einstellung.Programm;
-using Sollavex.Gemeinsam.WF;
 using Sollavex.Gemeinsam.Logbuch;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften;

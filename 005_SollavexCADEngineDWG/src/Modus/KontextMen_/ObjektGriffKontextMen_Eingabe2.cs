@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using btFy13pd5uf4WC4h18;
 using Sollavex.Einstellung.Programm;
-using Sollavex.Gemeinsam.WF;
 using Sollavex.Gemeinsam.Logbuch;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Elemente.Eigenschaften;

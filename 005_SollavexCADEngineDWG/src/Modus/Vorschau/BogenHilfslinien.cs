@@ -1,7 +1,5 @@
-using Sollavex.CAD.Basis.Common.Extensions;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus.Zeichnen;
-using Sollavex.CAD.Format.STL.Common;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,4 +1,3 @@
-using Sollavex.CAD.Basis.Common.Extensions;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus.Zeichnen;
 using Sollavex.Gemeinsam.Logbuch;

@@ -1,6 +1,5 @@
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus.Zeichnen;
-using Sollavex.CAD.Format.STL.Common;
 using Sollavex.Gemeinsam.Basis.Attribute;
 using System.Collections.Generic;
 

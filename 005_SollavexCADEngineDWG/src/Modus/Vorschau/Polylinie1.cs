@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus.Zeichnen;
-using Sollavex.CAD.Format.STL.Common;
 using Sollavex.Gemeinsam.Basis.Attribute;
 
 namespace Sollavex.CAD.EngineDWG.Modus.Vorschau

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Sollavex.CAD.EngineDWG.Elemente;
-using Sollavex.CAD.Format.STL.Common;
 using Sollavex.Einstellung.Programm;
 using Sollavex.Gemeinsam.Basis.Attribute;
 using Sollavex.Gemeinsam.Logbuch;

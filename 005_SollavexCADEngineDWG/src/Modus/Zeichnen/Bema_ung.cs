@@ -1,6 +1,5 @@
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus.Vorschau;
-using Sollavex.CAD.Format.STL.Common;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -7,7 +7,6 @@ using Sollavex.Gemeinsam.Logbuch;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Layerly;
 using Sollavex.Einstellung.Programm;
-using Sollavex.CAD.Format.STL.Common;
 using Sollavex.CAD.EngineDWG.Modus.Vorschau;
 
 

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus.Vorschau;
-using Sollavex.CAD.Format.STL.Common;
 
 namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 {
