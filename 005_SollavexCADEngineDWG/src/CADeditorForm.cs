@@ -6,7 +6,7 @@ using Sollavex.CAD.EngineDWG.Modus;
 using Sollavex.CAD.EngineDWG.Modus.Fang;
 using Sollavex.CAD.EngineDWG.Modus.Griffe;
 using Sollavex.CAD.EngineDWG.Modus.Vorschau;
-using Sollavex.Einstellung.Programm.Einstellungen;
+using static Sollavex.Einstellung.Programm.Einstellungen;
 using Sollavex.Einstellung.Programm.Lizenz;
 using Sollavex.Gemeinsam.Basis;
 using Sollavex.Gemeinsam.Basis.Konsole;

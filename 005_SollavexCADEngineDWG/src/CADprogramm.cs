@@ -1,5 +1,5 @@
 using Sollavex.Einstellung.Programm;
-using Sollavex.Einstellung.Programm.Einstellungen;
+using static Sollavex.Einstellung.Programm.Einstellungen;
 using Sollavex.Gemeinsam.Allgemein.Dummy;
 using Sollavex.Gemeinsam.Basis.Konsole;
 using Sollavex.Gemeinsam.Logbuch;

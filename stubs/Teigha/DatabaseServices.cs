@@ -49,6 +49,8 @@ namespace Teigha.DatabaseServices
     public struct ObjectId : IComparable<ObjectId>
     {
         internal ObjectId(DBObject objekt) { Objekt = objekt; }
+        /// <summary>Das Objekt zu einem Zeiger aus <see cref="OldIdPtr"/>, der den Handle trägt.</summary>
+        public ObjectId(IntPtr zeiger) { Objekt = Database.AlleObjekte.TryGetValue(zeiger.ToInt64(), out var r) && r.TryGetTarget(out var o) ? o : null; }
         internal DBObject Objekt { get; }
         public static ObjectId Null => default;
         public bool IsNull => Objekt == null;
@@ -143,7 +145,8 @@ namespace Teigha.DatabaseServices
     /// <summary>Die Zeichnungsdatenbank im Speicher: Tabellen, Wörterbücher und alle Objekte nach Handle.</summary>
     public class Database : RXObject
     {
-        private long _nächsterHandle = 1;
+        private static long _nächsterHandle = 1;
+        internal static readonly Dictionary<long, WeakReference<DBObject>> AlleObjekte = new Dictionary<long, WeakReference<DBObject>>();
         internal readonly Dictionary<long, DBObject> Objekte = new Dictionary<long, DBObject>();
 
         public Database() : this(true, true) { }
@@ -190,6 +193,7 @@ namespace Teigha.DatabaseServices
             objekt.Database = this;
             objekt.Handle = new Handle(_nächsterHandle++);
             Objekte[objekt.Handle.Value] = objekt;
+            AlleObjekte[objekt.Handle.Value] = new WeakReference<DBObject>(objekt);
             ObjectAppended?.Invoke(this, new ObjectEventArgs(objekt));
             return objekt;
         }
@@ -229,7 +233,11 @@ namespace Teigha.DatabaseServices
         public DwgVersion OriginalFileVersion => OriginalFileSavedByVersion;
         public Point3d Extmin { get; set; }
         public Point3d Extmax { get; set; }
-        public object LayerFilters { get; set; }
+        public DateTime Tduupdate { get; private set; } = DateTime.Now;
+        public LayerManager.LayerFilterTree LayerFilters { get; set; } = new LayerManager.LayerFilterTree();
+
+        /// <summary>Der Graph der externen Referenzen; der Stand-in lädt keine, die Zeichnung ist allein.</summary>
+        public XrefGraph GetHostDwgXrefGraph(bool mitGhosts) => new XrefGraph(new XrefGraphNode { Name = System.IO.Path.GetFileNameWithoutExtension(Filename), Database = this, XrefStatus = XrefStatus.Resolved });
 
         public event ObjectEventHandler ObjectAppended;
         public event ObjectEventHandler ObjectModified;
@@ -280,7 +288,6 @@ namespace Teigha.DatabaseServices
         public void StartUndoRecord() { }
         public void Undo() { }
         public void Redo() { }
-        public void Tduupdate() { }
 
         public void ReclaimMemoryFromErasedObjects(ObjectIdCollection ids)
         {
@@ -407,4 +414,28 @@ namespace Teigha.DatabaseServices
         public void Dispose() { IsDisposed = true; _manager.Ende(this); }
     }
 
+
+    public enum XrefStatus { NotAnXref, Resolved, Unloaded, Unreferenced, FileNotFound, Unresolved }
+
+    public class GraphNode
+    {
+        internal readonly List<GraphNode> Ausgänge = new List<GraphNode>();
+        public int NumOut => Ausgänge.Count;
+        public GraphNode Out(int i) => Ausgänge[i];
+    }
+
+    public class XrefGraphNode : GraphNode
+    {
+        public string Name { get; set; }
+        public Database Database { get; set; }
+        public XrefStatus XrefStatus { get; set; }
+        public ObjectId BlockTableRecordId { get; set; }
+    }
+
+    public class XrefGraph
+    {
+        public XrefGraph(GraphNode wurzel) { RootNode = wurzel; }
+        public GraphNode RootNode { get; }
+        public int NumNodes => 1;
+    }
 }

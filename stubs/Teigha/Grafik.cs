@@ -285,18 +285,25 @@ namespace Teigha.GraphicsSystem
         public void Select(Point2dCollection punkte, SelectionReactor reaktor, SelectionMode modus) { }
     }
 
-    public class SelectionReactor
+    public abstract class SelectionReactor
     {
-        public virtual SelectionReactorResult Selected(DrawableDesc d) => SelectionReactorResult.Continue;
+        public virtual bool Selected(DrawableDesc d) => false;
+        public virtual SelectionReactorResult Selected(PathNode pfad, GraphicsInterface.Viewport ansicht) => SelectionReactorResult.kNotImplemented;
     }
 
-    public enum SelectionReactorResult { Continue, Break, SelectionMarkers }
+    public enum SelectionReactorResult { kNotImplemented, kContinue, kBreak, kSelectionMarkers }
 
     public class DrawableDesc
     {
-        public ObjectId PersistId { get; set; }
+        public IntPtr PersistId { get; set; }
         public DrawableDesc Parent { get; set; }
-        public bool IsSelectionMarkers { get; set; }
+        public bool MarkedToSkip { get; set; }
+    }
+
+    public class PathNode
+    {
+        public PathNode Parent { get; set; }
+        public IntPtr PersistId { get; set; }
     }
 
     public class AbstractViewportData : RXObject

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
-using Sollavex.Einstellung.Programm.Einstellungen;
+using static Sollavex.Einstellung.Programm.Einstellungen;
 using Sollavex.Gemeinsam.Logbuch;
 using Sollavex.CAD.EngineDWG.Modus.Griffe;
 using Teigha.DatabaseServices;

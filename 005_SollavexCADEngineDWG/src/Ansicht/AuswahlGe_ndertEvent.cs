@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using static Sollavex.Gemeinsam.Basis.Einstellung.Befehl;
 
 namespace Sollavex.CAD.EngineDWG.Ansicht
 {

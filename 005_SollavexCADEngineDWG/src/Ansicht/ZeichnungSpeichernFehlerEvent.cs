@@ -1,3 +1,4 @@
+using static Sollavex.Gemeinsam.Logbuch.Fehler;
 
 namespace Sollavex.CAD.EngineDWG.Ansicht
 {

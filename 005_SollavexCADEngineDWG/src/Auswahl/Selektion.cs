@@ -4,6 +4,7 @@ using System.Linq;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus;
 using Sollavex.Einstellung.Programm;
+using static Sollavex.Gemeinsam.Basis.Einstellung.Befehl;
 using Sollavex.Gemeinsam.Logbuch;
 using Sollavex.Gemeinsam.WPF.Sprache;
 using Teigha.DatabaseServices;

@@ -2,6 +2,7 @@ using Sollavex.CAD.EngineDWG.Ansicht;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus;
 using Sollavex.Gemeinsam.Allgemein;
+using static Sollavex.Gemeinsam.Basis.Einstellung.Befehl;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

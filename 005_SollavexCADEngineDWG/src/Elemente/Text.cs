@@ -112,7 +112,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
     public Eigenschaften.Schriftart SchriftArt
     {
       [System.Runtime.CompilerServices.MethodImpl( System.Runtime.CompilerServices.MethodImplOptions.NoInlining )]
-      private set
+      set
       {
         textSchriftart = value;
 

@@ -1,3 +1,4 @@
+using static Sollavex.Gemeinsam.Basis.Einstellung.Befehl;
 using Sollavex.CAD.EngineDWG.Ansicht;
 using System;
 using System.Collections.Generic;

@@ -26,7 +26,7 @@ namespace Sollavex.Gemeinsam.Basis.Einstellung
         /// Der mit diesem Befehl verbundene Konsolen-Befehl
         /// </summary>
         [XmlIgnore]
-        internal Konsole.Command KonsolenBefehl;
+        internal Konsole.Befehl KonsolenBefehl;
 
         #endregion Felder
 
@@ -273,7 +273,7 @@ namespace Sollavex.Gemeinsam.Basis.Einstellung
         /// <summary>
         /// Verbindet den Konsolen-Befehl des Menüs
         /// </summary>
-        internal void Assoziiere(Konsole.Command konsolenBefehl)
+        internal void Assoziiere(Konsole.Befehl konsolenBefehl)
         {
             KonsolenBefehl = konsolenBefehl;
         }

@@ -48,7 +48,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 			// The setter appends the separator when it is missing, so the log file name can be
 			// appended directly in SpeichereProtokoll.
 			ProtokollVerzeichnis = SprachResource.Verzeichnis_Grundgeruest_Protokoll;
-			RegistrierteBefehle = new Dictionary<string, Command>();
+			RegistrierteBefehle = new Dictionary<string, Befehl>();
 			BereinigungProtokoll = new Dictionary<TimeSpan, string>();
 			HistorieBefehle = new List<string>();
 		}
@@ -61,7 +61,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		/// <param name="fortschrittsanzeige">ProgressBar-Steuerelement.</param>
 		public void Assoziiere(ref TextBox befehlsZeile, ref TextBox befehlsListe, ref ProgressBar fortschrittsanzeige)
 		{
-			// These controls are handed to every Command created afterwards, so Assoziiere must
+			// These controls are handed to every Befehl created afterwards, so Assoziiere must
 			// run before FühreAus or Initialisiere for output to reach the GUI.
 			mBefehlsZeile = befehlsZeile;
 			mBefehlsAnzeige = befehlsListe;
@@ -86,9 +86,9 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		/// <param name="zeile">Zeichenkette.</param>
 		public void GibAus(string zeile)
 		{
-			// A fresh, unregistered Command is used only to reach the associated output controls;
+			// A fresh, unregistered Befehl is used only to reach the associated output controls;
 			// the active command is left untouched.
-			var befehlAktiv = new Command();
+			var befehlAktiv = new Befehl();
 
 			{
 				Assoziiere(ref befehlAktiv);
@@ -108,11 +108,11 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 				Fortschrittsanzeige.Maximum = 100;
 			}
 			// With no command running, the current list is stored as the main list or restored
-			// from it before a new root Command is built.
+			// from it before a new root Befehl is built.
 			if ((BefehlAktiv == null) || (!IstBefehlAktiv))
 			{
 				RegistriereHauptbefehle();
-				mBefehlAktiv = new Command();
+				mBefehlAktiv = new Befehl();
 
 				{
 					Assoziiere(ref mBefehlAktiv);
@@ -166,7 +166,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 							// An unresolved text is either the name returned in meldung or the
 							// input with its message part removed, used as a value or reported as
 							// invalid.
-							befehlsText = (!string.IsNullOrEmpty(meldung)) ? meldung : Command.EntferneMeldung(befehlsText);
+							befehlsText = (!string.IsNullOrEmpty(meldung)) ? meldung : Befehl.EntferneMeldung(befehlsText);
 							if (BefehlAktiv.IstWarteAufWerteingabe)
 							{
 								BefehlAktiv.FühreAus(befehlsText);
@@ -203,7 +203,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 
 		public void Initialisiere()
 		{
-			mBefehlAktiv = new Command();
+			mBefehlAktiv = new Befehl();
 
 			{
 				Assoziiere(ref mBefehlAktiv);
@@ -211,12 +211,12 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 			BefehlAktiv.GibAusBereit();
 		}
 
-		private void Assoziiere(ref Command befehl)
+		private void Assoziiere(ref Befehl befehl)
 		{
 			var bl = this;
 			befehl.Assoziiere(ref mBefehlsZeile, ref mBefehlsAnzeige, ref mFortschrittsanzeige, ref bl);
 
-			// Each call adds one more handler, so associating the same Command again raises the
+			// Each call adds one more handler, so associating the same Befehl again raises the
 			// event once per association.
 			befehl.BefehlFühreAusEreignis += BefehlFühreAusEreignis;
 		}
@@ -251,7 +251,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		/// Registriert einen bestimmten Befehl.
 		/// </summary>
 		/// <param name="befehl">Registrierender Befehl.</param>
-		public void Registriere(Command befehl)
+		public void Registriere(Befehl befehl)
 		{
 			if (befehl != null)
 			{
@@ -277,9 +277,9 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		/// </summary>
 		/// <param name="befehl">Befehl ueber den registriert werden soll.</param>
 		/// <param name="steuerelemente">Collection von Steuerelementen.</param>
-		public void Registriere(Command befehl, List<UIElement> steuerelemente)
+		public void Registriere(Befehl befehl, List<UIElement> steuerelemente)
 		{
-			// Unlike Registriere(Command), a duplicate name here throws ArgumentException from
+			// Unlike Registriere(Befehl), a duplicate name here throws ArgumentException from
 			// Dictionary.Add.
 			RegistrierteBefehle.Add(befehl.Name, befehl);
 			befehl.Assoziiere(steuerelemente);
@@ -289,7 +289,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		/// Registriert neuen Befehl.
 		/// </summary>
 		/// <param name="befehl">Registrierender Befehl.</param>
-		public void RegistriereNeu(Command befehl)
+		public void RegistriereNeu(Befehl befehl)
 		{
 			// Replaces the whole list with this single command.
 			RegistrierteBefehle.Clear();
@@ -416,7 +416,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		/// </summary>
 		public List<String> HistorieBefehle { get; set; }
 
-		internal Command BefehlAktiv
+		internal Befehl BefehlAktiv
 		{
 			get { return mBefehlAktiv; }
 			set { mBefehlAktiv = value; }
@@ -450,7 +450,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		/// <summary>
 		/// Liste registrierter Befehle.
 		/// </summary>
-		internal Dictionary<string, Command> RegistrierteBefehle
+		internal Dictionary<string, Befehl> RegistrierteBefehle
 		{
 			get { return mRegistrierteBefehle; }
 			set { mRegistrierteBefehle = value; }
@@ -459,7 +459,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		/// <summary>
 		/// Liste registrierter Hauptbefehle.
 		/// </summary>
-		private Dictionary<string, Command> HauptbefehleListe { get; set; }
+		private Dictionary<string, Befehl> HauptbefehleListe { get; set; }
 
 		/// <summary>
 		/// Befehle zur Autovervollständigung.
@@ -486,7 +486,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		/// <summary>
 		/// Aktiver Befehl.
 		/// </summary>
-		private Command mBefehlAktiv;
+		private Befehl mBefehlAktiv;
 
 		/// <summary>
 		/// Befehleingabe.
@@ -506,7 +506,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		/// <summary>
 		/// Liste registrierter Befehle.
 		/// </summary>
-		private Dictionary<string, Command> mRegistrierteBefehle;
+		private Dictionary<string, Befehl> mRegistrierteBefehle;
 
 		#endregion
 		#endregion

@@ -11,7 +11,7 @@ using System.Windows.Threading;
 
 namespace Sollavex.Gemeinsam.Basis.Konsole
 {
-    internal class Command
+    internal class Befehl
     {
         public static string    MeldungStandard     = "bereit für einen Befehl";
         public static string    MeldungEnde         = "> ";
@@ -27,7 +27,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
         private bool            _istWarteAufBefehlseingabe;
         private bool            _istWarteAufWerteingabe;
         public  Einstellung.Befehl  EinstellungBefehl;
-        private List<Command>   _gruppenMitglieder;
+        private List<Befehl>   _gruppenMitglieder;
         //[Oberfläche]
         private TextBox             _befehlsZeileTextbox;
         private TextBox             _befehlsListeTextbox;
@@ -37,7 +37,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
         //[Ereignisse]
         private BefehlFühreAusEvent _befehlFühreAusEreignis;
         //[Unterbefehl]
-        private Dictionary<string, Command> _unterBefehle;
+        private Dictionary<string, Befehl> _unterBefehle;
         private string                      _unterbefehlVorauswahl;
         //[Themenübergreifend]
         public string Name
@@ -84,7 +84,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
                 // Guarantees the prompt ends with MeldungEnde without doubling it. For example,
                 // "Kopiere" becomes "Kopiere> ", while "Kopiere> " stays unchanged. A null value
                 // throws here.
-                _meldung = value + (value.EndsWith(MeldungEnde) ? "" : Command.MeldungEnde);
+                _meldung = value + (value.EndsWith(MeldungEnde) ? "" : Befehl.MeldungEnde);
             }
         }
         public object Rückgabe
@@ -160,7 +160,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
                 _istWarteAufWerteingabe = value;
             }
         }
-        public List<Command> GruppenMitglieder
+        public List<Befehl> GruppenMitglieder
         {
             get
             {
@@ -256,7 +256,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
             }
         }
         //[Unterbefehl]
-        public Dictionary<string, Command> UnterBefehle
+        public Dictionary<string, Befehl> UnterBefehle
         {
             get
             {
@@ -279,31 +279,31 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
             }
         }
         //[Themenübergreifend] Konstruktoren
-        public Command()
+        public Befehl()
         {
             Name                    = this.GetType().Name;
             IsMainCommand           = true;
             IstWarteAufBefehlseingabe = false;
             IstWarteAufWerteingabe  = false;
-            UnterBefehle            = new Dictionary<string, Command>();
+            UnterBefehle            = new Dictionary<string, Befehl>();
         }
-        public Command(string name, string kürzel = "", string tastenkürzel = "")
+        public Befehl(string name, string kürzel = "", string tastenkürzel = "")
         {
             Name                    = name;
             Kürzel                  = kürzel;
             Tastenkürzel            = tastenkürzel;
             IsMainCommand           = true;
-            UnterBefehle            = new Dictionary<string, Command>();
+            UnterBefehle            = new Dictionary<string, Befehl>();
         }
         //[Themenübergreifend] Gleichstellungsmethoden
-        public static bool operator ==(Command vergleiche, Command mit)
+        public static bool operator ==(Befehl vergleiche, Befehl mit)
         {
             if (ReferenceEquals(null, vergleiche))
                 return false;
             else
                 return vergleiche.Equals(mit);
         }
-        public static bool operator !=(Command vergleiche, Command mit)
+        public static bool operator !=(Befehl vergleiche, Befehl mit)
         {
             if (ReferenceEquals(null, vergleiche))
                 return false;
@@ -319,7 +319,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
         {
             if (mit == null)
                 return false;
-            if (this.GetType() == mit.GetType() && this.Name == ((Command)mit).Name)
+            if (this.GetType() == mit.GetType() && this.Name == ((Befehl)mit).Name)
                 return true;
             return false;
         }
@@ -352,16 +352,16 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
                 SteuerelementListe  = new List<UIElement>();
             SteuerelementListe.Add(steuerelement);
         }
-        public void AssoziiereGruppe(Command befehl)
+        public void AssoziiereGruppe(Befehl befehl)
         {
             if (GruppenMitglieder == null)
-                GruppenMitglieder   = new List<Command>();
+                GruppenMitglieder   = new List<Befehl>();
             GruppenMitglieder.Add(befehl);
         }
-        public void AssoziiereGruppe(List<Command> befehlsListe)
+        public void AssoziiereGruppe(List<Befehl> befehlsListe)
         {
             if (GruppenMitglieder == null)
-                GruppenMitglieder   = new List<Command>();
+                GruppenMitglieder   = new List<Befehl>();
             GruppenMitglieder.AddRange(befehlsListe);
         }
         public void ZeigeSteuerelement(bool istSichtbar, bool istAktiviert)
@@ -377,7 +377,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
                     }
         }
         //[Oberfläche] Zu benutzende Oberflächen
-        public void Assoziiere(ref Command befehl)
+        public void Assoziiere(ref Befehl befehl)
         {
             BefehlsZeileTextbox     = befehl.BefehlsZeileTextbox;
             BefehlsListeTextbox     = befehl.BefehlsListeTextbox;
@@ -387,7 +387,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
         //[Vorbereitung] Gibt einen passenden Befehl aus.
         // Aktuell wird der erste passende Kürzel oder Name gesucht, danach der erste passende Wortanfang. Grob ist damit eine
         //  Mehrdeutigkeit der Befehle möglich, die einfach zu lösen wäre, wenn benötigt.
-        public bool ResolveCommand(string befehlsText, ref Dictionary<string, Command> befehlsListe, ref string befehlsName)
+        public bool ResolveCommand(string befehlsText, ref Dictionary<string, Befehl> befehlsListe, ref string befehlsName)
         {
             befehlsName                     = "";
             bool eindeutigerBefehl          = false;
@@ -395,7 +395,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
             // command. The part after the last "> " is taken as the input, here "abc", and counts
             // as a definite answer. The bare ready message is excluded so that it is not treated
             // as input.
-            if (befehlsText.Contains(Command.MeldungEnde) && befehlsText != Command.MeldungStandard)
+            if (befehlsText.Contains(Befehl.MeldungEnde) && befehlsText != Befehl.MeldungStandard)
             {
                 eindeutigerBefehl           = true;
                 befehlsText                 = EntferneMeldung(befehlsText);
@@ -480,7 +480,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
             {
                 if (BefehlsZeileTextbox != null && BefehlsZeileTextbox.IsLoaded && BefehlsListeTextbox.Text != null)
                 {
-                    BefehlsZeileTextbox.Text            = Command.MeldungStandard;
+                    BefehlsZeileTextbox.Text            = Befehl.MeldungStandard;
                     BefehlsZeileTextbox.SelectionStart  = BefehlsZeileTextbox.Text.Length;
                 }
             }
@@ -503,9 +503,9 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
         //[Behandlung]
         public static string EntferneMeldung(string befehlsText)
         {
-            if (befehlsText.Contains(Command.MeldungEnde))
+            if (befehlsText.Contains(Befehl.MeldungEnde))
             {
-                befehlsText = befehlsText.Remove(0, befehlsText.LastIndexOf(Command.MeldungEnde) + Command.MeldungEnde.Length);
+                befehlsText = befehlsText.Remove(0, befehlsText.LastIndexOf(Befehl.MeldungEnde) + Befehl.MeldungEnde.Length);
                 befehlsText = befehlsText.Trim();
             }
             return befehlsText;
@@ -542,7 +542,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
             AusführEnde                     = DateTime.Now;
         }
         //[Unterbefehl]
-        protected void RegistriereUnterbefehl(Command befehl)
+        protected void RegistriereUnterbefehl(Befehl befehl)
         {
             if (befehl != null && !String.IsNullOrEmpty(befehl.Name))
                 UnterBefehle.Add(befehl.Name, befehl);
