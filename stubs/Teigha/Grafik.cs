@@ -278,6 +278,7 @@ namespace Teigha.GraphicsSystem
         public Point2d GetNumPixelsInUnitSquare(Point3d p) => new Point2d(ScreenMatrix[0, 0] / (FieldWidth == 0 ? 1 : 1), Math.Abs(ScreenMatrix[1, 1]));
 
         public void Add(Drawable d, Model m) => _inhalt.Add(d);
+        public void Add(Drawable d) => _inhalt.Add(d);
         public bool Erase(Drawable d) => _inhalt.Remove(d);
         public void EraseAll() => _inhalt.Clear();
         public void Invalidate() { }

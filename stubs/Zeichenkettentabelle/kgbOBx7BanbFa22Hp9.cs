@@ -7,3 +7,13 @@ namespace btFy13pd5uf4WC4h18
         internal static string ol99ukmDA(int nummer) => nummer.ToString();
     }
 }
+
+// Stand-in for the start call that the obfuscation of the build puts into constructors (005);
+// no file holds it, and there is nothing for it to do here.
+namespace cJxwT5Abi5ieaPFhYb
+{
+    internal static class VGBw0HDkD6ecRxNgrT
+    {
+        internal static void ejiCFD7zCCALt() { }
+    }
+}

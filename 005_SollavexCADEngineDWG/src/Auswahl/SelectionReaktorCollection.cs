@@ -54,7 +54,7 @@ namespace Sollavex.CAD.EngineDWG.Auswahl
                 return false;
         }
 
-        public override SelectionReactorResult Selected(PathNode pthNode, Viewport viewInfo)
+        public override SelectionReactorResult Selected(PathNode pthNode, Teigha.GraphicsInterface.Viewport viewInfo)
         {
             return SelectionReactorResult.kNotImplemented;
         }

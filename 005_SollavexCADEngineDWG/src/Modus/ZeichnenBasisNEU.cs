@@ -10,6 +10,7 @@ namespace Sollavex.CAD.EngineDWG.Modus
     using Properties;
     using Vorschau;
     using Zeichnen;
+    using Punkt = Elemente.Punkt;
 
 
     /// <summary>

@@ -1,4 +1,3 @@
-using ModusWinHilfsFormular = Sollavex.CAD.EngineDWG.Modus.Gummiband.WinGummibandForm;
 using Sollavex.CAD.EngineDWG.Modus.Griffe;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Teigha.DatabaseServices;
@@ -9,7 +8,6 @@ using Teigha.GraphicsInterface;
 using Teigha.Colors;
 using Teigha.GraphicsSystem;
 using Sollavex.CAD.EngineDWG.Auswahl;
-using ModusMausModusParameter = Sollavex.CAD.EngineDWG.Elemente.MausModusParameter;
 using Sollavex.Gemeinsam.Basis;
 using System.Windows.Forms;
 using System;

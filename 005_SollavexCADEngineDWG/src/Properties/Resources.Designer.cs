@@ -7,6 +7,7 @@ namespace Sollavex.CAD.EngineDWG.Properties
     using System.Globalization;
     using System.Resources;
     using System.Runtime.CompilerServices;
+    using JetBrains.Annotations;
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     internal sealed class AspRequiredAttributeAttribute : Attribute

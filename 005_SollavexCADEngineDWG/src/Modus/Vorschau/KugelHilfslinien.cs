@@ -1,5 +1,6 @@
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus.Zeichnen;
+using Punkt = Sollavex.CAD.EngineDWG.Elemente.Punkt;
 using Sollavex.Gemeinsam.Logbuch;
 using Sollavex.Gemeinsam.WPF;
 using System;

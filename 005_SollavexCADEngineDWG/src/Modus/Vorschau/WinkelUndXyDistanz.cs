@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus.Zeichnen;
+using Punkt = Sollavex.CAD.EngineDWG.Elemente.Punkt;
 using Sollavex.Gemeinsam.Basis.Attribute;
 
 namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
