@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Sollavex.CAD.EngineDWG.Elemente;
+using Sollavex.CAD.Format.STL;
 using Sollavex.Gemeinsam.Logbuch;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Sollavex.CAD.EngineDWG.Ansicht;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Layerly;
+using Sollavex.CAD.Format.STL;
 using Sollavex.Gemeinsam.Logbuch;
 using Teigha.Colors;
 using Teigha.DatabaseServices;

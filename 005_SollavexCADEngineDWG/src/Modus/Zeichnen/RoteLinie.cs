@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using static Sollavex.CAD.EngineDWG.Elemente.Linie;
 using Zeichn = Sollavex.CAD.EngineDWG.Elemente.Zeichnung;
+using ObjektID = Sollavex.CAD.EngineDWG.Elemente.ObjektID;
 using System.Runtime.CompilerServices;
 
 namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
