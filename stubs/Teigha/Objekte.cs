@@ -291,7 +291,7 @@ namespace Teigha.DatabaseServices
         public bool XlateReferences { get; set; }
     }
 
-    public class Layout : DBObject
+    public class Layout : PlotSettings
     {
         public string LayoutName { get; set; } = "";
         public ObjectId BlockTableRecordId { get; set; }
@@ -301,6 +301,46 @@ namespace Teigha.DatabaseServices
         public Geometry.Point2d PlotPaperSize { get; set; }
         public Geometry.Extents2d Extents { get; set; }
     }
+
+    public enum PlotType { Display, Extents, Limits, View, Window, Layout }
+    public enum PlotRotation { Degrees000, Degrees090, Degrees180, Degrees270 }
+    public enum PlotPaperUnit { Inches, Millimeters, Pixels }
+    public enum StdScaleType { ScaleToFit = 0, StdScale1To1 = 16 }
+    public enum PlotSettingsShadePlotType { AsDisplayed, Wireframe, Hidden, Rendered, VisualStyle, RenderPreset }
+    public enum ShadePlotResLevel { Draft, Preview, Normal, Presentation, Maximum, Custom }
+
+    /// <summary>Die Druckeinstellungen eines Layouts; gedruckt wird im Stand-in nicht.</summary>
+    public class PlotSettings : DBObject
+    {
+        public string PlotConfigurationName { get; internal set; } = "None";
+        public string CanonicalMediaName { get; internal set; } = "ISO_A4_(210.00_x_297.00_MM)";
+        public PlotType PlotType { get; set; } = PlotType.Layout;
+        public PlotRotation PlotRotation { get; set; }
+        public PlotPaperUnit PlotPaperUnits { get; set; } = PlotPaperUnit.Millimeters;
+        public StdScaleType StdScaleType { get; set; } = StdScaleType.ScaleToFit;
+        public bool UseStandardScale { get; set; } = true;
+        public bool PlotCentered { get; set; }
+        public Geometry.Point2d PlotOrigin { get; set; }
+        public PlotSettingsShadePlotType ShadePlot { get; set; }
+        public ShadePlotResLevel ShadePlotResLevel { get; set; } = ShadePlotResLevel.Normal;
+        public short ShadePlotCustomDpi { get; set; } = 300;
+    }
+
+    public class PlotSettingsValidator
+    {
+        public static PlotSettingsValidator Current { get; } = new PlotSettingsValidator();
+        public void RefreshLists(PlotSettings ps) { }
+        public void SetPlotConfigurationName(PlotSettings ps, string gerät, string papier)
+        {
+            ps.PlotConfigurationName = gerät;
+            if (!string.IsNullOrEmpty(papier))
+                ps.CanonicalMediaName = papier;
+        }
+        public System.Collections.Specialized.StringCollection GetCanonicalMediaNameList(PlotSettings ps) =>
+            new System.Collections.Specialized.StringCollection { ps.CanonicalMediaName };
+    }
+
+    public enum ObjectSnapModes { ModeEnd = 1, ModeMid, ModeCenter, ModeNode, ModeQuad, ModeIntersection, ModeIns, ModePerpendicular, ModeTangent, ModeNear }
 
     public class LayoutManager
     {
