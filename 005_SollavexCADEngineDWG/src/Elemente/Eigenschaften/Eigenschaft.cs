@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Gemeinsam = Sollavex.Gemeinsam.Allgemein.Objekte;
 using Sollavex.CAD.EngineDWG.Ansicht;
 using Sollavex.CAD.EngineDWG.Modus;
 using Sollavex.Gemeinsam.Logbuch;
