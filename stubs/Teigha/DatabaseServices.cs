@@ -13,7 +13,7 @@ namespace Teigha.DatabaseServices
 {
     public enum OpenMode { ForRead, ForWrite, ForNotify }
 
-    public enum DwgVersion { AC1, AC2, AC1001, AC1002, AC1003, AC1004, AC1005, AC1006, AC1009, AC1012, AC1014, AC1015, AC1021, AC1024, AC1027, AC1032, AC1800, MC0To0, Current = AC1032 }
+    public enum DwgVersion { AC1, AC2, AC1_2, AC1_40, AC1_50, AC2_20, AC2_21, AC2_22, AC1001, AC1002, AC1003, AC1004, AC1005, AC1006, AC1009, AC1012, AC1014, AC1015, AC1021, AC1024, AC1027, AC1032, AC1800, MC0To0, Current = AC1032 }
 
     public enum LineWeight { ByLineWeightDefault = -3, ByBlock = -2, ByLayer = -1, LineWeight000 = 0, LineWeight005 = 5, LineWeight009 = 9, LineWeight013 = 13, LineWeight018 = 18, LineWeight025 = 25, LineWeight035 = 35, LineWeight050 = 50, LineWeight070 = 70, LineWeight100 = 100, LineWeight200 = 200 }
 
@@ -62,6 +62,7 @@ namespace Teigha.DatabaseServices
         public RXClass ObjectClass => Objekt == null ? null : new RXClass(Objekt.GetType());
         public IntPtr OldIdPtr => new IntPtr(Handle.Value);
         public DBObject GetObject(OpenMode modus) => Objekt;
+        public DBObject GetObject(OpenMode modus, bool gelöschte, bool gesperrte) => Objekt;
         public DBObject Open(OpenMode modus) => Objekt;
         public int CompareTo(ObjectId o) => Handle.Value.CompareTo(o.Handle.Value);
         public static bool operator ==(ObjectId a, ObjectId b) => a.Objekt == b.Objekt;
@@ -73,8 +74,9 @@ namespace Teigha.DatabaseServices
         public override string ToString() => $"({Handle.Value})";
     }
 
-    public class ObjectIdCollection : List<ObjectId>
+    public class ObjectIdCollection : List<ObjectId>, IDisposable
     {
+        public void Dispose() { }
         public ObjectIdCollection() { }
         public ObjectIdCollection(ObjectId[] ids) : base(ids) { }
     }
@@ -86,16 +88,23 @@ namespace Teigha.DatabaseServices
         public IdPair(ObjectId key, ObjectId value) { Key = key; Value = value; }
         public ObjectId Key { get; }
         public ObjectId Value { get; }
+        public bool IsCloned => !Value.IsNull;
     }
 
-    public class IdMapping : IEnumerable<IdPair>
+    public class IdMapping : IEnumerable<IdPair>, IDisposable
     {
+        public IdPair Lookup(ObjectId key) => this[key];
+        public void Dispose() { }
         internal readonly Dictionary<ObjectId, ObjectId> Paare = new Dictionary<ObjectId, ObjectId>();
         public IdPair this[ObjectId key] => new IdPair(key, Paare[key]);
         public bool Contains(ObjectId key) => Paare.ContainsKey(key);
         public IEnumerator<IdPair> GetEnumerator() => Paare.Select(p => new IdPair(p.Key, p.Value)).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
+
+public enum RenderMode { None = -1, Optimized2D, Wireframe, HiddenLine, FlatShaded, GouraudShaded, FlatShadedWithWireframe, GouraudShadedWithWireframe, BoundingBox }
+
+    public enum MeasurementValue { English, Metric }
 
     public enum DuplicateRecordCloning { Ignore, Replace, MangleName }
 
@@ -222,9 +231,17 @@ namespace Teigha.DatabaseServices
         public Color Cecolor { get; set; } = Color.FromColorIndex(ColorMethod.ByLayer, 256);
         public LineWeight Celweight { get; set; } = LineWeight.ByLayer;
         public double Dimexo { get; set; } = 0.0625;
-        public int Insunits { get; set; }
+        public UnitsValue Insunits { get; set; }
         public bool TileMode { get; set; } = true;
-        public bool DisableUndoRecording { get; set; }
+        public void DisableUndoRecording(bool aus) { }
+        public MeasurementValue Measurement { get; set; } = MeasurementValue.Metric;
+        public int Luprec { get; set; } = 4;
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
+        public double Elevation { get; set; }
+        public Guid FingerprintGuid { get; } = Guid.NewGuid();
+        public bool LineWeightDisplay { get; set; }
+        public double Textsize { get; set; } = 0.2;
         public bool HasUndo => false;
         public bool HasRedo => false;
         public double Ltscale { get; set; } = 1;
@@ -247,7 +264,7 @@ namespace Teigha.DatabaseServices
         public event ObjectErasedEventHandler ObjectErased;
         public event DatabaseIOEventHandler BeginSave;
         public event DatabaseIOEventHandler SaveComplete;
-        public event EventHandler DwgFileOpened;
+        public event DatabaseIOEventHandler DwgFileOpened;
         public event BeginInsertEventHandler BeginInsert;
         public event SystemVariableChangingEventHandler SystemVariableWillChange;
         public event SystemVariableChangedEventHandler SystemVariableChanged;
@@ -280,6 +297,7 @@ namespace Teigha.DatabaseServices
         }
 
         public void SaveAs(string datei, bool bak, DwgVersion version, object sicherheit) => SaveAs(datei, version);
+        public void SaveAs(string datei, DwgVersion version, bool bak) => SaveAs(datei, version);
 
         public void DxfOut(string datei, int genauigkeit, DwgVersion version) => SaveAs(datei, version);
 
@@ -324,6 +342,14 @@ namespace Teigha.DatabaseServices
             return db;
         }
 
+        public void Wblock(Database ziel, ObjectIdCollection ids, Point3d basis, DuplicateRecordCloning art)
+        {
+            var raum = (BlockTableRecord)ziel.CurrentSpaceId.Objekt;
+            foreach (var id in ids)
+                if (id.Objekt is Entity e)
+                    raum.AppendEntity(e.GetTransformedCopy(Matrix3d.Displacement(-basis.GetAsVector())));
+        }
+
         public Database Wblock() => Wblock(new ObjectIdCollection(Modellbereich().ToArray()), Point3d.Origin);
 
         public void WblockCloneObjects(ObjectIdCollection ids, ObjectId besitzer, IdMapping abbildung, DuplicateRecordCloning art, bool verzögern)
@@ -357,18 +383,19 @@ namespace Teigha.DatabaseServices
         public override void Dispose() { base.Dispose(); }
     }
 
-    public static class HostApplicationServices
+    public class HostApplicationServices
     {
         public static Database WorkingDatabase { get; set; }
-        public static HostApplicationServicesBase Current { get; set; } = new HostApplicationServicesBase();
-    }
-
-    public class HostApplicationServicesBase
-    {
+        public static HostApplicationServices Current { get; set; } = new HostApplicationServices();
         public virtual string FindFile(string datei, Database db, FindFileHint hinweis) => System.IO.File.Exists(datei) ? datei : "";
+        public int GRIPSIZE { get; set; } = 5;
+        public int GRIPOBJLIMIT { get; set; } = 100;
+        public short GRIPCOLOR { get; set; } = 150;
+        public short GRIPHOVER { get; set; } = 11;
+        public short GRIPHOT { get; set; } = 12;
     }
 
-    public enum FindFileHint { Default, FontFile, CompiledShapeFile, TrueTypeFontFile, EmbeddedImageFile, XRefDrawing, PatternFile, ARXApplication, FontMapFile }
+    public enum FindFileHint { Default, kDefault = Default, FontFile, CompiledShapeFile, TrueTypeFontFile, EmbeddedImageFile, XRefDrawing, PatternFile, ARXApplication, FontMapFile }
 
     public class TransactionManager
     {
@@ -382,7 +409,7 @@ namespace Teigha.DatabaseServices
         internal void Ende(Transaction t) { if (_offen.Count > 0 && _offen.Peek() == t) _offen.Pop(); }
         public DBObject GetObject(ObjectId id, OpenMode modus) => id.Objekt;
         public DBObject GetObject(ObjectId id, OpenMode modus, bool gelöschte) => id.Objekt;
-        public void AddNewlyCreatedDBObject(DBObject o, bool hinzufügen) { }
+        public void AddNewlyCreatedDBObject(DBObject o, bool addToTransaction) { }
         public void QueueForGraphicsFlush() { }
     }
 
@@ -408,7 +435,7 @@ namespace Teigha.DatabaseServices
 
         public DBObject GetObject(ObjectId id, OpenMode modus, bool gelöschte, bool gesperrte) => GetObject(id, modus, gelöschte);
 
-        public void AddNewlyCreatedDBObject(DBObject o, bool hinzufügen) { }
+        public void AddNewlyCreatedDBObject(DBObject o, bool addToTransaction) { }
         public void Commit() { Dispose(); }
         public void Abort() { Dispose(); }
         public void Dispose() { IsDisposed = true; _manager.Ende(this); }

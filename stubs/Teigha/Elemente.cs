@@ -19,10 +19,17 @@ namespace Teigha.DatabaseServices
     [Flags]
     public enum MoveGripPointsFlags { Polar = 1, OriginalEntity = 2, StretchAsRubberBand = 8, kOriginalEntity = 2, kStretchAsRubberBand = 8 }
 
+    public enum DragStatus { DragStart, DragEnd, DragAbort, kDragStart = DragStart, kDragEnd = DragEnd, kDragAbort = DragAbort }
+
+    public enum SubentityType { Null, Face, Edge, Vertex }
+
     public struct SubentityId
     {
+        public SubentityId(SubentityType art, IntPtr index) { Type = art; IndexPtr = index; }
         public static SubentityId Null => default;
-        public int Index { get; set; }
+        public SubentityType Type { get; }
+        public IntPtr IndexPtr { get; }
+        public int Index => IndexPtr.ToInt32();
     }
 
     public struct FullSubentityPath
@@ -41,6 +48,7 @@ namespace Teigha.DatabaseServices
         public bool DrawAtDragImageGripPoint { get; set; }
         public object AppData { get; set; }
         public bool GizmosEnabled { get; set; }
+        public bool SkipWhenShared { get; set; }
     }
 
     public class GripDataCollection : List<GripData> { }
@@ -189,7 +197,9 @@ namespace Teigha.DatabaseServices
         public void SetGripStatus(GripStatus status) { }
         public void SetSubentityGripStatus(GripStatus status, FullSubentityPath pfad) { }
         public void GripStatus(GripStatus status) { }
-        public Entity CloneMeForDragging => (Entity)Clone();
+        public bool CloneMeForDragging => true;
+        public void DisableUndoRecording(bool aus) { }
+        public void SetDragStatus(DragStatus status) { }
     }
 
     public abstract class Curve : Entity
@@ -205,6 +215,61 @@ namespace Teigha.DatabaseServices
         {
             var q = Punkte().ToList();
             return q.Count == 0 ? p : q.OrderBy(x => x.DistanceTo(p)).First();
+        }
+
+        // Der Parameter läuft von 0 bis 1 entlang des Streckenzugs der Punkte.
+        private List<Point3d> Zug() { var q = Punkte().ToList(); if (Closed && q.Count > 1) q.Add(q[0]); return q; }
+        private double ZugLänge => Zug().Zip(Zug().Skip(1), (a, b) => a.DistanceTo(b)).Sum();
+        public double EndParam => 1;
+        public bool IsPlanar => Punkte().All(q => Math.Abs((q - StartPoint).DotProduct(Normal.GetNormal())) < 1e-9);
+        public Plane GetPlane() => new Plane(StartPoint, Normal);
+        public Point3d GetPointAtParameter(double t)
+        {
+            var q = Zug();
+            double rest = Math.Max(0, Math.Min(1, t)) * ZugLänge;
+            for (int i = 1; i < q.Count; i++)
+            {
+                double l = q[i - 1].DistanceTo(q[i]);
+                if (rest <= l && l > 0) return q[i - 1] + (q[i] - q[i - 1]) * (rest / l);
+                rest -= l;
+            }
+            return q.Count > 0 ? q[q.Count - 1] : StartPoint;
+        }
+        public double GetParameterAtPoint(Point3d p)
+        {
+            var q = Zug();
+            double bisher = 0, besterAbstand = double.MaxValue, bester = 0;
+            for (int i = 1; i < q.Count; i++)
+            {
+                var v = q[i] - q[i - 1];
+                double l = v.Length, t = l > 0 ? Math.Max(0, Math.Min(l, (p - q[i - 1]).DotProduct(v / l))) : 0;
+                double abstand = (q[i - 1] + (l > 0 ? v / l * t : v)).DistanceTo(p);
+                if (abstand < besterAbstand) { besterAbstand = abstand; bester = bisher + t; }
+                bisher += l;
+            }
+            return bisher > 0 ? bester / bisher : 0;
+        }
+        public Vector3d GetFirstDerivative(double t) => (GetPointAtParameter(t + 1e-4) - GetPointAtParameter(t - 1e-4)) / 2e-4;
+        public Vector3d GetSecondDerivative(double t) => (GetFirstDerivative(t + 1e-3) - GetFirstDerivative(t - 1e-3)) / 2e-3;
+        public void GetObjectSnapPoints(ObjectSnapModes modus, int marker, Point3d pick, Point3d letzter, Matrix3d ansicht, Point3dCollection punkte, IntegerCollection ids)
+        {
+            if (modus == ObjectSnapModes.ModeEnd) { punkte.Add(StartPoint); punkte.Add(EndPoint); }
+            else if (modus == ObjectSnapModes.ModeMid) punkte.Add(GetPointAtParameter(0.5));
+        }
+        /// <summary>Schnittpunkte der Streckenzüge in der XY-Ebene, ohne Verlängerung.</summary>
+        public void IntersectWith(Entity anderes, Intersect art, Point3dCollection punkte, long marker1, long marker2)
+        {
+            var a = Zug();
+            var b = (anderes as Curve)?.Zug() ?? new List<Point3d>();
+            for (int i = 1; i < a.Count; i++)
+                for (int j = 1; j < b.Count; j++)
+                {
+                    Vector3d r = a[i] - a[i - 1], s = b[j] - b[j - 1], d = b[j - 1] - a[i - 1];
+                    double n = r.X * s.Y - r.Y * s.X;
+                    if (Math.Abs(n) < 1e-12) continue;
+                    double t = (d.X * s.Y - d.Y * s.X) / n, u = (d.X * r.Y - d.Y * r.X) / n;
+                    if (t >= 0 && t <= 1 && u >= 0 && u <= 1) punkte.Add(a[i - 1] + r * t);
+                }
         }
     }
 
@@ -383,6 +448,11 @@ namespace Teigha.DatabaseServices
             foreach (var p in punkte) _scheitel.Add(new PolylineVertex3d(p));
         }
         public Poly3dType PolyType { get; set; }
+        public void InsertVertexAt(ObjectId nach, PolylineVertex3d v)
+        {
+            _scheitel.Insert(_scheitel.FindIndex(s => s.ObjectId == nach) + 1, v);
+            if (Database != null) { Database.Registriere(v); v.OwnerId = ObjectId; }
+        }
         public ObjectId AppendVertex(PolylineVertex3d v)
         {
             _scheitel.Add(v);
@@ -570,6 +640,7 @@ namespace Teigha.DatabaseServices
         public const string PaperSpace = "*Paper_Space";
         private readonly List<ObjectId> _elemente = new List<ObjectId>();
         private readonly List<Entity> _neue = new List<Entity>();
+        public System.Drawing.Bitmap PreviewIcon { get; set; }
         public Point3d Origin { get; set; }
         public string Comments { get; set; } = "";
         public ObjectId LayoutId { get; set; }
@@ -580,7 +651,7 @@ namespace Teigha.DatabaseServices
         public bool HasAttributeDefinitions => this.Any(i => i.Objekt is AttributeDefinition);
         public string PathName { get; set; } = "";
         public ObjectId DrawOrderTableId => ObjectId.Null;
-        public Units Units { get; set; }
+        public UnitsValue Units { get; set; }
 
         public ObjectId AppendEntity(Entity e)
         {
@@ -609,7 +680,7 @@ namespace Teigha.DatabaseServices
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public enum Units { Undefined, Inches, Feet, Miles, Millimeters, Centimeters, Meters }
+    public enum UnitsValue { Undefined, Inches, Feet, Miles, Millimeters, Centimeters, Meters }
 
     internal static class EntityHilfe
     {
@@ -645,6 +716,7 @@ namespace Teigha.DatabaseServices
         public Point3d Position { get; set; }
         public ObjectId BlockTableRecord { get; set; }
         public ObjectId DynamicBlockTableRecord => BlockTableRecord;
+        public UnitsValue BlockUnit { get; set; }
         public string Name => (BlockTableRecord.Objekt as SymbolTableRecord)?.Name;
         public double Rotation { get; set; }
         public Scale3d ScaleFactors { get; set; } = new Scale3d(1);
@@ -684,13 +756,17 @@ namespace Teigha.DatabaseServices
         }
     }
 
-    public class DynamicBlockReferencePropertyCollection : List<DynamicBlockReferenceProperty> { }
+    public class DynamicBlockReferencePropertyCollection : List<DynamicBlockReferenceProperty>, IDisposable
+    {
+        public void Dispose() { }
+    }
 
     public class DynamicBlockReferenceProperty
     {
         public string PropertyName { get; set; }
         public object Value { get; set; }
         public bool ReadOnly { get; set; }
+        public object[] GetAllowedValues() => new object[0];
     }
 
     public class AttributeDefinition : DBText
@@ -715,7 +791,7 @@ namespace Teigha.DatabaseServices
         }
     }
 
-    public enum ImageDisplayOpt { Show = 1, ShowUnAligned = 2, Clip = 4, Transparent = 8 }
+    public enum ImageDisplayOptions { Show = 1, ShowUnAligned = 2, Clip = 4, Transparent = 8 }
 
     public class RasterImageDef : DBObject
     {
@@ -739,8 +815,10 @@ namespace Teigha.DatabaseServices
     public class RasterImage : Entity
     {
         public ObjectId ImageDefId { get; set; }
+        public string Name { get; set; } = "";
+        public bool ImageTransparency { get; set; }
         public CoordinateSystem3d Orientation { get; set; } = new CoordinateSystem3d(Point3d.Origin, Vector3d.XAxis, Vector3d.YAxis);
-        public ImageDisplayOpt DisplayOptions { get; set; }
+        public ImageDisplayOptions DisplayOptions { get; set; }
         public bool ShowImage { get; set; } = true;
         public double ImageHeight => Orientation.Yaxis.Length;
         public double ImageWidth => Orientation.Xaxis.Length;
@@ -749,7 +827,7 @@ namespace Teigha.DatabaseServices
         public string Path => (ImageDefId.Objekt as RasterImageDef)?.SourceFileName;
         public void AssociateRasterDef(RasterImageDef def) { }
         public static void EnableReactors(bool an) { }
-        public void SetDisplayOpt(ImageDisplayOpt opt, bool an) => DisplayOptions = an ? DisplayOptions | opt : DisplayOptions & ~opt;
+        public void SetDisplayOpt(ImageDisplayOptions opt, bool an) => DisplayOptions = an ? DisplayOptions | opt : DisplayOptions & ~opt;
         protected internal override IEnumerable<Point3d> Punkte() => new[] { Orientation.Origin, Orientation.Origin + Orientation.Xaxis + Orientation.Yaxis };
         protected override void SetzePunkt(int i, Point3d p) { if (i == 0) Orientation = new CoordinateSystem3d(p, Orientation.Xaxis, Orientation.Yaxis); }
         public override void TransformBy(Matrix3d m) { Orientation = new CoordinateSystem3d(Orientation.Origin.TransformBy(m), Orientation.Xaxis.TransformBy(m), Orientation.Yaxis.TransformBy(m)); base.TransformBy(m); }

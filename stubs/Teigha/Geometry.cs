@@ -69,6 +69,8 @@ namespace Teigha.Geometry
         public bool IsEqualTo(Point3d p) => IsEqualTo(p, Tolerance.Global);
         public bool IsEqualTo(Point3d p, Tolerance t) => DistanceTo(p) <= t.EqualPoint;
         public static Point3d operator +(Point3d p, Vector3d v) => p.Add(v);
+        public static Point3d operator /(Point3d p, double f) => new Point3d(p.X / f, p.Y / f, p.Z / f);
+        public Point3d OrthoProject(Plane ebene) => this - ebene.Normal.GetNormal() * (this - ebene.PointOnPlane).DotProduct(ebene.Normal.GetNormal());
         public static Point3d operator -(Point3d p, Vector3d v) => p.Subtract(v);
         public static Vector3d operator -(Point3d a, Point3d b) => b.GetVectorTo(a);
         public static Point3d operator *(Point3d p, double f) => p.MultiplyBy(f);
@@ -99,6 +101,7 @@ namespace Teigha.Geometry
         public Vector3d Add(Vector3d v) => this + v;
         public Vector3d Subtract(Vector3d v) => this - v;
         public double DotProduct(Vector3d v) => X * v.X + Y * v.Y + Z * v.Z;
+        public double AngleOnPlane(Plane ebene) => Math.Atan2(Y, X) < 0 ? Math.Atan2(Y, X) + 2 * Math.PI : Math.Atan2(Y, X);
         public Vector3d CrossProduct(Vector3d v) => new Vector3d(Y * v.Z - Z * v.Y, Z * v.X - X * v.Z, X * v.Y - Y * v.X);
         public double GetAngleTo(Vector3d v) => Math.Atan2(CrossProduct(v).Length, DotProduct(v));
         /// <summary>Winkel gegen den Uhrzeigersinn um die Bezugsachse, 0 bis 2π.</summary>
@@ -145,6 +148,7 @@ namespace Teigha.Geometry
         private Matrix3d(double[] w) { _w = w; }
         private double[] W => _w ?? (_w = new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
         public double this[int zeile, int spalte] => W[zeile * 4 + spalte];
+        public double GetScale() => new Vector3d(W[0], W[4], W[8]).Length;
         public static Matrix3d Identity => new Matrix3d(null);
         public Vector3d Translation => new Vector3d(W[3], W[7], W[11]);
         public static Matrix3d Displacement(Vector3d v) => new Matrix3d(new double[] { 1, 0, 0, v.X, 0, 1, 0, v.Y, 0, 0, 1, v.Z, 0, 0, 0, 1 });
@@ -239,6 +243,7 @@ namespace Teigha.Geometry
         public Point3d GetMinimumPoint() => _min;
         public Point3d GetMaximumPoint() => _max;
         public BoundBlock3d Set(Point3d min, Point3d max) { _min = min; _max = max; return this; }
+        public BoundBlock3d TransformBy(Matrix3d m) => Set(_min.TransformBy(m), _max.TransformBy(m));
         private Point3d _min, _max;
     }
 
@@ -248,6 +253,8 @@ namespace Teigha.Geometry
         public Point3d StartPoint { get; }
         public Point3d EndPoint { get; }
         public double Length => StartPoint.DistanceTo(EndPoint);
+        public Point3d MidPoint => StartPoint + (EndPoint - StartPoint) / 2;
+        public Vector3d Direction => (EndPoint - StartPoint).GetNormal();
     }
 
     public class Point3dCollection : List<Point3d>
@@ -256,7 +263,11 @@ namespace Teigha.Geometry
         public Point3dCollection(Point3d[] punkte) : base(punkte) { }
     }
 
-    public class Point2dCollection : List<Point2d> { }
+    public class Point2dCollection : List<Point2d>
+    {
+        public Point2dCollection() { }
+        public Point2dCollection(Point2d[] punkte) : base(punkte) { }
+    }
 
     public class IntegerCollection : List<int>
     {

@@ -19,6 +19,7 @@ namespace Teigha.Runtime
     {
         public void AtPut(string schlüssel, object wert) => this[schlüssel] = wert;
         public bool Contains(string schlüssel) => ContainsKey(schlüssel);
+        public RXObject At(string schlüssel) => TryGetValue(schlüssel, out var wert) ? wert as RXObject : null;
         public void Dispose() { }
     }
 
@@ -42,7 +43,7 @@ namespace Teigha.GraphicsInterface
     public enum RenderType { Main, Sprite, Direct, HighlightedTop, SpriteSelection, DirectTopmost, Count }
 
     [Flags]
-    public enum DrawableAttributes { None = 0, DrawableIsInvisible = 0x200, DrawableRegenDraw = 0x80 }
+    public enum AttributesFlags { None = 0, DrawableNone = 0, kDrawableNone = 0, DrawableIsAnEntity = 1, DrawableRegenDraw = 0x80, DrawableIsInvisible = 0x200, IsInvisible = 0x200, kDrawableIsInvisible = 0x200 }
 
     public class FontDescriptor
     {
@@ -80,12 +81,17 @@ namespace Teigha.GraphicsInterface
         public void SetSelectionMarker(long marker) { }
     }
 
-    public class SubEntityTraits : DrawableTraits { }
+    public class SubEntityTraits : DrawableTraits
+    {
+        public double LineTypeScale { get; set; } = 1;
+        public double Thickness { get; set; }
+    }
 
     public class WorldGeometry
     {
         public bool Polygon(Point3dCollection punkte) => true;
         public bool PolygonEye(Point3dCollection punkte) => true;
+        public bool PolylineEye(Point3dCollection punkte) => true;
         public bool Polyline(Point3dCollection punkte, Vector3d normale, IntPtr marker) => true;
         public bool Circle(Point3d mitte, double radius, Vector3d normale) => true;
         public bool Draw(Drawable d) => true;
@@ -94,8 +100,9 @@ namespace Teigha.GraphicsInterface
         public void PopModelTransform() { }
     }
 
-    public class Viewport
+    public class Viewport : IDisposable
     {
+        public void Dispose() { }
         public Matrix3d WorldToEyeTransform => Matrix3d.Identity;
         public Matrix3d EyeToWorldTransform => Matrix3d.Identity;
         public Point3d CameraLocation => new Point3d(0, 0, 1);
@@ -103,6 +110,9 @@ namespace Teigha.GraphicsInterface
         public Vector3d CameraUpVector => Vector3d.YAxis;
         public bool IsPerspective => false;
         public Point2d GetNumPixelsInUnitSquare(Point3d p) => new Point2d(1, 1);
+        public Vector3d ViewDirection => CameraTarget - CameraLocation;
+        public Matrix3d EyeToModelTransform => EyeToWorldTransform;
+        public Extents2d DeviceContextViewportCorners => new Extents2d(0, 0, 1, 1);
     }
 
     public class WorldDraw : RXObject
@@ -127,6 +137,7 @@ namespace Teigha.GraphicsInterface
         public bool UseGsModel { get; set; }
         public void SetPlotGeneration(bool plot) => IsPlotGeneration = plot;
         public void EnableGsModel(bool an) => UseGsModel = an;
+        public void LoadPlotStyleTable(Runtime.FileStreamBuf datei) { }
     }
 
     public class GraphicsInterfaceContextForDbDatabase : ContextForDbDatabase
@@ -139,7 +150,6 @@ namespace Teigha.GraphicsSystem
 {
     using Teigha.GraphicsInterface;
 
-    public enum RenderMode { None = -1, Optimized2D, Wireframe, HiddenLine, FlatShaded, GouraudShaded, FlatShadedWithWireframe, GouraudShadedWithWireframe, BoundingBox }
 
     public enum Projection { Parallel, Perspective }
 
@@ -191,6 +201,7 @@ namespace Teigha.GraphicsSystem
     {
         public View ActiveView => Ansichten.Count > 0 ? Ansichten[0] : null;
         public Model Model { get; } = new Model();
+        public ObjectId LayoutId { get; set; }
         public Device UnderlyingDevice { get; private set; }
 
         /// <summary>Legt ein Hilfsgerät mit einer Ansicht für das aktive Layout an.</summary>
@@ -223,7 +234,8 @@ namespace Teigha.GraphicsSystem
         public double FrontClip { get; set; }
         public double BackClip { get; set; }
         public bool Visible { get; set; } = true;
-        public AbstractViewportData Viewport => null;
+        public double LineweightToDcScale { get; set; }
+        public Extents2d Viewport { get; set; } = new Extents2d(0, 0, 1, 1);
 
         private Vector3d Rechts => UpVector.CrossProduct(ViewDirection).GetNormal();
 
@@ -274,6 +286,7 @@ namespace Teigha.GraphicsSystem
         }
 
         public void Zoom(double faktor) { FieldWidth /= faktor; FieldHeight /= faktor; }
+        public void Roll(double winkel) => UpVector = UpVector.TransformBy(Matrix3d.Rotation(winkel, ViewDirection, Point3d.Origin));
 
         public Point2d GetNumPixelsInUnitSquare(Point3d p) => new Point2d(ScreenMatrix[0, 0] / (FieldWidth == 0 ? 1 : 1), Math.Abs(ScreenMatrix[1, 1]));
 
@@ -327,5 +340,14 @@ namespace Teigha.GraphicsSystem
         public void SetView(Point3d ziel, Vector3d richtung, Vector3d oben, double breite, double höhe, bool perspektivisch, Vector2d verschiebung) =>
             Ansicht?.SetView(ziel + richtung, ziel, oben, breite, höhe, perspektivisch ? Projection.Perspective : Projection.Parallel);
         public bool ZoomExtents(Extents3d e) => true;
+        public Point3d Target => Ansicht?.Target ?? Point3d.Origin;
+        public Vector3d Direction => Ansicht?.ViewDirection ?? Vector3d.ZAxis;
+        public Vector3d UpVector => Ansicht?.UpVector ?? Vector3d.YAxis;
+        public double FieldWidth => Ansicht?.FieldWidth ?? 1;
+        public double FieldHeight => Ansicht?.FieldHeight ?? 1;
+        public Vector2d ViewOffset => new Vector2d(0, 0);
+        public RenderMode RenderMode { get => Ansicht?.Mode ?? RenderMode.Wireframe; set { if (Ansicht != null) Ansicht.Mode = value; } }
+        /// <summary>Der Stand-in zeichnet nichts und kennt daher keine Ausdehnung der Ansicht.</summary>
+        public bool GetViewExtents(BoundBlock3d box) => false;
     }
 }

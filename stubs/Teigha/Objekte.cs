@@ -178,6 +178,13 @@ namespace Teigha.DatabaseServices
         public bool IsScaledToFit { get; set; }
         public double DashLengthAt(int i) => _striche[i];
         public void SetDashLengthAt(int i, double länge) { _striche[i] = länge; PatternLength = _striche.Sum(Math.Abs); }
+        public void SetShapeStyleAt(int i, ObjectId stil) { }
+        public void SetShapeNumberAt(int i, int nummer) { }
+        public void SetShapeOffsetAt(int i, Geometry.Vector2d versatz) { }
+        public void SetShapeScaleAt(int i, double maßstab) { }
+        public void SetShapeIsUcsOrientedAt(int i, bool ucs) { }
+        public void SetShapeRotationAt(int i, double drehung) { }
+        public void SetTextAt(int i, string text) { }
     }
 
     public class TextStyleTableRecord : SymbolTableRecord
@@ -205,7 +212,12 @@ namespace Teigha.DatabaseServices
         public Geometry.Vector3d ViewDirection { get; set; } = Geometry.Vector3d.ZAxis;
         public Geometry.Point3d Target { get; set; }
         public bool GridEnabled { get; set; }
-        public Geometry.Vector2d GridIncrements { get; set; }
+        public Geometry.Point2d GridIncrements { get; set; }
+        public Geometry.Point2d SnapIncrements { get; set; }
+        public Geometry.Point2d SnapBase { get; set; }
+        public bool SnapEnabled { get; set; }
+        public Geometry.Point2d LowerLeftCorner { get; set; }
+        public Geometry.Point2d UpperRightCorner { get; set; } = new Geometry.Point2d(1, 1);
         public GraphicsSystem.View GsView { get; set; }
     }
 
@@ -216,6 +228,7 @@ namespace Teigha.DatabaseServices
         public DBDictionaryEntry(string key, ObjectId value) { Key = key; Value = value; }
         public string Key { get; }
         public ObjectId Value { get; }
+        public ObjectId m_value => Value;
     }
 
     /// <summary>Ein Wörterbuch: Objekte nach Schlüssel.</summary>
@@ -299,7 +312,22 @@ namespace Teigha.DatabaseServices
         public bool ModelType => LayoutName == "Model";
         public ObjectIdCollection GetViewports() => new ObjectIdCollection();
         public Geometry.Point2d PlotPaperSize { get; set; }
-        public Geometry.Extents2d Extents { get; set; }
+        public Geometry.Extents3d Extents { get; set; }
+        public ObjectId CurrentViewportId { get; set; }
+        public bool PlotPlotStyles { get; set; }
+        public bool ShowPlotStyles { get; set; }
+        public bool PrintLineweights { get; set; }
+        public string CurrentStyleSheet { get; set; } = "";
+        public Geometry.Extents2d PlotPaperMargins { get; set; }
+        public double StdScale { get; set; } = 1;
+        public CustomScale CustomPrintScale { get; set; } = new CustomScale(1, 1);
+    }
+
+    public struct CustomScale
+    {
+        public CustomScale(double zähler, double nenner) { Numerator = zähler; Denominator = nenner; }
+        public double Numerator { get; }
+        public double Denominator { get; }
     }
 
     public enum PlotType { Display, Extents, Limits, View, Window, Layout }
@@ -357,6 +385,7 @@ namespace Teigha.Geometry
     public struct Extents2d
     {
         public Extents2d(Point2d min, Point2d max) { MinPoint = min; MaxPoint = max; }
+        public Extents2d(double minX, double minY, double maxX, double maxY) : this(new Point2d(minX, minY), new Point2d(maxX, maxY)) { }
         public Point2d MinPoint { get; }
         public Point2d MaxPoint { get; }
     }

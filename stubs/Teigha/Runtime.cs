@@ -4,6 +4,23 @@ using System;
 
 namespace Teigha.Runtime
 {
+    public enum FileShareMode { DenyReadWrite, DenyWrite, DenyRead, DenyNo }
+
+    public enum FileCreationDisposition { CreateNew = 1, CreateAlways, OpenExisting, OpenAlways, TruncateExisting }
+
+    /// <summary>Ein Dateistrom der Bibliothek, hier über System.IO.FileStream.</summary>
+    public class FileStreamBuf : IDisposable
+    {
+        public FileStreamBuf(string datei) : this(datei, true, FileShareMode.DenyWrite, FileCreationDisposition.OpenExisting) { }
+        public FileStreamBuf(string datei, bool lesen, FileShareMode teilen, FileCreationDisposition anlegen)
+        {
+            Stream = new System.IO.FileStream(datei, (System.IO.FileMode)anlegen, lesen ? System.IO.FileAccess.Read : System.IO.FileAccess.ReadWrite,
+                teilen == FileShareMode.DenyNo ? System.IO.FileShare.ReadWrite : teilen == FileShareMode.DenyWrite ? System.IO.FileShare.Read : System.IO.FileShare.None);
+        }
+        public System.IO.FileStream Stream { get; }
+        public void Dispose() => Stream.Dispose();
+    }
+
     public enum ErrorStatus
     {
         OK, NotApplicable, InvalidInput, InvalidKey, InvalidOpenState, InvalidResBuf, KeyAlreadyExists, KeyNotFound,
@@ -99,6 +116,7 @@ namespace Teigha.Colors
     public struct EntityColor
     {
         public EntityColor(ColorMethod methode, short index, byte r, byte g, byte b) { ColorMethod = methode; ColorIndex = index; Red = r; Green = g; Blue = b; }
+        public EntityColor(ColorMethod methode, short index) : this(methode, index, 0, 0, 0) { }
         public EntityColor(byte r, byte g, byte b) : this(ColorMethod.ByColor, -1, r, g, b) { }
         public ColorMethod ColorMethod { get; }
         public short ColorIndex { get; }

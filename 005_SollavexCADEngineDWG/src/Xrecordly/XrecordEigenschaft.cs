@@ -1,3 +1,4 @@
+using System;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Teigha.DatabaseServices;
 
@@ -6,17 +7,25 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
     /// <summary>
     /// Xrecords unter einem der festen Schlüssel der Elemente.
     /// </summary>
-    internal class XrecordEigenschaft : XrecordBasis
+    internal class XrecordEigenschaft : XrecordZugriff
     {
+        /// <summary>
+        /// Die Schlüssel; 1 und 2 sind frei, dort liegen die Listen der Zeichnung (XrecordZeichnung.Schluessel).
+        /// </summary>
         public enum Schluessel
         {
-            Eigenschaften,
-            AdressenEltern,
+            Eigenschaften = 0,
+            AdressenEltern = 3,
             AdressenFlaechen,
             AdressenKonstruktionsflaechen,
             AdressenWerte,
             FunktionsNamen
         }
+
+        /// <summary>
+        /// Der Name des Xrecords zum Schlüssel; "" für einen unbekannten Schlüssel.
+        /// </summary>
+        public static string GibSchluessel(Schluessel schluessel) => Enum.IsDefined(typeof(Schluessel), schluessel) ? "SOLLAVEX2_" + schluessel : "";
     }
 
     /// <summary>

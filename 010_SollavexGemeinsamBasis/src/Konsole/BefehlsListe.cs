@@ -75,7 +75,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		{
 			// Assumes a command is active; with BefehlAktiv still null this throws a
 			// NullReferenceException.
-			BefehlAktiv.WriteOutput(SprachResource.Meldung_Grundgeruest_Abgebrochen);
+			BefehlAktiv.GibAus(SprachResource.Meldung_Grundgeruest_Abgebrochen);
 			BefehlAktiv.GibAusBereit();
 			BefehlAktiv.IstWarteAufBefehlseingabe = false;
 		}
@@ -93,7 +93,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 			{
 				Assoziiere(ref befehlAktiv);
 			}
-			befehlAktiv.WriteOutput(zeile);
+			befehlAktiv.GibAus(zeile);
 		}
 
 		/// <summary>
@@ -137,7 +137,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 							{
 								Assoziiere(ref mBefehlAktiv);
 							}
-							if (BefehlAktiv.IsMainCommand)
+							if (BefehlAktiv.IstHauptbefehl)
 							{
 								// Repeating the last command adds no new history entry, so
 								// consecutive duplicates are collapsed.
@@ -146,7 +146,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 									HistorieBefehle.Add(BefehlAktiv.Name);
 								}
 								meldung = "\n" + BefehlAktiv.Name;
-								BefehlAktiv.WriteOutput(meldung);
+								BefehlAktiv.GibAus(meldung);
 							}
 							// A command with subcommands replaces the registered list, so the next
 							// input is resolved against its subcommands until the main list is
@@ -176,7 +176,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 								IstBefehlAktiv = false;
 								meldung = "\n" + befehlsText;
 								Fehler.Info(SprachResource.Meldung_Grundgeruest_BefehlNichtValide + befehlsText);
-								BefehlAktiv.WriteOutput(meldung);
+								BefehlAktiv.GibAus(meldung);
 								BefehlAktiv.FühreAusFertig();
 							}
 						}
@@ -195,7 +195,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 				Fehler.Info(SprachResource.Meldung_Grundgeruest_FehlerAusfuehren, e, true);
 				if (BefehlAktiv != null)
 				{
-					BefehlAktiv.WriteOutput(SprachResource.Meldung_Grundgeruest_FehlerAusfuehren);
+					BefehlAktiv.GibAus(SprachResource.Meldung_Grundgeruest_FehlerAusfuehren);
 					BefehlAktiv.FühreAusFertig();
 				}
 			}

@@ -120,7 +120,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
                 _ausführEnde = value;
             }
         }
-        public bool IsMainCommand
+        public bool IstHauptbefehl
         {
             get
             {
@@ -282,7 +282,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
         public Befehl()
         {
             Name                    = this.GetType().Name;
-            IsMainCommand           = true;
+            IstHauptbefehl           = true;
             IstWarteAufBefehlseingabe = false;
             IstWarteAufWerteingabe  = false;
             UnterBefehle            = new Dictionary<string, Befehl>();
@@ -292,7 +292,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
             Name                    = name;
             Kürzel                  = kürzel;
             Tastenkürzel            = tastenkürzel;
-            IsMainCommand           = true;
+            IstHauptbefehl           = true;
             UnterBefehle            = new Dictionary<string, Befehl>();
         }
         //[Themenübergreifend] Gleichstellungsmethoden
@@ -455,7 +455,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
             return eindeutigerBefehl;
         }
         //[Ausgabe]
-        public void WriteOutput(string zeile)
+        public void GibAus(string zeile)
         {
             if (BefehlsZeileTextbox != null && BefehlsZeileTextbox.IsLoaded &&
                 BefehlsListeTextbox != null && BefehlsListeTextbox.IsLoaded)
@@ -492,7 +492,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
         //[Ausgabe]
         protected void GibAusFehler(string zeile)
         {
-            WriteOutput(zeile);
+            GibAus(zeile);
             FühreAusFertig();
         }
         //[Rückgabe]
@@ -514,7 +514,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
         public virtual void FühreAus()
         {
             AusführStart                    = DateTime.Now;
-            WriteOutput(Meldung);
+            GibAus(Meldung);
             IstWarteAufBefehlseingabe       = true;
             if (_befehlFühreAusEreignis != null)
                 _befehlFühreAusEreignis(false);
@@ -523,7 +523,7 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
         public virtual void FühreAus(string wert)
         {
             AusführStart                    = DateTime.Now;
-            WriteOutput(Meldung);
+            GibAus(Meldung);
             IstWarteAufBefehlseingabe       = true;
             if (_befehlFühreAusEreignis != null)
                 _befehlFühreAusEreignis(false);

@@ -213,7 +213,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
                         {
                             griffeunvollständig = true;
                         }
-                        if (gripData.Status == GripData.DrawType.kDragImageGrip)
+                        if (gripData.Status == Teigha.DatabaseServices.GripData.DrawType.kDragImageGrip)
                             gripPoints.Add(i);
                         i++;
                     }
