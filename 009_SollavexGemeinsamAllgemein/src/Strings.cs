@@ -5,6 +5,8 @@ namespace Sollavex.Gemeinsam.Allgemein
 {
     class Strings
     {
+        public const string unbekannt = "unbekannt";
+
         public static string Ersetze(string wort, string ersetzeListe, char mit)
         {
             // Each character in ersetzeListe is replaced by mit; null wort or ersetzeListe throws,

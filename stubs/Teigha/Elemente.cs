@@ -650,7 +650,15 @@ namespace Teigha.DatabaseServices
         public bool IsDynamicBlock => false;
         public bool HasAttributeDefinitions => this.Any(i => i.Objekt is AttributeDefinition);
         public string PathName { get; set; } = "";
-        public ObjectId DrawOrderTableId => ObjectId.Null;
+        private ObjectId _reihenfolge;
+        public ObjectId DrawOrderTableId
+        {
+            get
+            {
+                if (_reihenfolge.IsNull && Database != null) { var t = new DrawOrderTable { Reihe = _elemente, OwnerId = ObjectId }; Database.Registriere(t); _reihenfolge = t.ObjectId; }
+                return _reihenfolge;
+            }
+        }
         public UnitsValue Units { get; set; }
 
         public ObjectId AppendEntity(Entity e)
@@ -871,6 +879,110 @@ namespace Teigha.DatabaseServices
         public bool On { get; set; } = true;
         public int Number => 1;
     }
+
+    public class DBPoint : Entity
+    {
+        public DBPoint() { }
+        public DBPoint(Point3d position) { Position = position; }
+        public Point3d Position { get; set; }
+        protected internal override IEnumerable<Point3d> Punkte() => new[] { Position };
+        protected override void SetzePunkt(int i, Point3d p) => Position = p;
+    }
+
+    /// <summary>Ein Strahl; für Schnitte reicht er eine Million Einheiten weit.</summary>
+    public class Ray : Curve
+    {
+        public Point3d BasePoint { get; set; }
+        public Vector3d UnitDir { get; set; } = Vector3d.XAxis;
+        protected internal override IEnumerable<Point3d> Punkte() => new[] { BasePoint, BasePoint + UnitDir.GetNormal() * 1e6 };
+    }
+
+    public class Spline : Curve { }
+
+    public enum Poly2dType { SimplePoly, FitCurvePoly, QuadSplinePoly, CubicSplinePoly }
+
+    public class Polyline2d : Curve
+    {
+        public Poly2dType PolyType { get; set; }
+    }
+
+    public class Mline : Entity
+    {
+        private readonly List<Point3d> _scheitel = new List<Point3d>();
+        public ObjectId Style { get; set; }
+        public int NumberOfVertices => _scheitel.Count;
+        public void AppendSegment(Point3d p) => _scheitel.Add(p);
+        protected internal override IEnumerable<Point3d> Punkte() => _scheitel;
+        protected override void SetzePunkt(int i, Point3d p) => _scheitel[i] = p;
+    }
+
+    public class MlineStyleElement
+    {
+        public MlineStyleElement(double versatz, Color farbe, ObjectId linientyp) { Offset = versatz; Color = farbe; LinetypeId = linientyp; }
+        public double Offset { get; }
+        public Color Color { get; }
+        public ObjectId LinetypeId { get; }
+    }
+
+    public class MlineStyleElementCollection : List<MlineStyleElement>
+    {
+        public void Add(MlineStyleElement element, bool offsetsErhalten) => Add(element);
+    }
+
+    public class MlineStyle : DBObject
+    {
+        public string Name { get; set; } = "";
+        public string Description { get; set; } = "";
+        public bool ShowMiters { get; set; }
+        public bool StartSquareCap { get; set; }
+        public bool EndSquareCap { get; set; }
+        public MlineStyleElementCollection Elements { get; } = new MlineStyleElementCollection();
+    }
+
+    public class SubDMesh : Entity
+    {
+        private readonly List<Point3d> _scheitel = new List<Point3d>();
+        public Int32Collection FaceArray { get; private set; } = new Int32Collection();
+        public void SetSubDMesh(Point3dCollection scheitel, Int32Collection flächen, int glättung) { _scheitel.Clear(); _scheitel.AddRange(scheitel); FaceArray = flächen; }
+        protected internal override IEnumerable<Point3d> Punkte() => _scheitel;
+    }
+
+    public class Int32Collection : List<int> { }
+
+    /// <summary>Ein Objekt einer Klasse, die das Programm nicht kennt.</summary>
+    public class ProxyEntity : Entity
+    {
+        public string OriginalClassName { get; set; } = "";
+    }
+
+    public class AuditInfo
+    {
+        public int NumEntities { get; internal set; }
+        public int NumErrors { get; internal set; }
+        public int NumFixes { get; internal set; }
+    }
+
+    /// <summary>Die Zeichenreihenfolge eines Blocks: die Reihenfolge seiner Elemente.</summary>
+    public class DrawOrderTable : DBObject
+    {
+        internal List<ObjectId> Reihe { get; set; } = new List<ObjectId>();
+        private void Setze(ObjectIdCollection ids, int stelle) { Reihe.RemoveAll(ids.Contains); Reihe.InsertRange(Math.Max(0, Math.Min(stelle, Reihe.Count)), ids); }
+        public void MoveToTop(ObjectIdCollection ids) => Setze(ids, int.MaxValue);
+        public void MoveToBottom(ObjectIdCollection ids) => Setze(ids, 0);
+        public void MoveAbove(ObjectIdCollection ids, ObjectId ziel) { Reihe.RemoveAll(ids.Contains); Setze(ids, Reihe.IndexOf(ziel) + 1); }
+        public void MoveBelow(ObjectIdCollection ids, ObjectId ziel) { Reihe.RemoveAll(ids.Contains); Setze(ids, Math.Max(0, Reihe.IndexOf(ziel))); }
+    }
+
+    public abstract class UnderlayDefinition : DBObject
+    {
+        public string SourceFileName { get; set; } = "";
+        public string ActiveFileName => SourceFileName;
+        public bool Loaded => System.IO.File.Exists(SourceFileName);
+        public static string GetDictionaryKey(Type art) => "ACAD_" + art.Name.Replace("Definition", "").ToUpperInvariant() + "DEFINITIONS";
+    }
+
+    public class PdfDefinition : UnderlayDefinition { }
+
 }
 
 namespace Teigha.Geometry

@@ -115,6 +115,17 @@ namespace Teigha.GraphicsInterface
         public Extents2d DeviceContextViewportCorners => new Extents2d(0, 0, 1, 1);
     }
 
+    public class ViewportGeometry : WorldGeometry, IDisposable
+    {
+        public void Dispose() { }
+    }
+
+    /// <summary>Das Bild eines Geräts; der Stand-in rendert nicht und liefert keines.</summary>
+    public abstract class GIRasterImage : RXObject
+    {
+        public abstract byte[] ScanLines();
+    }
+
     public class WorldDraw : RXObject
     {
         public WorldGeometry Geometry { get; } = new WorldGeometry();
@@ -126,6 +137,7 @@ namespace Teigha.GraphicsInterface
     public class ViewportDraw : WorldDraw
     {
         public Viewport Viewport { get; } = new Viewport();
+        public new ViewportGeometry Geometry { get; } = new ViewportGeometry();
     }
 
     public class ContextForDbDatabase : RXObject

@@ -293,8 +293,20 @@ namespace Teigha.DatabaseServices
         public ResultBuffer(params TypedValue[] werte) { _werte.AddRange(werte); }
         public void Add(TypedValue wert) => _werte.Add(wert);
         public TypedValue[] AsArray() => _werte.ToArray();
-        public IEnumerator<TypedValue> GetEnumerator() => _werte.GetEnumerator();
+        public ResultBufferEnumerator GetEnumerator() => new ResultBufferEnumerator(_werte.GetEnumerator());
+        IEnumerator<TypedValue> IEnumerable<TypedValue>.GetEnumerator() => GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        public void Dispose() { }
+    }
+
+    public class ResultBufferEnumerator : IEnumerator<TypedValue>
+    {
+        private List<TypedValue>.Enumerator _e;
+        internal ResultBufferEnumerator(List<TypedValue>.Enumerator e) { _e = e; }
+        public TypedValue Current => _e.Current;
+        object IEnumerator.Current => Current;
+        public bool MoveNext() => _e.MoveNext();
+        public void Reset() { }
         public void Dispose() { }
     }
 

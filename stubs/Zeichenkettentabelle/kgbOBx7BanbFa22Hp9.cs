@@ -17,3 +17,29 @@ namespace cJxwT5Abi5ieaPFhYb
         internal static void ejiCFD7zCCALt() { }
     }
 }
+
+// Stand-ins for the hidden text tables that 005 reads by number (Zeichenketten, GlobaleText,
+// VerschluesselteTexte) and no file holds. Nothing is decoded: each entry is given back as its
+// number; DWK.Init is the table's start call and has nothing to do here.
+namespace Sollavex.CAD.EngineDWG
+{
+    internal static class Zeichenketten
+    {
+        internal static string Gib(int nummer) => nummer.ToString();
+    }
+
+    internal static class GlobaleText
+    {
+        internal static string GibText(int nummer) => nummer.ToString();
+    }
+
+    internal static class VerschluesselteTexte
+    {
+        internal static string Gib(int nummer) => nummer.ToString();
+    }
+
+    internal static class DWK
+    {
+        internal static void Init() { }
+    }
+}

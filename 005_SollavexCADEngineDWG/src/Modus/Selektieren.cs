@@ -187,7 +187,7 @@ namespace Sollavex.CAD.EngineDWG.Modus
         {
             // In passive selection every mouse input is ignored. The same check guards every mouse
             // handler.
-            if (Selektion.Selektionsart == Selektionsart.Passiv) return;
+            if (Selektion.Selektionsart == Selektion.SelektionsArt.Nicht) return;
 
             steuerbareMaPos = new Point(e.X, e.Y);
 
@@ -248,7 +248,7 @@ namespace Sollavex.CAD.EngineDWG.Modus
         /// <param name="e">Die Maus Ereignisdaten.</param>
         public override void OnMouseMove(object sender, MouseEventArgs e)
         {
-            if (Selektion.Selektionsart == Selektionsart.Passiv) return;
+            if (Selektion.Selektionsart == Selektion.SelektionsArt.Nicht) return;
 
             switch (e.Button)
             {
@@ -316,7 +316,7 @@ namespace Sollavex.CAD.EngineDWG.Modus
         /// <param name="e">Die Maus Ereignisdaten.</param>
         public override void OnMouseUp(object sender, MouseEventArgs e)
         {
-            if (Selektion.Selektionsart == Selektionsart.Passiv) return;
+            if (Selektion.Selektionsart == Selektion.SelektionsArt.Nicht) return;
 
             switch (e.Button)
             {
@@ -377,7 +377,7 @@ namespace Sollavex.CAD.EngineDWG.Modus
         /// <param name="e">Die Maus Ereignisdaten.</param>
         public override void OnMouseClick(object sender, MouseEventArgs e)
         {
-            if (Selektion.Selektionsart == Selektionsart.Passiv) return;
+            if (Selektion.Selektionsart == Selektion.SelektionsArt.Nicht) return;
 
             switch (e.Button)
             {

@@ -16,6 +16,9 @@ namespace Sollavex.Einstellung.Programm.GUI
     /// </summary>
     public class EigenschaftenListe : BasisGui
     {
+        /// <summary> Schlüssel des Druckers in EigenschaftenString. </summary>
+        public const string DruckerName = nameof(DruckerName);
+
         SerializableDictionary<string, bool> eigenschaftenBool;
         SerializableDictionary<string, double> eigenschaftenDouble;
         SerializableDictionary<string, int> eigenschaftenInt;
@@ -195,6 +198,9 @@ namespace Sollavex.Einstellung.Programm.GUI
     [XmlRoot("Programm", Namespace = "Sollavex.Programm.Einstellung", IsNullable = false)]
     public class Programm : BasisGui
     {
+        /// <summary> Schlüssel des Rendermodus der Ansicht in EigenschaftenString. </summary>
+        public const string DREICAD_RENDERMODUS = nameof(DREICAD_RENDERMODUS);
+
         /// <summary>
         /// Sichertbarkeit von Befehlen ohne Lizenz.
         /// </summary>

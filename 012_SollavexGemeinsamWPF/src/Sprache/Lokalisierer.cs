@@ -43,5 +43,11 @@ namespace Sollavex.Gemeinsam.WPF.Sprache
             }
             return text;
         }
+
+        /// <summary>
+        /// A text by its number in the hidden text table, which no file holds: the number is the text.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        public string LokalisiereText(int nummer) => LokalisiereText(nummer.ToString());
     }
 }
