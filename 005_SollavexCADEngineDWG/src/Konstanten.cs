@@ -58,6 +58,31 @@ namespace Sollavex.CAD.EngineDWG
         public const string img_DBObjectOrDBObjectInvalid150 = "Das Objekt ist ungültig";
     }
 
+    internal static class CADengineEigenschaftenInt
+    {
+        public const string EigenschaftAuswahlToleranzInPixel = "AuswahlToleranzInPixel";
+    }
+
+    internal static class CC
+    {
+        /// <summary> Ein Text der Meldungen, so wie er geschrieben ist. </summary>
+        public static string S(string text) => text;
+    }
+
+    /// <summary> Die Einstellungen der Zeichnung, die das Raster braucht. </summary>
+    internal class IAdmEigenschaft
+    {
+        public static IAdmEigenschaft Singleton { get; } = new IAdmEigenschaft();
+
+        /// <summary> Der Wertebereich der Zeichnung: 325000 x 325000 um den Ursprung. </summary>
+        public void DefiniereZeichnungswertebereich()
+        {
+            var db = Teigha.DatabaseServices.HostApplicationServices.WorkingDatabase;
+            db.Limmin = new Teigha.Geometry.Point2d(-162500, -162500);
+            db.Limmax = new Teigha.Geometry.Point2d(162500, 162500);
+        }
+    }
+
     internal static class TeilbaumEinzel
     {
         public const string vbLF = "\n";
@@ -86,5 +111,28 @@ namespace Sollavex.CAD.EngineDWG.Metas
         }
 
         public static string LinienTypenString(LinienTypen linienTyp) => linienTyp.ToString();
+    }
+}
+
+namespace Sollavex.CAD.EngineDWG.General
+{
+    internal static class Utils
+    {
+        public static readonly string NewLine = System.Environment.NewLine;
+    }
+}
+
+namespace Sollavex.CAD.EngineDWG.DatenEngine
+{
+    internal static class Konstanten
+    {
+        internal static class Schraffur
+        {
+            internal static class Muster
+            {
+                /// <summary> Die Farbe der Schraffur, die ohne Angabe angelegt wird. </summary>
+                public const string ID = "VonLayer";
+            }
+        }
     }
 }

@@ -15,6 +15,17 @@ namespace Sollavex.Gemeinsam.Logbuch
     /// <summary>
     /// Zusammenfassung für Fehler
     /// </summary>
+    /// <summary>
+    /// Schreibt die Aufrufe in die Ablaufverfolgung.
+    /// </summary>
+    public static class Logbuch
+    {
+        public static void Aufruf([System.Runtime.CompilerServices.CallerMemberName] string methode = "")
+        {
+            System.Diagnostics.Trace.WriteLine("Aufruf: " + methode);
+        }
+    }
+
     public static class Fehler
     {
         private static int aufruflistenTiefe;
@@ -177,6 +188,14 @@ namespace Sollavex.Gemeinsam.Logbuch
         /// <param name="aufruflisteAnzeigen">Fehlerzeilen auf letzter höchster Ebene anzeigen lassen?</param>
         /// <returns>Void</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>
+        /// Meldet eine Ausnahme mit dem Objekt, bei dem sie auftrat.
+        /// </summary>
+        public static void Info(object quelle, Exception ausnahme, bool aufruflisteAnzeigen = true)
+        {
+            Info(quelle?.ToString(), ausnahme, aufruflisteAnzeigen);
+        }
+
         public static void Info(Exception ausnahme, bool aufruflisteAnzeigen = true)
         {
             // With a null exception and aufruflisteAnzeigen false, the line reads only "EXCEPTION

@@ -239,12 +239,14 @@ public enum RenderMode { None = -1, Optimized2D, Wireframe, HiddenLine, FlatShad
         public double Latitude { get; set; }
         public double Longitude { get; set; }
         public double Elevation { get; set; }
-        public Guid FingerprintGuid { get; } = Guid.NewGuid();
+        public string FingerprintGuid { get; } = Guid.NewGuid().ToString("B").ToUpperInvariant();
         public bool LineWeightDisplay { get; set; }
         public double Textsize { get; set; } = 0.2;
         public bool HasUndo => false;
         public bool HasRedo => false;
         public double Ltscale { get; set; } = 1;
+        public Point2d Limmin { get; set; }
+        public Point2d Limmax { get; set; } = new Point2d(12, 9);
         public string Filename { get; private set; } = "";
         public DwgVersion OriginalFileSavedByVersion { get; private set; } = DwgVersion.Current;
         public DwgVersion OriginalFileVersion => OriginalFileSavedByVersion;
@@ -302,6 +304,7 @@ public enum RenderMode { None = -1, Optimized2D, Wireframe, HiddenLine, FlatShad
         public void DxfOut(string datei, int genauigkeit, DwgVersion version) => SaveAs(datei, version);
 
         public void Audit(bool reparieren, bool melden) { }
+        public void Audit(AuditInfo info) => info.NumEntities = Modellbereich().Count();
 
         public void StartUndoRecord() { }
         public void Undo() { }

@@ -39,6 +39,10 @@ namespace Teigha.DatabaseServices
         public ObjectId[] GetObjectIds() => _ids ?? new ObjectId[0];
         public SubentityId SubentId { get; }
         public static FullSubentityPath Null => default;
+        public static bool operator ==(FullSubentityPath a, FullSubentityPath b) => a.SubentId.Type == b.SubentId.Type && a.SubentId.IndexPtr == b.SubentId.IndexPtr && a.GetObjectIds().SequenceEqual(b.GetObjectIds());
+        public static bool operator !=(FullSubentityPath a, FullSubentityPath b) => !(a == b);
+        public override bool Equals(object o) => o is FullSubentityPath p && p == this;
+        public override int GetHashCode() => GetObjectIds().Length;
     }
 
     public class GripData
@@ -46,7 +50,7 @@ namespace Teigha.DatabaseServices
         public enum DrawType { WarmGrip, HoverGrip, HotGrip, DragImageGrip, kDragImageGrip = DragImageGrip }
         public Point3d GripPoint { get; set; }
         public bool DrawAtDragImageGripPoint { get; set; }
-        public object AppData { get; set; }
+        public IntPtr AppData { get; set; }
         public bool GizmosEnabled { get; set; }
         public bool SkipWhenShared { get; set; }
     }
@@ -162,7 +166,7 @@ namespace Teigha.DatabaseServices
 
         public bool GetGripPoints(GripDataCollection griffe, double einheit, int größe, Vector3d richtung, GetGripPointsFlags art)
         {
-            griffe.AddRange(Punkte().Select(p => new GripData { GripPoint = p }));
+            griffe.AddRange(Punkte().Select((p, i) => new GripData { GripPoint = p, AppData = new IntPtr(i) }));
             return false;
         }
 
@@ -187,6 +191,11 @@ namespace Teigha.DatabaseServices
             MoveGripPointsAt(new IntegerCollection(griffe.Select(g => p.IndexOf(g.GripPoint)).Where(i => i >= 0).ToArray()), versatz);
         }
 
+        /// <summary>Die Griffe tragen ihre Nummer als AppData.</summary>
+        public void MoveGripPointsAt(IntPtr[] griffe, Vector3d versatz, MoveGripPointsFlags art) =>
+            MoveGripPointsAt(new IntegerCollection(griffe.Select(g => g.ToInt32()).ToArray()), versatz);
+        public void MoveGripPointsAtSubentityPaths(FullSubentityPath[] pfade, IntPtr[] griffe, Vector3d versatz, MoveGripPointsFlags art) =>
+            MoveGripPointsAt(griffe, versatz, art);
         public void MoveGripPointsAtSubentityPaths(FullSubentityPath[] pfade, GripDataCollection griffe, Vector3d versatz, MoveGripPointsFlags art) =>
             MoveGripPointsAt(griffe, versatz, art);
 

@@ -40,7 +40,6 @@ namespace Teigha.GraphicsInterface
 {
     public enum FillType { FillAlways = 1, FillNever = 2, kFillNever = FillNever }
 
-    public enum RenderType { Main, Sprite, Direct, HighlightedTop, SpriteSelection, DirectTopmost, Count }
 
     [Flags]
     public enum AttributesFlags { None = 0, DrawableNone = 0, kDrawableNone = 0, DrawableIsAnEntity = 1, DrawableRegenDraw = 0x80, DrawableIsInvisible = 0x200, IsInvisible = 0x200, kDrawableIsInvisible = 0x200 }
@@ -95,7 +94,7 @@ namespace Teigha.GraphicsInterface
         public bool Polyline(Point3dCollection punkte, Vector3d normale, IntPtr marker) => true;
         public bool Circle(Point3d mitte, double radius, Vector3d normale) => true;
         public bool Draw(Drawable d) => true;
-        public bool Text(Point3d position, Vector3d normale, Vector3d richtung, double höhe, double breite, double winkel, string text) => true;
+        public bool Text(Point3d position, Vector3d normal, Vector3d direction, double height, double widthFactor, double oblique, string msg) => true;
         public void PushModelTransform(Matrix3d m) { }
         public void PopModelTransform() { }
     }
@@ -162,6 +161,7 @@ namespace Teigha.GraphicsSystem
 {
     using Teigha.GraphicsInterface;
 
+    public enum RenderType { Main, Sprite, Direct, HighlightedTop, SpriteSelection, DirectTopmost, Count }
 
     public enum Projection { Parallel, Perspective }
 
@@ -339,6 +339,11 @@ namespace Teigha.GraphicsSystem
         public View GsView => (Objekt as ViewportTableRecord)?.GsView;
         public void SetView(View v) { if (Objekt is ViewportTableRecord r) r.GsView = v; }
     }
+}
+
+namespace Teigha.DatabaseServices
+{
+    using Teigha.GraphicsSystem;
 
     public class AbstractViewPE : AbstractViewportData
     {

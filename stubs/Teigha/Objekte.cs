@@ -330,7 +330,7 @@ namespace Teigha.DatabaseServices
         public bool ShowPlotStyles { get; set; }
         public bool PrintLineweights { get; set; }
         public string CurrentStyleSheet { get; set; } = "";
-        public Geometry.Extents2d PlotPaperMargins { get; set; }
+        public Extents2d PlotPaperMargins { get; set; }
         public double StdScale { get; set; } = 1;
         public CustomScale CustomPrintScale { get; set; } = new CustomScale(1, 1);
     }
@@ -392,8 +392,10 @@ namespace Teigha.DatabaseServices
     }
 }
 
-namespace Teigha.Geometry
+namespace Teigha.DatabaseServices
 {
+    using Teigha.Geometry;
+
     public struct Extents2d
     {
         public Extents2d(Point2d min, Point2d max) { MinPoint = min; MaxPoint = max; }

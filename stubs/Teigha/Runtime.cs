@@ -48,10 +48,14 @@ namespace Teigha.Runtime
         public static object LoadApp(string name, bool silent, bool permanent) => null;
     }
 
-    public abstract class RXObject : IDisposable
+    public abstract class DisposableWrapper : IDisposable
     {
         public bool IsDisposed { get; private set; }
         public virtual void Dispose() { IsDisposed = true; }
+    }
+
+    public abstract class RXObject : DisposableWrapper
+    {
         public static RXClass GetClass(Type type) => new RXClass(type);
     }
 
@@ -64,7 +68,6 @@ namespace Teigha.Runtime
         public bool IsDerivedFrom(RXClass other) => other.Type.IsAssignableFrom(Type);
     }
 
-    public abstract class DisposableWrapper : RXObject { }
 }
 
 namespace Teigha.Colors

@@ -20,7 +20,7 @@ namespace cJxwT5Abi5ieaPFhYb
 
 // Stand-ins for the hidden text tables that 005 reads by number (Zeichenketten, GlobaleText,
 // VerschluesselteTexte) and no file holds. Nothing is decoded: each entry is given back as its
-// number; DWK.Init is the table's start call and has nothing to do here.
+// number. DWK.Init is a start call that no file holds; it has nothing to do here.
 namespace Sollavex.CAD.EngineDWG
 {
     internal static class Zeichenketten
@@ -41,5 +41,28 @@ namespace Sollavex.CAD.EngineDWG
     internal static class DWK
     {
         internal static void Init() { }
+    }
+}
+
+// Stand-ins for the hidden key table (Schluessel.G) and the numbered language texts (Sprache)
+// that 005 reads and no file holds: each entry is its own name; nothing is decoded.
+namespace Sollavex.CAD.EngineDWG
+{
+    internal static class Schluessel
+    {
+        internal static class G
+        {
+            internal const string a688b = nameof(a688b);
+            internal const string b000C = nameof(b000C);
+            internal const string c1f8d = nameof(c1f8d);
+            internal const string dc873 = nameof(dc873);
+            internal const string df6c3 = nameof(df6c3);
+            internal const string e7C70 = nameof(e7C70);
+        }
+    }
+
+    internal static class Sprache
+    {
+        internal const string S7809 = nameof(S7809);
     }
 }

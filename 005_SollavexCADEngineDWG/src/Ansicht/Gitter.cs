@@ -8,6 +8,7 @@ using Teigha.Colors;
 using Teigha.DatabaseServices;
 using Teigha.GraphicsSystem;
 using Point = System.Drawing.Point;
+using str = btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9;
 
 namespace Sollavex.CAD.EngineDWG.Ansicht
 {

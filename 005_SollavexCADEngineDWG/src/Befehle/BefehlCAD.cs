@@ -94,7 +94,7 @@ namespace Sollavex.CAD.EngineDWG.Befehle
                 // The flag is read here, so subclasses must set it before calling this method.
                 if (!IstSelektionBehalten)
                 {
-                    Dummy.Konsole.FühreAus("Befehl.KeineSelektion");
+                    Gemeinsam.Allgemein.Dummy.Konsole.FühreAus("Befehl.KeineSelektion");
                 }
 
                 // Registers before the undo mark. The end call or Escape must unregister it, or

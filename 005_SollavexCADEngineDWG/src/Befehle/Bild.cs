@@ -24,6 +24,8 @@ namespace Sollavex.CAD.EngineDWG.Befehle {
    /// - WMF: Metadatei
    /// </summary>
    internal class Bild : Sollavex.CAD.EngineDWG.Befehle.BefehlCAD {
+      private const string BildAltDatentypenFilter = "Bilder (*.png;*.jpg;*.jpeg;*.bmp;*.tif)|*.png;*.jpg;*.jpeg;*.bmp;*.tif|Alle Dateien (*.*)|*.*";
+
 
       /// <summary>
       /// Führt Befehl aus.

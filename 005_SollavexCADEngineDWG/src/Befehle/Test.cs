@@ -68,9 +68,9 @@ namespace Sollavex.CAD.EngineDWG.Befehle
         public static void FügeWblockEin()
         {
             ObjektID objektLayerId = Layer.GibOderErzeuge("1_Schweisswerkzeug");
-            Punkt punkt = new Punkt(1660, 330, 0);
-            Punkt skalierung = new Punkt(1, 1, 1);
-            Block.FügeEin("Wblock", punkt, skalierung, "1_Schweisswerkzeug", objektLayerId,
+            Elemente.Punkt punkt = new Elemente.Punkt(1660, 330, 0);
+            Elemente.Punkt skalierung = new Elemente.Punkt(1, 1, 1);
+            Elemente.Block.FügeEin("Wblock", punkt, skalierung, "1_Schweisswerkzeug", objektLayerId,
                 new Farbe(Farbe.Farbtyp.VonLayer));
             // Refreshes the drawing so the inserted block becomes visible.
             Zeichnung.Aktualisiere(true);
@@ -93,10 +93,10 @@ namespace Sollavex.CAD.EngineDWG.Befehle
         /// </summary>
         public static void SprengeBlock()
         {
-            List<ObjektID> liste = Block.GibAlleBlockReferenzenIDs("Wblock");
+            List<ObjektID> liste = Elemente.Block.GibAlleBlockReferenzenIDs("Wblock");
             if (liste != null && liste.Count > 0)
             {
-                Block.Sprenge(liste[0]);
+                Elemente.Block.Sprenge(liste[0]);
             }
             Zeichnung.Aktualisiere(true);
         }
@@ -109,7 +109,7 @@ namespace Sollavex.CAD.EngineDWG.Befehle
         {
             ObjektID objektLayerId = Layer.GibOderErzeuge("Wblock");
             List<ObjektID> liste = CADengineService.GibSingleton().Selektion.GibAlle();
-            Block.ErzeugeBlockEintrag_Wblock("Wblock", "Wblock.dwg", liste, objektLayerId);
+            Elemente.Block.ErzeugeBlockEintrag_Wblock("Wblock", "Wblock.dwg", liste, objektLayerId);
         }
         
         /// <summary>
@@ -119,14 +119,14 @@ namespace Sollavex.CAD.EngineDWG.Befehle
         {
             ObjektID objektLayerId = Layer.GibOderErzeuge("Wblock");
             List<ObjektID> liste = CADengineService.GibSingleton().Selektion.GibAlle();
-            Block.ErzeugeBlockEintrag("Wblock", liste, objektLayerId);
+            Elemente.Block.ErzeugeBlockEintrag("Wblock", liste, objektLayerId);
         }
 
 
         static void Zeichne()
         {
             // The image path is relative, so it resolves against the process working directory.
-            CADeditorForm.BearbeitungsModus.AktiviereModus(new Bild("..\\Bilder\\Objekt_Bild.png"));
+            CADeditorForm.BearbeitungsModus.AktiviereModus(new Modus.Zeichnen.Bild("..\\Bilder\\Objekt_Bild.png"));
         }
 
         static void Zeichne1()
@@ -183,9 +183,9 @@ namespace Sollavex.CAD.EngineDWG.Befehle
 
         void Erstelle_Polylinie3d()
         {
-            List<Punkt> liste = new List<Punkt>();
-            liste.Add(new Punkt(0, 25, 0));
-            liste.Add(new Punkt(100, 25, 0));
+            List<Elemente.Punkt> liste = new List<Elemente.Punkt>();
+            liste.Add(new Elemente.Punkt(0, 25, 0));
+            liste.Add(new Elemente.Punkt(100, 25, 0));
             Farbe farbe = new Farbe(220);
             ObjektID id = Polylinie3d.FügeEin(liste, Layer.GibAktuellen(), farbe);
 
@@ -203,8 +203,8 @@ namespace Sollavex.CAD.EngineDWG.Befehle
 
         void EinheitenFestlegen()
         {
-            String s = Zeichnung.Einheit;
-            UnitTyp t = Zeichnung.Einheitstyp;
+            var s = Zeichnung.Einheit;
+            var t = Zeichnung.Einheitstyp;
             // Switching to English units also sets INSUNITS to inches so block insertion scaling
             // matches.
             Zeichnung.Einheit = Zeichnung.EinheitsWerte.Englisch;

@@ -36,11 +36,11 @@ namespace Sollavex.CAD.EngineDWG.Befehle {
             var dateiPfadname = wert;
             // The block name is the file name without its folder and extension, e.g. a path ending
             // in "Schrank.dwg" gives "Schrank".
-            var dateiname = Datei.GibDateiname( dateiPfadname );
-            dateiname = Datei.GibDateinameOhneTyp( dateiname );
+            var dateiname = Gemeinsam.Allgemein.Datei.GibDateiname( dateiPfadname );
+            dateiname = Gemeinsam.Allgemein.Datei.GibDateinameOhneTyp( dateiname );
 
             // A path that does not exist only prints a message; no mode is activated.
-            if ( Datei.IstDateiVorhanden( dateiPfadname ) ) {
+            if ( Gemeinsam.Allgemein.Datei.IstDateiVorhanden( dateiPfadname ) ) {
                Block block = new Block();
                block.Name = dateiname;
                block.DateiPfadUndName = dateiPfadname;

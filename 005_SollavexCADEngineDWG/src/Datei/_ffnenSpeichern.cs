@@ -77,7 +77,7 @@ namespace Sollavex.CAD.EngineDWG.Datei {
 						// dwgVersion.
 						database.DxfOut(dateiName, 16, DwgVersion.AC1027);
 					} else {
-						CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.WeitereProbleme);
+						CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.Unbekannt);
 						Fehler.Info("Badasus");
 					} // if
 
@@ -98,20 +98,20 @@ namespace Sollavex.CAD.EngineDWG.Datei {
 						if (Sollavex.Gemeinsam.Allgemein.Datei.IstSchreibgeschuetzt(dateiName)) {
 							CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.Schreibgeschützt);
 						} else {
-							CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.RechteKeine);
+							CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.KeinZugriff);
 						} // if
 						break;
 
 					case ErrorStatus.FileSharingViolation: // static const ErrorStatus eFileSharingViolation = 53;
-						CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.Verwendet);
+						CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.AndereAnwendungSchreibt);
 						break;
 
 					case ErrorStatus.KeyAlreadyExists: // static const ErrorStatus eKeyAlreadyExists = 54;
-						CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.VorhandenSchon);
+						CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.BereitsVorhanden);
 						break;
 
 					default:
-						CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.WeitereProbleme);
+						CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.Unbekannt);
 						break;
 				} // switch
 
@@ -123,7 +123,7 @@ namespace Sollavex.CAD.EngineDWG.Datei {
 
 			} catch (System.Exception ex) {
 				// Any non-engine failure is reported as a general file problem.
-				CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.WeitereProbleme);
+				CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.Unbekannt);
 				CADeditorForm.BearbeitungsModus.ZeichnungGeändert();
 				Fehler.Info(ex, true);
 				throw;

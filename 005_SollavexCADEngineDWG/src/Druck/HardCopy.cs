@@ -1,4 +1,5 @@
 using System;
+using Teigha.Export_Import;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;

@@ -317,7 +317,7 @@ namespace Sollavex.CAD.EngineDWG.Druck
         /// printer, which is read from a fresh PrintDocument.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Print(Database db, View pView, bool bPreview)
+        public void Print(Database db, View pView, bool bPreview = false)
         {
             _database = db;
             _view = pView;
@@ -420,7 +420,7 @@ namespace Sollavex.CAD.EngineDWG.Druck
         /// The paper dimensions still come from the layout.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void PrintNeu(Database db, View pView, bool bPreview)
+        public void PrintNeu(Database db, View pView, bool bPreview = false)
         {
             _database = db;
             _view = pView;

@@ -21,6 +21,11 @@ public class Objekt
 public ObjektID ObjektID { get; set; }
 
 /// <summary>
+/// Layer der roten Linien (Modus RoteLinie, Befehl RoteLinienLöschen).
+/// </summary>
+internal const string geometrieRot = "geometrieRot";
+
+/// <summary>
 /// Prüft, ob das Klassenobjekt zwar Eigenschaften, aber keinen gültigen Id hat.
 /// </summary>
 public bool IstGelöscht
@@ -543,7 +548,7 @@ internal static void GibTyp(ObjektID objektId, out Gemeinsam.Basis.Einstellung.B
     {
       if (element is Teigha.DatabaseServices.Arc)
       {
-        elementtyp = Gemeinsam.Basis.Einstellung.Befehl.Elementtyp.Kreisbogen;
+        elementtyp = Gemeinsam.Basis.Einstellung.Befehl.Elementtyp.Bogen;
         return;
       }
       if (element is AttributeReference)
@@ -578,7 +583,7 @@ internal static void GibTyp(ObjektID objektId, out Gemeinsam.Basis.Einstellung.B
       }
       if (element is Teigha.DatabaseServices.Dimension)
       {
-        elementtyp = Gemeinsam.Basis.Einstellung.Befehl.Elementtyp.Bemassung;
+        elementtyp = Gemeinsam.Basis.Einstellung.Befehl.Elementtyp.Bemaßung;
         return;
       }
       if (element is Hatch)

@@ -161,6 +161,11 @@ namespace Sollavex.CAD.EngineDWG.Elemente
             return par_ObjektID.GibAdresse();
         }
 
+        public static explicit operator ObjektID(Teigha.DatabaseServices.ObjectId par_oID)
+        {
+            return Gib(par_oID);
+        }
+
         public static implicit operator ulong(ObjektID par_ObjektID)
         {
             return par_ObjektID.GibAdresseLong();

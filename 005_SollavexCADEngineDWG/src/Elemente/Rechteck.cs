@@ -104,15 +104,15 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                 try
                 {
                     // A missing file only logs a message and returns null without committing.
-                    if (Datei.IstDateiVorhanden(dateiPfadUndName))
+                    if (Gemeinsam.Allgemein.Datei.IstDateiVorhanden(dateiPfadUndName))
                     {
                         using (DBDictionary rasterDictionary = rasterDictionaryId.GetObject(OpenMode.ForWrite) as DBDictionary)
                         {
                             if ((rasterDictionary != null) && rasterDictionary.IsWriteEnabled)
                             {
                                 int zaehler = 0;
-                                string nameMitTyp = Datei.GibDateinameNurAusString(dateiPfadUndName, "\\");
-                                string name = Datei.GibDateinameOhneTyp(nameMitTyp);
+                                string nameMitTyp = Gemeinsam.Allgemein.Datei.GibDateinameNurAusString(dateiPfadUndName, "\\");
+                                string name = Gemeinsam.Allgemein.Datei.GibDateinameOhneTyp(nameMitTyp);
                                 string namePlusZaehler = name;
                                 // Finds a free dictionary key: for plan.png it tries plan, then
                                 // plan_0, plan_1 and so on.

@@ -100,6 +100,38 @@ namespace Sollavex.CAD.EngineDWG.Elemente
       }
     }
 
+    /// <summary>
+    /// Liest einen Wert des Texts aus der Zeichnung; ohne Text bleibt der zuletzt gelesene.
+    /// </summary>
+    private T Lies<T>( Func<DBText, T> wert, T zuletzt )
+    {
+      using ( Transaction myT = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction() )
+      {
+        if ( myT.GetObject( ObjektID.GibObjectID(), OpenMode.ForRead ) is DBText text )
+          zuletzt = wert( text );
+        myT.Commit();
+      }
+      return zuletzt;
+    }
+
+    private void Schreibe( Action<DBText> setze )
+    {
+      using ( Transaction myT = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction() )
+      {
+        if ( myT.GetObject( ObjektID.GibObjectID(), OpenMode.ForWrite ) is DBText text )
+          setze( text );
+        myT.Commit();
+      }
+    }
+
+    private double GibRotation() => rotation = Lies( t => t.Rotation, rotation );
+
+    private void SetzeRotation( double wert ) => Schreibe( t => t.Rotation = rotation = wert );
+
+    public double Größe { get => höhe = Lies( t => t.Height, höhe ); set => Schreibe( t => t.Height = höhe = value ); }
+
+    public string Inhalt { get => textText = Lies( t => t.TextString, textText ); set => Schreibe( t => t.TextString = textText = value ); }
+
     public bool Ist
     {
       [System.Runtime.CompilerServices.MethodImpl( System.Runtime.CompilerServices.MethodImplOptions.NoInlining )]

@@ -1205,7 +1205,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
     }
 
     [MethodImplAttribute(MethodImplOptions.NoInlining)]
-    public static void Aktualisiere(bool alle)
+    public static void Aktualisiere(bool alle = true)
     {
       try
       {

@@ -296,7 +296,7 @@ namespace Sollavex.CAD.EngineDWG.Layerly
 
             switch (mengenTyp)
             {
-                case Elemente.Menge.Typ.Blöcke:
+                case Elemente.Menge.Typ.BLOCK:
                 {
                     // The lists are filled lazily, once per Layer instance, and the parameter
                     // layerName is used only on the first fill. Later calls with a different name

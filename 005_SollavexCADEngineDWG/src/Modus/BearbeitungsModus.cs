@@ -428,7 +428,7 @@ namespace Sollavex.CAD.EngineDWG.Modus
             }
             // Pixel coordinates are converted to world coordinates. Narrowing them to float can
             // lose precision for large drawing coordinates.
-            var punkt = Punkt.GibWCS(x, y);
+            var punkt = Elemente.Punkt.GibWCS(x, y);
 
             return new PointF((float)punkt.X, (float)punkt.Y);
         }

@@ -72,6 +72,30 @@ namespace Sollavex.CAD.EngineDWG.Modus
         }
 
         /// <summary>
+        /// Zoomt die Ansicht auf die Ausdehnung der Elemente des aktuellen Bereichs.
+        /// </summary>
+        private static void ZoomExtents(Teigha.GraphicsSystem.View ansicht, DBObject ansichtsfenster)
+        {
+            Extents3d? ausdehnung = null;
+            var db = CADengineService.GibSingleton().DataBase;
+            using (var tr = db.TransactionManager.StartTransaction())
+            {
+                foreach (ObjectId id in (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForRead))
+                {
+                    if (tr.GetObject(id, OpenMode.ForRead) is Entity element && element.Bounds is Extents3d grenzen)
+                    {
+                        var gesamt = ausdehnung ?? grenzen;
+                        gesamt.AddExtents(grenzen);
+                        ausdehnung = gesamt;
+                    }
+                }
+                tr.Commit();
+            }
+            if (ausdehnung is Extents3d e)
+                _zoomen(e.MinPoint, e.MaxPoint);
+        }
+
+        /// <summary>
         /// Zeigt alle Zeichnungsobjekte an
         /// </summary>
         public static void Alles()

@@ -217,6 +217,8 @@ namespace Sollavex.CAD.EngineDWG.Properties
             }
         }
 
+        internal static string AC_CreateAndMoveGrips_Ohnegrip1 => ResourceManager.GetString(nameof(AC_CreateAndMoveGrips_Ohnegrip1), Culture);
+
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         public static CultureInfo Culture
         {

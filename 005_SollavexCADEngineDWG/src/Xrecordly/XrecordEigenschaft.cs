@@ -25,6 +25,8 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
         /// <summary>
         /// Der Name des Xrecords zum Schlüssel; "" für einen unbekannten Schlüssel.
         /// </summary>
+        public void SetzeSchluessel(Schluessel schluessel) => SetzeSchluessel(GibSchluessel(schluessel));
+
         public static string GibSchluessel(Schluessel schluessel) => Enum.IsDefined(typeof(Schluessel), schluessel) ? "SOLLAVEX2_" + schluessel : "";
     }
 
@@ -46,5 +48,7 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
         public virtual void SetzeExportiert(ObjektID objektId, byte exportiert) => SetzeEintrag(objektId, GibSchluessel(Schluessel.Eigenschaften), DxfCode.Int8, 0, exportiert);
 
         public virtual void SetzeExportAktuell(ObjektID objektId, byte exportAktuell) => SetzeEintrag(objektId, GibSchluessel(Schluessel.Eigenschaften), DxfCode.Int8, 1, exportAktuell);
+
+        public void SetzeExportAktuell(ObjektID objektId, bool exportAktuell) => SetzeExportAktuell(objektId, exportAktuell ? (byte)1 : (byte)0);
     }
 }

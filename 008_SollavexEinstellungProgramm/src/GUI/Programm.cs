@@ -199,7 +199,8 @@ namespace Sollavex.Einstellung.Programm.GUI
     public class Programm : BasisGui
     {
         /// <summary> Schlüssel des Rendermodus der Ansicht in EigenschaftenString. </summary>
-        public const string DREICAD_RENDERMODUS = nameof(DREICAD_RENDERMODUS);
+        [XmlIgnore]
+        public string DREICAD_RENDERMODUS => nameof(DREICAD_RENDERMODUS);
 
         /// <summary>
         /// Sichertbarkeit von Befehlen ohne Lizenz.

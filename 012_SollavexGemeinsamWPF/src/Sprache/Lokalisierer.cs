@@ -49,5 +49,10 @@ namespace Sollavex.Gemeinsam.WPF.Sprache
         /// </summary>
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public string LokalisiereText(int nummer) => LokalisiereText(nummer.ToString());
+
+        /// <summary>
+        /// A value by its number in the same table: the number is the value.
+        /// </summary>
+        public static string Wert(int nummer) => nummer.ToString();
     }
 }

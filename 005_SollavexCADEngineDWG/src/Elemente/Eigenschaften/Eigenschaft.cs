@@ -1057,7 +1057,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
                         {
                             // Objects on locked layers are skipped, so the first selected object
                             // on an unlocked layer is shown.
-                            if (!Tools.Objekt.IstAufGesperrtemLayer(objektId))
+                            if (!Objekt.IstAufGesperrtemLayer(objektId))
                             {
                                 // Opened without an explicit transaction. The cast throws for
                                 // non-entities, and that error is logged before the loop moves on
@@ -1165,7 +1165,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
         public void ZeigeInDebugFensterAn()
         {
             // Throws if ObjektId was never set, as with the parameterless constructor.
-            System.Diagnostics.Debug.WriteLine("AOID: " + ObjektId.GibLongWert());
+            System.Diagnostics.Debug.WriteLine("AOID: " + ObjektId.GibAdresseLong());
             System.Diagnostics.Debug.WriteLine("E-Name: " + GibName());
             System.Diagnostics.Debug.WriteLine("E-Typ: " + GibTyp());
             System.Diagnostics.Debug.WriteLine("E-Wert: " + GibInhalt());

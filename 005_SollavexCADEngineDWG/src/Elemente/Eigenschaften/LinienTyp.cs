@@ -469,14 +469,14 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
                         }
                         else
                         {
-                            LinientypMuster = Strings.unbekannt;
+                            LinientypMuster = Gemeinsam.Allgemein.Strings.unbekannt;
                             gefunden = true;
                         }
                     }
                 } while (!gefunden);
 
             }
-            else { LinientypMuster = Strings.unbekannt; }
+            else { LinientypMuster = Gemeinsam.Allgemein.Strings.unbekannt; }
         }
     }
     #endregion

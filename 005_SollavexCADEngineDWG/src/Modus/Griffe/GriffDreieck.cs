@@ -48,7 +48,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
             Point3d xWorldDragPoint = new Point3d();
             ComputeDragPoint(ref xWorldDragPoint);
 
-            using (Viewport pView = vd.Viewport)
+            using (Teigha.GraphicsInterface.Viewport pView = vd.Viewport)
             {
                 // Scale for constant display size on 3D view
                 double dScale;

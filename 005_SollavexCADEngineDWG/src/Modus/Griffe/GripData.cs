@@ -173,7 +173,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
 			// The return value is ignored: the point is always filled, with the drag offset or
 			// without it.
 			this.ComputeDragPoint(ref point3d);
-			using (Viewport viewport = vd.Viewport)
+			using (Teigha.GraphicsInterface.Viewport viewport = vd.Viewport)
 			{
 				GripData.ScreenPointHolder screenPoint;
 				// Without a model, or for render types below 2, the point is moved along the view

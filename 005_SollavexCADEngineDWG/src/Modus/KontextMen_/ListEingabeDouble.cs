@@ -14,6 +14,8 @@ namespace Sollavex.CAD.EngineDWG.Modus.KontextMenü
         public readonly List<TextBox> wertTextboxen = new List<TextBox>();
         private readonly int _genauigkeit;
 
+        public void Schliesse() => Close();
+
         public ListEingabeDouble(int anzahl, int genauigkeit, List<string> namen)
         {
             _genauigkeit = genauigkeit;

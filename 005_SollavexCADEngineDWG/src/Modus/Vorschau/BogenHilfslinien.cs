@@ -54,12 +54,12 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                     // point 1 at (5,0), the mirrored point is (10,0), so the guide line runs
                     // through the centre across the whole circle.
                     punktZwei = punkte[1].GibVector3d() + punkt1ZuPunkt0T;
-                    ObjektID linie1 = Linie.FügeEin(punkte[0], Punkt.GibPunkt(punktZwei), layerId, Farbe, Linienstärke, LinientypId);
+                    ObjektID linie1 = Elemente.Linie.FügeEin(punkte[0], Elemente.Punkt.GibPunkt(punktZwei), layerId, Farbe, Linienstärke, LinientypId);
 
                     // This label is twice the distance from point 1 to point 0, which is the
                     // diameter of the helper circle. A distance of 5 gives the label 10.
                     var winkelLinie1 = Math.Round(punkt1ZuPunkt0T.Length * 2, 2);
-                    ObjektID winkelLinie1Text = Text.FügeEin(winkelLinie1.ToString(), punkte[1], punkte[1], textGroeße, layerId, Farbe);
+                    ObjektID winkelLinie1Text = Elemente.Text.FügeEin(winkelLinie1.ToString(), punkte[1], punkte[1], textGroeße, layerId, Farbe);
 
                     ObjektID bogenHilfskreis = Elemente.Kreis.FügeEin(punkte[1], punkt1ZuPunkt0T.Length, layerId, Farbe, Linienstärke, LinientypId);
 
@@ -70,7 +70,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                         punktZwei = punkte[1].GibVector3d() + punktZweiT / punktZweiT.Length * punkt1ZuPunkt0T.Length;
                     }
 
-                    ObjektID linie2 = Linie.FügeEin(punkte[1], Punkt.GibPunkt(punktZwei), layerId, Farbe, Linienstärke, LinientypId);
+                    ObjektID linie2 = Elemente.Linie.FügeEin(punkte[1], Elemente.Punkt.GibPunkt(punktZwei), layerId, Farbe, Linienstärke, LinientypId);
 
                     double winkelBogen0 = 0.0d;
                     double winkelBogen1 = 0.0d;
@@ -118,7 +118,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                         punktZwei = punkte[1].GibVector3d() + punkt0Zu1T / punkt0Zu1T.Length * punkt1ZuPunkt0T.Length * 0.6;
                     }
                     
-                    ObjektID winkelBogenText = Text.FügeEin(winkel.ToString() + "°", Punkt.GibPunkt(punktZwei), Punkt.GibPunkt(punktZwei), textGroeße, layerId, Farbe);
+                    ObjektID winkelBogenText = Elemente.Text.FügeEin(winkel.ToString() + "°", Elemente.Punkt.GibPunkt(punktZwei), Elemente.Punkt.GibPunkt(punktZwei), textGroeße, layerId, Farbe);
 
                     ElementeId.Add(linie1);
 

@@ -67,7 +67,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                     rechtsMitte = new Elemente.Punkt(punkt0Weltkoordinaten.X + statDurchmesser,
                         punkt0Weltkoordinaten.Y, punkt0Weltkoordinaten.Z);
 
-                    ObjektID hilfslinieId = Linie.FügeEin(linksMitte, rechtsMitte, layerId, Farbe, Linienstärke,
+                    ObjektID hilfslinieId = Elemente.Linie.FügeEin(linksMitte, rechtsMitte, layerId, Farbe, Linienstärke,
                         LinientypId);
 
                     // The label shows twice the cursor distance, rounded to 2 decimals. A distance
@@ -87,7 +87,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                     // InvariantCulture is used so the label does not depend on the locale.
                     String durchmesserText = durchmesser.ToString(CultureInfo.InvariantCulture);
 
-                    ObjektID durchmesserTextId = Text.FügeEin(durchmesserText, einfZeichnPunkt, rechtsMitte,
+                    ObjektID durchmesserTextId = Elemente.Text.FügeEin(durchmesserText, einfZeichnPunkt, rechtsMitte,
                         textGroeße, layerId, Farbe);
 
                     ElementeId.Add(hilfslinieId);

@@ -70,7 +70,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                     rechtsMitte = new Elemente.Punkt(punkt0Weltkoordinaten.X + statDurchmesser,
                         punkt0Weltkoordinaten.Y, punkt0Weltkoordinaten.Z);
 
-                    ObjektID hilfslinieId = Linie.FügeEin(linksMitte, rechtsMitte, layerId, Farbe, Linienstärke,
+                    ObjektID hilfslinieId = Elemente.Linie.FügeEin(linksMitte, rechtsMitte, layerId, Farbe, Linienstärke,
                         LinientypId);
 
                     durchmesser = Math.Round(2 * statDurchmesser, 2);
@@ -91,7 +91,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                     // is.
                     String durchmesserText = durchmesser.ToString(CultureInfo.InvariantCulture);
 
-                    ObjektID durchmesserTextId = Text.FügeEin(durchmesserText, einfZeichnPunkt, rechtsMitte, textGroeße, layerId, Farbe);
+                    ObjektID durchmesserTextId = Elemente.Text.FügeEin(durchmesserText, einfZeichnPunkt, rechtsMitte, textGroeße, layerId, Farbe);
                     
                     ElementeId.Add(hilfslinieId);
                     ElementeId.Add(durchmesserTextId);

@@ -61,7 +61,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                     länge = Math.Round(Math.Abs(punkt2.X - punkt1.X), 2);
                     // Formatted with the current culture, unlike the height label, so the decimal
                     // separator can differ between the two.
-                    ObjektID id1 = Text.FügeEin(länge.ToString(), textPosition, punkt2, textHöhe, layerId, Farbe);
+                    ObjektID id1 = Elemente.Text.FügeEin(länge.ToString(), textPosition, punkt2, textHöhe, layerId, Farbe);
 
                     // Y-Linie
                     y = punkt1.Y + (punkt3.Y - punkt1.Y) / 2;
@@ -77,7 +77,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                         x = punkt1.X + textHöhe;
                     }
                     textPosition = new Punkt(x, y, punkt1.Z);
-                    ObjektID id2 = Text.FügeEin(länge.ToString(CultureInfo.InvariantCulture), textPosition, punkt3, textHöhe, layerId, Farbe);
+                    ObjektID id2 = Elemente.Text.FügeEin(länge.ToString(CultureInfo.InvariantCulture), textPosition, punkt3, textHöhe, layerId, Farbe);
 
                     // Hinzufügen 
                     ElementeId.Add(id1);

@@ -138,8 +138,8 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
             ObjektID linientypId = Elemente.Eigenschaften.LinienTyp.GibID(Linientyp);
             if (linientypId.IstNull)
             {
-                linientypId = Elemente.Eigenschaften.LinienTyp.Erzeuge(Linientyp, "", tonLänge:
-                    0.5, schritteMitStrich: 3);
+                linientypId = Elemente.Eigenschaften.LinienTyp.Erzeuge(Linientyp, "", musterLänge:
+                    0.5, strichAnzahl: 3);
             }
 
             return linientypId;

@@ -42,10 +42,10 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                 // Corner point level with the second-to-last point and under or over the last one,
                 // so the two helper lines form a right angle.
                 Punkt zusätzlicherPunkt = new Punkt(letzterPunkt.X, vorletzterPunkt.Y, vorletzterPunkt.Z);
-                ObjektID id1 = Elemente.Linie.FügeEin(vorletzterPunkt, zusätzlicherPunkt, layoutId: layerId, 
-                    farbe: Farbe, stärke: Linienstärke, linientypId: LinientypId);
-                ObjektID id2 = Elemente.Linie.FügeEin(zusätzlicherPunkt, letzterPunkt, layoutId: layerId, farbe: Farbe,
-                    stärke: Linienstärke, linientypId: LinientypId);
+                ObjektID id1 = Elemente.Linie.FügeEin(vorletzterPunkt, zusätzlicherPunkt, layerId: layerId, 
+                    farbe: Farbe, linienstärke: Linienstärke, linientypId: LinientypId);
+                ObjektID id2 = Elemente.Linie.FügeEin(zusätzlicherPunkt, letzterPunkt, layerId: layerId, farbe: Farbe,
+                    linienstärke: Linienstärke, linientypId: LinientypId);
 
                 //Text für die horizonale Linie
                 double textX = (vorletzterPunkt.X + (letzterPunkt.X - vorletzterPunkt.X) * 5.0/8.0);
@@ -64,7 +64,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                 // Rounded to two decimals and formatted invariantly, so the label always uses a
                 // dot as decimal separator.
                 double deltaX = Math.Round(Math.Abs(letzterPunkt.X - vorletzterPunkt.X), 2);
-                ObjektID id3 = Text.FügeEin(deltaX.ToString(CultureInfo.InvariantCulture), 
+                ObjektID id3 = Elemente.Text.FügeEin(deltaX.ToString(CultureInfo.InvariantCulture), 
                     zusätzlicherPunkt, letzterPunkt, textHöhe, layerId, Farbe);
 
                 //Text für die vertikale Linie
@@ -83,7 +83,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                     textX = letzterPunkt.X - (Kommastellen + 2) * textHöhe;
                 }
                 zusätzlicherPunkt = new Punkt(textX, textY, vorletzterPunkt.Z);
-                ObjektID id4 = Text.FügeEin(deltaX.ToString(CultureInfo.InvariantCulture), zusätzlicherPunkt, 
+                ObjektID id4 = Elemente.Text.FügeEin(deltaX.ToString(CultureInfo.InvariantCulture), zusätzlicherPunkt, 
                     letzterPunkt, textHöhe, layerId, Farbe);
 
                 //Bogen und Text
@@ -127,7 +127,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                     arcPunkte.Add(arcZwischenpunkt);
                 }
 
-                ObjektID id5 = Bogen.FügeEin(arcPunkte, layerId, Farbe, Linienstärke, LinientypId);
+                ObjektID id5 = Elemente.Bogen.FügeEin(arcPunkte, layerId, Farbe, Linienstärke, LinientypId);
 
                 // Radians to degrees, e.g. pi/4 gives 45.
                 double winkel = Math.Round(360 / (2 * Math.PI) * winkelRad, 2);
@@ -150,7 +150,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                     textX = arcEnde.X - (Kommastellen + 3) * textHöhe;
                 }
                 zusätzlicherPunkt = new Punkt(textX, textY, vorletzterPunkt.Z);
-                ObjektID id6 = Text.FügeEin(winkel + "°", zusätzlicherPunkt, letzterPunkt, textHöhe, layerId, Farbe);
+                ObjektID id6 = Elemente.Text.FügeEin(winkel + "°", zusätzlicherPunkt, letzterPunkt, textHöhe, layerId, Farbe);
 
                 // Ids are stored so LöscheVorschau can remove every helper element again.
                 ElementeId.Add(id1);

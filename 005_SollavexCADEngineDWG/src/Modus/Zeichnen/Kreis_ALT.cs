@@ -16,8 +16,8 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override ObjektID Zeichne(Point punktAlt, Point punkt)
 		{
-			Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punktAlt.Y);
-			Punkt wCS2 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punkt.Y);
+			Elemente.Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punktAlt.Y);
+			Elemente.Punkt wCS2 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punkt.Y);
 			// The radius is the larger of the two axis offsets, not the Euclidean distance. From
 			// (0,0) to (3,4) the radius is 4, not 5.
 			double radius = Math.Max(Math.Abs(wCS2.X - wCS.X), Math.Abs(wCS2.Y - wCS.Y));

@@ -19,7 +19,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 
 		private ObjektID polylinieID;
 
-		private List<Punkt> polyliniePunkte;
+		private List<Elemente.Punkt> polyliniePunkte;
 
 		protected ObjektID PolylinieID
 		{
@@ -35,7 +35,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 			}
 		}
 
-		protected List<Punkt> PolyliniePunkte
+		protected List<Elemente.Punkt> PolyliniePunkte
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
@@ -52,8 +52,8 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override ObjektID Zeichne(Point punktAlt, Point punkt)
 		{
-			Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punktAlt.Y);
-			Punkt wCS2 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punkt.Y);
+			Elemente.Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punktAlt.Y);
+			Elemente.Punkt wCS2 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punkt.Y);
 			// Rounds to the nearest grid multiple. With a grid size of 5, an X of 12.6 becomes 15
 			// and 12.4 becomes 10.
 			if (Zeichnung.IstGitterFang)
@@ -68,7 +68,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected ObjektID ZeichnePolylinie(Point punkt)
 		{
-			Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punkt.Y);
+			Elemente.Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punkt.Y);
 			if (Zeichnung.IstGitterFang)
 			{
 				double gitterFangGröße = Zeichnung.GitterFangGröße;
@@ -96,12 +96,12 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 					try
 					{
 						Objekt.Lösche(PolylinieID);
-						Zeichnung.Aktualisiere(zeichneVollständigNeu: false);
+						Zeichnung.Aktualisiere(false);
 						transaction.Commit();
 					}
 					catch (Exception e)
 					{
-						Fehler.Info(e, senden: true);
+						Fehler.Info(e, true);
 						transaction.Abort();
 					}
 				}
@@ -120,7 +120,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 				{
 					IstErsterPunkt = false;
 					Punkt = new Point(e.X, e.Y);
-					Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(Punkt.X, Punkt.Y);
+					Elemente.Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(Punkt.X, Punkt.Y);
 					if (Zeichnung.IstGitterFang)
 					{
 						double gitterFangGröße = Zeichnung.GitterFangGröße;
@@ -168,7 +168,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Polylinie()
 		{
-			PolyliniePunkte = new List<Punkt>();
+			PolyliniePunkte = new List<Elemente.Punkt>();
 		}
 	}
 }

@@ -19,10 +19,10 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 		{
 			// Corners 2 and 4 mix the X of one clicked point with the Y of the other. With (0,0)
 			// and (4,3) this gives (0,0), (4,0), (4,3) and (0,3).
-			Punkt wcsPunkt = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(Punkte2D[0].X, Punkte2D[0].Y);
-			Punkt wcsPunkt2 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(Punkte2D[1].X, Punkte2D[0].Y);
-			Punkt wcsPunkt3 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(Punkte2D[1].X, Punkte2D[1].Y);
-			Punkt wcsPunkt4 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(Punkte2D[0].X, Punkte2D[1].Y);
+			Elemente.Punkt wcsPunkt = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(Punkte2D[0].X, Punkte2D[0].Y);
+			Elemente.Punkt wcsPunkt2 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(Punkte2D[1].X, Punkte2D[0].Y);
+			Elemente.Punkt wcsPunkt3 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(Punkte2D[1].X, Punkte2D[1].Y);
+			Elemente.Punkt wcsPunkt4 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(Punkte2D[0].X, Punkte2D[1].Y);
 			return Sollavex.CAD.EngineDWG.Elemente.Rechteck.FügeEin(wcsPunkt, wcsPunkt2, wcsPunkt3, wcsPunkt4, base.LayerId, Farbe);
 		}
 
@@ -112,7 +112,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 				FangManager.BerührteElemente = FangManager.FindeSelektierbareUnselektierteObjekteAnPos(e.X, e.Y);
 				if (FangManager.BerührteElemente != null && !FangManager.BerührteElemente.IsNullOrEmpty())
 				{
-					Punkt entityPunkt = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(e.X, e.Y);
+					Elemente.Punkt entityPunkt = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(e.X, e.Y);
 					FangManager.ZeichneEntityFangPunkte(entityPunkt);
 				}
 				else

@@ -23,12 +23,12 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 			{
 				return null;
 			}
-			Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punktAlt.Y);
+			Elemente.Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punktAlt.Y);
 			// With corners (1,1) and (5,2) this gives (1,1), (5,1), (5,2) and (1,2), in order
 			// around the rectangle.
-			Punkt wCS2 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punktAlt.Y);
-			Punkt wCS3 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punkt.Y);
-			Punkt wCS4 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punkt.Y);
+			Elemente.Punkt wCS2 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punktAlt.Y);
+			Elemente.Punkt wCS3 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punkt.Y);
+			Elemente.Punkt wCS4 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punkt.Y);
 			return Sollavex.CAD.EngineDWG.Elemente.Rechteck.FügeEin(wCS, wCS2, wCS3, wCS4, base.LayerId, Farbe);
 		}
 

@@ -24,7 +24,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
            ModusTyp = ModusTyp.Zeichnen;
            Cursor = KonvertiereMausCursor(Properties.Resources.Stift);
            Farbe.Setze(255, 0, 0);
-           LayerName = Name.Roteline;
+           LayerName = Elemente.Objekt.geometrieRot;
            Stärke = Teigha.DatabaseServices.LineWeight.LineWeight005;
         }
 

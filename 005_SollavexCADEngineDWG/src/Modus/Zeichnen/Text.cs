@@ -58,10 +58,10 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 			{
 				return null;
 			}
-			Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punktAlt.Y);
-			Punkt wCS2 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punktAlt.Y);
-			Punkt wCS3 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punkt.Y);
-			Punkt wCS4 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punkt.Y);
+			Elemente.Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punktAlt.Y);
+			Elemente.Punkt wCS2 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punktAlt.Y);
+			Elemente.Punkt wCS3 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punkt.Y);
+			Elemente.Punkt wCS4 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punkt.Y);
 			ObjektID result;
 			if (IstVorschau)
 			{

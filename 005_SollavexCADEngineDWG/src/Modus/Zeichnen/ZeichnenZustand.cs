@@ -6,6 +6,13 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
     public enum ZeichnenZustand
     {
         Initial = 0,
+        /// <summary>
+        /// Further names of Initial used by the modes.
+        /// </summary>
+        KeinPunkt = Initial,
+        Keine = Initial,
+        Init = Initial,
+        NichtAktiv = Initial,
         Punkt1 = 1,
         Punkt2 = 2,
         Punkt3 = 3,
