@@ -196,6 +196,7 @@ namespace Sollavex.Gemeinsam.Logbuch
             Info(quelle?.ToString(), ausnahme, aufruflisteAnzeigen);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Info(Exception ausnahme, bool aufruflisteAnzeigen = true)
         {
             // With a null exception and aufruflisteAnzeigen false, the line reads only "EXCEPTION

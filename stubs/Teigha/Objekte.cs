@@ -38,6 +38,9 @@ namespace Teigha.DatabaseServices
         public void UpgradeFromNotify() { }
         public void DowngradeToNotify(bool schreiben) { }
         public void Close() { }
+
+        /// <summary>Schließt nur den Zugriff: ein Objekt der Datenbank bleibt in ihr lesbar.</summary>
+        public override void Dispose() { if (Database == null) base.Dispose(); }
         public void Cancel() { }
 
         public void Erase() => Erase(true);
@@ -245,8 +248,9 @@ namespace Teigha.DatabaseServices
 
         public bool Contains(ObjectId id) => Aktive().Any(e => e.Value == id);
 
+        /// <summary>Die Id zum Schlüssel; für einen fehlenden Schlüssel Null, wie die Aufrufer prüfen.</summary>
         public ObjectId GetAt(string key) =>
-            Aktive().FirstOrDefault(e => string.Equals(e.Key, key, StringComparison.OrdinalIgnoreCase))?.Value ?? throw new Runtime.Exception(ErrorStatus.KeyNotFound, key);
+            Aktive().FirstOrDefault(e => string.Equals(e.Key, key, StringComparison.OrdinalIgnoreCase))?.Value ?? ObjectId.Null;
 
         public ObjectId SetAt(string key, DBObject wert)
         {

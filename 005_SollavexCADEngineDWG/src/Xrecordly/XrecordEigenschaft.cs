@@ -1,4 +1,3 @@
-using System;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Teigha.DatabaseServices;
 
@@ -9,25 +8,17 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
     /// </summary>
     internal class XrecordEigenschaft : XrecordZugriff
     {
-        /// <summary>
-        /// Die Schlüssel; 1 und 2 sind frei, dort liegen die Listen der Zeichnung (XrecordZeichnung.Schluessel).
-        /// </summary>
         public enum Schluessel
         {
-            Eigenschaften = 0,
-            AdressenEltern = 3,
-            AdressenFlaechen,
-            AdressenKonstruktionsflaechen,
-            AdressenWerte,
-            FunktionsNamen
+            Eigenschaften
         }
 
-        /// <summary>
-        /// Der Name des Xrecords zum Schlüssel; "" für einen unbekannten Schlüssel.
-        /// </summary>
         public void SetzeSchluessel(Schluessel schluessel) => SetzeSchluessel(GibSchluessel(schluessel));
 
-        public static string GibSchluessel(Schluessel schluessel) => Enum.IsDefined(typeof(Schluessel), schluessel) ? "SOLLAVEX2_" + schluessel : "";
+        /// <summary>
+        /// Der Name des Eigenschaften-Xrecords; die übrigen Schlüssel benennen die Ableitungen selbst, hier "".
+        /// </summary>
+        public static string GibSchluessel(Schluessel schluessel) => schluessel == Schluessel.Eigenschaften ? "SOLLAVEX2_Eigenschaften" : "";
     }
 
     /// <summary>
