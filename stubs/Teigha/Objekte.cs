@@ -386,10 +386,20 @@ namespace Teigha.DatabaseServices
 
     public enum ObjectSnapModes { ModeEnd = 1, ModeMid, ModeCenter, ModeNode, ModeQuad, ModeIntersection, ModeIns, ModePerpendicular, ModeTangent, ModeNear }
 
+    public class LayoutEventArgs : EventArgs
+    {
+        public LayoutEventArgs(string name) { Name = name; }
+        public string Name { get; }
+    }
+
+    public delegate void LayoutEventHandler(object sender, LayoutEventArgs e);
+
     public class LayoutManager
     {
+        private string _aktuell = "Model";
         public static LayoutManager Current { get; } = new LayoutManager();
-        public string CurrentLayout { get; set; } = "Model";
+        public event LayoutEventHandler LayoutSwitched;
+        public string CurrentLayout { get => _aktuell; set { _aktuell = value; LayoutSwitched?.Invoke(this, new LayoutEventArgs(value)); } }
         public ObjectId GetLayoutId(string name) =>
             HostApplicationServices.WorkingDatabase is Database db && ((DBDictionary)db.LayoutDictionaryId.GetObject(OpenMode.ForRead)).Contains(name)
                 ? ((DBDictionary)db.LayoutDictionaryId.GetObject(OpenMode.ForRead)).GetAt(name) : ObjectId.Null;
