@@ -40,7 +40,7 @@ namespace Sollavex.CAD.EngineDWG.WPF
         /// <summary>
         /// Until this is called, the commands that check CADeditorForm for null do nothing.
         /// </summary>
-        internal void Assoziiere(Sollavex.CAD.EngineDWG.WPF.CADeditorForm cadEditorForm)
+        internal void Assoziiere(Sollavex.CAD.EngineDWG.CADeditorForm cadEditorForm)
         {
             CADeditorForm = cadEditorForm;
         }
@@ -53,7 +53,7 @@ namespace Sollavex.CAD.EngineDWG.WPF
         {
             try
             {
-                var CADengineService = Sollavex.CAD.EngineDWG.WPF.CADengineService.GibSingleton();
+                var CADengineService = Sollavex.CAD.EngineDWG.CADengineService.GibSingleton();
 
                 // Selektierten Bereich Ausschneiden und im Internen Schnippselspeicher ablegen                                        
                 CADengineService.CADeditorForm.BearbeitungsModus.Selektieren.ElementeSchneideAus();            
@@ -78,7 +78,7 @@ namespace Sollavex.CAD.EngineDWG.WPF
                     CADeditorForm.BearbeitungsModus.Selektieren.Lösche();
 
                     // Umsteigen in die Selection
-                    CADeditorForm.BearbeitungsModus.AktiviereModus(ModusTyp.Selektion);
+                    CADeditorForm.BearbeitungsModus.AktiviereModus(ModusTyp.Selektieren);
                 }
             }
             catch (Exception ex)
@@ -113,7 +113,7 @@ namespace Sollavex.CAD.EngineDWG.WPF
         {
             try
             {
-                var CADengineService = Sollavex.CAD.EngineDWG.WPF.CADengineService.GibSingleton();
+                var CADengineService = Sollavex.CAD.EngineDWG.CADengineService.GibSingleton();
 
                 // Elemente aus dem Internen Schnippselspeicher einfügen
                 CADengineService.CADeditorForm.BearbeitungsModus.Selektieren.ElementeFügeEin();
@@ -128,7 +128,7 @@ namespace Sollavex.CAD.EngineDWG.WPF
         {
             try
             {
-                var CADengineService = Sollavex.CAD.EngineDWG.WPF.CADengineService.GibSingleton();
+                var CADengineService = Sollavex.CAD.EngineDWG.CADengineService.GibSingleton();
 
                 // Selektierten Bereich Kopieren und im Internen Schnippselspeicher ablegen                        
                 CADengineService.CADeditorForm.BearbeitungsModus.Selektieren.ElementeKopiere();
@@ -143,7 +143,7 @@ namespace Sollavex.CAD.EngineDWG.WPF
         {
             try
             {
-                var CADengineService = Sollavex.CAD.EngineDWG.WPF.CADengineService.GibSingleton();
+                var CADengineService = Sollavex.CAD.EngineDWG.CADengineService.GibSingleton();
 
                 // Selektierten Bereich Löschen
                 CADengineService.CADeditorForm.BearbeitungsModus.Selektieren.ElementeLösche();
@@ -162,7 +162,7 @@ namespace Sollavex.CAD.EngineDWG.WPF
                 if (CADeditorForm != null)
                 {
                     // Umsteigen in den Verschiebenmodus
-                    CADeditorForm.BearbeitungsModus.AktiviereModus(Sollavex.CAD.EngineDWG.Modus.ModusTyp.Verschieben);
+                    CADeditorForm.BearbeitungsModus.AktiviereModus(Sollavex.CAD.EngineDWG.Modus.ModusTyp.ElementVerschieben);
                 }
             }
             catch (Exception ex)
@@ -179,9 +179,9 @@ namespace Sollavex.CAD.EngineDWG.WPF
         {
             // A new Polylinie for each call; the drawing mode is activated with this element
             // rather than a ModusTyp value.
-            Polylinie polylinie = new Polylinie();
+            Modus.Zeichnen.Polylinie polylinie = new Modus.Zeichnen.Polylinie();
 
-            var CADengineService = Sollavex.CAD.EngineDWG.WPF.CADengineService.GibSingleton();
+            var CADengineService = Sollavex.CAD.EngineDWG.CADengineService.GibSingleton();
 
             // Umschalten in den Zeichenmodus
             CADengineService.CADeditorForm.BearbeitungsModus.AktiviereModus(polylinie);
@@ -204,7 +204,7 @@ namespace Sollavex.CAD.EngineDWG.WPF
                 if (CADeditorForm != null)
                 {
                     // Umsteigen in den Zoomfenstermodus
-                    CADeditorForm.BearbeitungsModus.AktiviereModus(Sollavex.CAD.EngineDWG.Modus.ModusTyp.Zoomfenster);
+                    CADeditorForm.BearbeitungsModus.AktiviereModus(Sollavex.CAD.EngineDWG.Modus.ModusTyp.Zoomen);
 
                 }
             }

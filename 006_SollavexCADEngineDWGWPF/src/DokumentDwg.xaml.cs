@@ -9,7 +9,6 @@ using Sollavex.CAD.EngineDWG.Datei;
 using Sollavex.CAD.EngineDWG.Druck;
 using Sollavex.CAD.EngineDWG.Elemente;
 using Sollavex.CAD.EngineDWG.Modus;
-using Sollavex.CAD.EngineDWG.Modus.BasisAktion;
 using Sollavex.CAD.Format.XAML;
 using Sollavex.Einstellung.Programm;
 using Sollavex.Gemeinsam.Allgemein;
@@ -283,7 +282,7 @@ namespace Sollavex.CAD.EngineDWG.WPF
 			// applied.
 			LayoutBereich.SetModelSpace();
 
-			CADeditorForm.BearbeitungsModus.AktiviereModus(ModusTyp.Normal);
+			CADeditorForm.BearbeitungsModus.AktiviereModus(ModusTyp.Selektieren);
 
 			SetzeRenderModus();
 		}

@@ -109,6 +109,11 @@ namespace Sollavex.Gemeinsam.Allgemein
         #region Public Methods
 
         /// <summary>
+        /// Der Trenner der Verzeichnisse eines Pfads.
+        /// </summary>
+        internal const string TrennerVerzeichnis = @"\";
+
+        /// <summary>
         /// Kontrolliert ob Datei vorhanden ist.
         /// </summary>
         /// <param name="sPfadDatei">Datei mit Pfad</param>
@@ -436,7 +441,7 @@ namespace Sollavex.Gemeinsam.Allgemein
         /// <param name="sDateiname">Pfad und Dateiname der eventuell separiert wird</param>
         /// <returns>Ergebnis ob es gültig ist</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool IstPfad(ref string sPfad, string sDateiname)
+        internal static bool IstPfad(ref string sPfad, string sDateiname = "")
         {
             bool ergebnis = false;
             string pfad = LöseVerzeichnis(sPfad);
@@ -901,7 +906,7 @@ namespace Sollavex.Gemeinsam.Allgemein
         /// <returns>Pfad der als Eingabe verwendet werden kann z.B. file.Directory(HHApplicationPath, subPath ));</returns>
         /// <remarks>Sorgt dafür das der letzte Trenner gesetzt wird, dennoch ist der Pfad ohne gültig.</remarks>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static string SetzeVerzeichnisTrennerAmEnde(string sPfad, string sTrenner)
+        internal static string SetzeVerzeichnisTrennerAmEnde(string sPfad, string sTrenner = TrennerVerzeichnis)
         {
             // letzter Trenner
             if (!sPfad.EndsWith(sTrenner))

@@ -281,6 +281,9 @@ public enum RenderMode { None = -1, Optimized2D, Wireframe, HiddenLine, FlatShad
         }
 
         /// <summary>DWG-Dateien kann der Stand-in nicht lesen.</summary>
+        /// <summary>DXF-Dateien liest der Stand-in so wenig wie DWG-Dateien.</summary>
+        public void DxfIn(string datei, string protokoll) => ReadDwgFile(datei, System.IO.FileShare.Read, false, protokoll);
+
         public void ReadDwgFile(string datei, System.IO.FileShare freigabe, bool konvertieren, string passwort)
         {
             if (!System.IO.File.Exists(datei))

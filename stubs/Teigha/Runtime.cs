@@ -39,6 +39,8 @@ namespace Teigha.Runtime
     /// <summary>Start und Ende der Bibliothek; der Stand-in braucht dafür nichts zu tun.</summary>
     public class Services : IDisposable
     {
+        /// <summary>Die Freischaltung der Bibliothek: der Stand-in nimmt keinen Schlüssel an.</summary>
+        public static void odActivate(string benutzer, string schlüssel) => throw new Exception(ErrorStatus.NotApplicable, "Freischaltung abgelehnt");
         public void Dispose() { }
     }
 
