@@ -25,7 +25,7 @@ namespace Sollavex.Service.Demo
             befehl.CADZeichnung = new CADZeichnung
             {
                 Pfad = "",
-                CADObjekt = new System.Collections.Generic.List<CADObjekt>
+                Objects = new System.Collections.Generic.List<CADObjekt>
                 {
                     new CADObjekt
                     {
@@ -37,9 +37,9 @@ namespace Sollavex.Service.Demo
             };
             befehl.Datenbank = new Datenbank
             {
-                DBObjekt = new System.Collections.Generic.List<DBObjekt>
+                DBObjekt = new System.Collections.Generic.List<DbObject>
                 {
-                    new DBObjekt
+                    new DbObject
                     {
                         Hierarchie = new System.Collections.Generic.List<string> { "HK01", "S01" },
                         Typ = "rnCE4y6mLBvsdzVa7Mgi",
