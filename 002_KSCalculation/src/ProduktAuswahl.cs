@@ -561,7 +561,7 @@ namespace KS_Calculation
                     // The first group is searched for a total height of Produkthoehe plus
                     // Zusatzhoehe; otherwise the first product among all results with that total
                     // height is taken.
-                    BemessenesProdukt = Ergebnisse.GroupBy(p => p.NationaleTragstufenBezeichnung).First().Any(p=>p.Hoehe==Produkthoehe)
+                    BemessenesProdukt = Ergebnisse.GroupBy(p => p.NationaleTragstufenBezeichnung).First().Any(p=>p.Hoehe + p.Ueberhoehung== Produkthoehe + Zusatzhoehe)
                         ? Ergebnisse.GroupBy(p => p.NationaleTragstufenBezeichnung).First().Where(p=>p.Hoehe + p.Ueberhoehung== Produkthoehe + Zusatzhoehe).ToList()[0]
                         : Ergebnisse.First(p => p.Hoehe + p.Ueberhoehung == Produkthoehe + Zusatzhoehe);
                 }
