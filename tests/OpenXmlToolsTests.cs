@@ -49,4 +49,23 @@ public class OpenXmlToolsTests
 		tools.SetBlattData("Fehlt", "Daten");
 		Assert.NotNull(tools.BlattData);
 	}
+
+	[Fact]
+	public void MappeOhneStringTabelleWirdGeöffnet()
+	{
+		// Only the inline text and number cells that XmlTools itself makes: no shared-string part.
+		var pfad = Path.GetTempPath() + "\\" + Path.GetRandomFileName() + ".xlsx";
+		using (var dok = SpreadsheetDocument.Create(pfad, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+		{
+			var mappe = dok.AddWorkbookPart();
+			mappe.Workbook = new Workbook();
+			var blatt = mappe.AddNewPart<WorksheetPart>();
+			blatt.Worksheet = new Worksheet(new SheetData(new Row(XmlTools.AddCellWithText("Länge"), XmlTools.AddCellWithNumber("2.5"))));
+			mappe.Workbook.AppendChild(new Sheets(new Sheet { Id = mappe.GetIdOfPart(blatt), SheetId = 1, Name = "Maße" }));
+		}
+		var tools = new XmlTools(pfad);
+		Assert.Empty(tools.StringTabelle.Elements<SharedStringItem>());
+		tools.SetBlattData("Maße");
+		Assert.Equal(2.5, XmlTools.GetZahlVonXml(tools.BlattData.Descendants<Cell>().Last()));
+	}
 }

@@ -110,14 +110,11 @@ namespace Ixlavio.Common.OpenXmlTools
 		/// <returns></returns>
 		internal SharedStringTable GetStringTabelle(WorkbookPart mappe)
 		{
-			// A workbook without shared strings gets a new empty part so that later lookups have a
-			// table to read.
+			// A workbook without shared strings (opened read-only, so no part can be added) gets a
+			// new empty table, not attached to the workbook, so that later lookups have a table to
+			// read.
 			var stringPart = mappe.GetPartsOfType<SharedStringTablePart>().FirstOrDefault();
-			if (stringPart == null)
-				stringPart = mappe.AddNewPart<SharedStringTablePart>();
-			var resStringTab = stringPart.SharedStringTable;
-			// A freshly added part has no table yet; the new table returned here is not attached
-			// to the part.
+			var resStringTab = stringPart?.SharedStringTable;
 			if (resStringTab == null)
 				resStringTab = new SharedStringTable();
 
