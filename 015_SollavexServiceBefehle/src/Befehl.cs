@@ -174,7 +174,7 @@ namespace Sollavex.Service.Befehle
             return new Befehl
             {
                 ID = 0,
-                Name = "Antwort",
+                Name = "Empfangsbestätigung",
                 Ziel = this.Quelle,
                 Quelle = this.Ziel,
                 Beschreibung = beschreibung,

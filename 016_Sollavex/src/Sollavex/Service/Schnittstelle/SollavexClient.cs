@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Net;
 using System.Runtime.CompilerServices;
 using System.ServiceModel;
@@ -18,6 +19,9 @@ namespace Sollavex.Service.Schnittstelle
 
 
         private object ThreadLock;
+
+        // --> Die lokale Service-IP Adresse kommt aus der Einstellung "LokaleIPAdresse" (appSettings)
+        private static readonly string LokaleIPAdresse = ConfigurationManager.AppSettings["LokaleIPAdresse"] ?? "LOKALE-IP-ADRESSE";
 
 
 
@@ -141,7 +145,7 @@ namespace Sollavex.Service.Schnittstelle
         {
             ThreadLock = new object();
 
-            _serviceIPAdresse = "LOKALE-IP-ADRESSE";
+            _serviceIPAdresse = LokaleIPAdresse;
             ServicePort = "3200";
             ServiceName = "WCF_Duplex_Service";
 
@@ -186,7 +190,7 @@ namespace Sollavex.Service.Schnittstelle
         {
             // --> Wert prüfen
             if (ipAddresse.Equals("127.0.0.1"))
-                ipAddresse = "LOKALE-IP-ADRESSE";
+                ipAddresse = LokaleIPAdresse;
 
             if (!IPAddress.TryParse(ipAddresse, out _))
             {
@@ -434,7 +438,7 @@ namespace Sollavex.Service.Schnittstelle
             if (!Dispatcher.CheckAccess())
             {
                 var cEvt = new EventHandler<CallbackEventArgs>(ClientCallback_EventHandler);
-                Dispatcher.BeginInvoke(cEvt, sender, e);
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, cEvt, sender, e);
                 return;
             }
             if (e.Befehl.Name == "Empfangsbestätigung")
@@ -458,7 +462,7 @@ namespace Sollavex.Service.Schnittstelle
             if (!Dispatcher.CheckAccess())
             {
                 var aEvt = new EventHandler<CallbackEventArgs>(ClientsAktualisiert_EventHandler);
-                Dispatcher.BeginInvoke(aEvt, sender, e);
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, aEvt, sender, e);
                 return;
             }
 
@@ -482,7 +486,7 @@ namespace Sollavex.Service.Schnittstelle
             if (!Dispatcher.CheckAccess())
             {
                 var sEvt = new EventHandler<CallbackEventArgs>(ServiceEvent_EventHandler);
-                Dispatcher.BeginInvoke(sEvt, sender, e);
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, sEvt, sender, e);
                 return;
             }
         }
