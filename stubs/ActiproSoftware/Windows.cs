@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-[assembly: System.Windows.Markup.XmlnsDefinition("http://schemas.actiprosoftware.com/winfx/xaml/ribbon", "ActiproSoftware.Windows.Controls.Ribbon.Controls")]
-
 namespace ActiproSoftware.Windows
 {
     public class DeferrableObservableCollection<T> : ObservableCollection<T> { }
@@ -23,57 +21,6 @@ namespace ActiproSoftware.Windows.Controls.Navigation
         public object RootItem { get; set; }
         public string Path { get; set; }
         public IList Trail { get; set; }
-    }
-}
-
-namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
-{
-    public class ExecuteRoutedEventArgs : RoutedEventArgs { }
-
-    public class Button : ContentControl
-    {
-        public string Label { get; set; }
-        public bool? IsChecked { get; set; }
-        public event System.EventHandler<ExecuteRoutedEventArgs> Click;
-    }
-
-    public class TextBox : System.Windows.Controls.TextBox { }
-
-    public class Group : ContentControl { }
-}
-
-namespace ActiproSoftware.Windows.Controls.Ribbon.Collections
-{
-    public class RibbonControlCollection<T> : Collection<T> { }
-}
-
-namespace ActiproSoftware.Windows.Controls.DataGrid
-{
-    public class ThemedDataGrid : System.Windows.Controls.DataGrid { }
-}
-
-namespace ActiproSoftware.Windows.Controls.Docking
-{
-    public class DockSite : Decorator { }
-
-    public class SplitContainer : StackPanel
-    {
-        public void ResizeSlots(double[] anteile) { }
-    }
-}
-
-namespace ActiproSoftware.Windows.Controls.Docking.Serialization
-{
-    public enum DockingWindowDeserializationBehavior { Discard }
-    public enum DockSiteSerializationBehavior { All }
-
-    public class DockSiteLayoutSerializer
-    {
-        public DockingWindowDeserializationBehavior DocumentWindowDeserializationBehavior { get; set; }
-        public DockingWindowDeserializationBehavior ToolWindowDeserializationBehavior { get; set; }
-        public DockSiteSerializationBehavior SerializationBehavior { get; set; }
-        public string SaveToString(DockSite dockSite) => "<DockSiteLayout />";
-        public void LoadFromString(string layout, DockSite dockSite) { }
     }
 }
 

@@ -1,0 +1,33 @@
+// Stand-in for ActiproSoftware.Ribbon.Wpf (not served): plain types that let the project's code build.
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+
+[assembly: System.Windows.Markup.XmlnsDefinition("http://schemas.actiprosoftware.com/winfx/xaml/ribbon", "ActiproSoftware.Windows.Controls.Ribbon.Controls")]
+
+namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
+{
+    public class ExecuteRoutedEventArgs : RoutedEventArgs { }
+
+    public class Button : ContentControl
+    {
+        public string Label { get; set; }
+        public bool? IsChecked { get; set; }
+        public event System.EventHandler<ExecuteRoutedEventArgs> Click;
+    }
+
+    public class TextBox : System.Windows.Controls.TextBox { }
+
+    public class Group : ContentControl { }
+
+    public class ComboBox : System.Windows.Controls.ComboBox { }
+
+    public class Backstage : TabControl { }
+
+    public class BackstageTab : TabItem { }
+}
+
+namespace ActiproSoftware.Windows.Controls.Ribbon.Collections
+{
+    public class RibbonControlCollection<T> : Collection<T> { }
+}
