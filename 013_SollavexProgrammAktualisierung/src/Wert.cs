@@ -54,7 +54,13 @@ namespace Sollavex.Programm.Aktualisierung
             /// Enthält einen zu beschreibnden Text für eine Neuerung.
             /// </summary>
             
-			Neuerung = 1
+			Neuerung = 1,
+			
+			/// <summary>
+            /// Enthält einen Text ohne Unterkategorie.
+            /// </summary>
+            
+			Kein = 2
 		}
 		
 		/// <summary>

@@ -4,6 +4,17 @@ using System.Windows;
 using System.Windows.Controls;
 
 [assembly: System.Windows.Markup.XmlnsDefinition("http://schemas.actiprosoftware.com/winfx/xaml/ribbon", "ActiproSoftware.Windows.Controls.Ribbon.Controls")]
+[assembly: System.Windows.Markup.XmlnsDefinition("http://schemas.actiprosoftware.com/winfx/xaml/ribbon", "ActiproSoftware.Windows.Controls.Ribbon")]
+
+namespace ActiproSoftware.Windows.Controls.Ribbon
+{
+    /// <summary>The ribbon shows its application menu as its content.</summary>
+    public class Ribbon : ContentControl
+    {
+        public object ApplicationMenu { get => Content; set => Content = value; }
+        public bool IsApplicationMenuOpen { get; set; }
+    }
+}
 
 namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
 {

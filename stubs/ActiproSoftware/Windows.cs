@@ -26,7 +26,7 @@ namespace ActiproSoftware.Windows.Controls.Navigation
 
 namespace ActiproSoftware.Windows.Themes
 {
-    public enum ThemeName { Acrylic }
+    public enum ThemeName { Acrylic, ExpressionWithBlack }
     public enum TintGroupSets { All, State, ApplicationMenu, Default }
 
     public class TintGroupCollection : Collection<TintGroupSets>

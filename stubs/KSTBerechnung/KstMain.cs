@@ -2,7 +2,10 @@
 // maker's product library, not in the project), with only the members that 003 calls. These are
 // not the maker's formulas: the load of a load case is shared equally by the modules of the
 // connection (one row of ItemAnschlussSpalte modules), and each module is checked against the
-// capacities this stand-in states (KstModulData.Widerstand*). Nothing is drawn by ZeichneCAD.
+// capacities this stand-in states (KstModulData.Widerstand*). Each module is one Sn part (upper)
+// and one Sv part (lower), and one pressure plate of the bolt size (M16: 20er, M22: 30er) goes
+// with each Sv part; the parts list multiplies them by the position's count (ItemPosNo). Nothing
+// is drawn by ZeichneCAD.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +15,11 @@ using Ixlavio.Calculation.Isokorb.KST.Main.KstModulParameter;
 namespace Ixlavio.Calculation.Isokorb.KST.GirderData
 {
     public enum Ansicht { Vorn, Oben, Seitlich }
+}
+
+namespace Ixlavio.Calculation.Isokorb.KST.Isokorb
+{
+    public enum KstAnschlussTyp { Automatisch, Manuell }
 }
 
 namespace Ixlavio.Calculation.Isokorb.KST.Main.KstModulParameter
@@ -146,7 +154,7 @@ namespace Ixlavio.Calculation.Isokorb.KST.Main
         public double ItemLoadLf2Mx { get; set; }
         public string ItemLoadLf2Name { get; set; } = "-";
 
-        public string ItemAnschlussAuto { get; set; } = "Auto";
+        public string ItemAnschlussAuto { get; set; } = "Automatisch";
         public List<string> ItemAnschlussCodeList { get; } = new List<string> { "A", "B" };
         public string ItemAnschlussCode { get; set; } = "A";
         public List<int> ItemAnschlussSpalteList { get; } = new List<int> { 1, 2, 3 };
@@ -174,6 +182,25 @@ namespace Ixlavio.Calculation.Isokorb.KST.Main
         public bool ItemStPlNachweisSTPLOK => ItemStPlHoehe >= ItemTraegerHoehe;
         public bool NachweisOk => NachweisLf1OK && NachweisLf2OK && ItemStPlNachweisSTPLOK;
 
+        public bool Lf1Vorhanden => new[] { ItemLoadLf1My, ItemLoadLf1Vz, ItemLoadLf1Nx, ItemLoadLf1Mz, ItemLoadLf1Vy, ItemLoadLf1Mx }.Any(last => last != 0);
+        public bool Lf2Vorhanden => new[] { ItemLoadLf2My, ItemLoadLf2Vz, ItemLoadLf2Nx, ItemLoadLf2Mz, ItemLoadLf2Vy, ItemLoadLf2Mx }.Any(last => last != 0);
+        public bool StplStatus => ItemStPlNachweisSTPLOK;
+        public List<string> AusdruckHinweise => new[] { HinweisNurQuerkraft ? "HinweisNurQuerkraft" : null, HinweisNurQuerkraftLf2 ? "HinweisNurQuerkraftLf2" : null }.Where(h => h != null).ToList();
+
+        public double ModulBreite => ItemAnschlussM16Oder22 == "M22" ? 22 : 16;
+        public double ModulTiefe => ModulBreite;
+        public double GSAbstand => ItemAnschlussBin1;
+        public string StrModulGewinde => ItemAnschlussM16Oder22;
+        public string StrModulhöhe => (ItemStPlDicke + ModulTiefe).ToString();
+        public string StrAnzahlModule => Math.Max(1, ItemAnschlussSpalte) + " x 2";
+
+        public int AnzahlSn => Math.Max(1, ItemAnschlussSpalte) * ItemPosNo;
+        public int AnzahlSv => AnzahlSn;
+        public string BestellbezeichnungSn => "KST Sn " + ItemAnschlussM16Oder22;
+        public string BestellbezeichnungSv => "KST Sv " + ItemAnschlussM16Oder22;
+        public int Anzahl20erDZST => ItemAnschlussM16Oder22 == "M22" ? 0 : AnzahlSv;
+        public int Anzahl30erDZST => ItemAnschlussM16Oder22 == "M22" ? AnzahlSv : 0;
+
         public List<List<KstModulData>> KstModulParameter() => Module(0, 0, 0);
         public List<List<KstModulData>> GetAnschlussErgLf1Liste() => Module(ItemLoadLf1My, ItemLoadLf1Nx, ItemLoadLf1Vz);
         public List<List<KstModulData>> GetAnschlussErgLf2Liste() => Module(ItemLoadLf2My, ItemLoadLf2Nx, ItemLoadLf2Vz);
@@ -194,7 +221,37 @@ namespace Ixlavio.Calculation.Isokorb.KST.Main
 
         public void EntferneAlleListener() { }
         public void FügeAlleListenerHinzu() { }
+        public void ZeichneCAD(string fensterName) { }
         public void ZeichneCAD(string fensterName, Ansicht ansicht) { }
+    }
+
+    public static class KstPositionsListe
+    {
+        public class Produkt
+        {
+            public string Bezeichnung { get; set; } = "";
+            public string Key { get; set; } = "";
+            public int Anzahl { get; set; }
+        }
+
+        public class Positionsliste
+        {
+            public List<KstMain> PositionsListe { get; } = new List<KstMain>();
+
+            /// <summary>The parts of all positions, summed per part.</summary>
+            public List<Produkt> getProduktSummen(List<KstMain> positionen)
+            {
+                var teile = positionen.SelectMany(p => new[]
+                {
+                    new Produkt { Bezeichnung = p.BestellbezeichnungSn, Anzahl = p.AnzahlSn },
+                    new Produkt { Bezeichnung = p.BestellbezeichnungSv, Anzahl = p.AnzahlSv },
+                    new Produkt { Key = "Artikel_Nr_20x55DZST", Anzahl = p.Anzahl20erDZST },
+                    new Produkt { Key = "Artikel_Nr_30x55Vst", Anzahl = p.Anzahl30erDZST },
+                });
+                return teile.Where(t => t.Anzahl > 0).GroupBy(t => t.Bezeichnung + "|" + t.Key)
+                    .Select(g => new Produkt { Bezeichnung = g.First().Bezeichnung, Key = g.First().Key, Anzahl = g.Sum(t => t.Anzahl) }).ToList();
+            }
+        }
     }
 }
 

@@ -11,7 +11,6 @@
 using Sollavex.Gemeinsam.Logbuch;
 using Sollavex.Gemeinsam.WPF.Sprache;
 using Ixlavio.Calculation.Isokorb.KST.Isokorb;
-using Ixlavio.Calculation.Isokorb.KST.KSTNormData;
 using Ixlavio.Calculation.Isokorb.KST.Main;
 using System;
 using System.Collections.Generic;

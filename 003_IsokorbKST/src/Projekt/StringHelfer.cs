@@ -6,30 +6,14 @@ using System;
 using System.Globalization;
 
 // Sollavex Gemeinsam Plugins und Tools
-using Sollavex.CAD.EngineDWG.Werkzeuge.BlockReferenzen;
 using Sollavex.Gemeinsam.Basis;
-using Sollavex.Gemeinsam.BasisNet;
-using Sollavex.Gemeinsam.Geometrie3D;
-using Sollavex.Gemeinsam.Geometrie3D.Normieren;
 using Sollavex.Gemeinsam.Logbuch;
-using Sollavex.Gemeinsam.Plugins;
-using Sollavex.Gemeinsam.Plugins.Erweiterungen;
-using Sollavex.Gemeinsam.Strukturen.Tabellen;
-using Sollavex.Gemeinsam.Strukturen.Tabellen.Config;
 using Sollavex.Gemeinsam.WPF.Sprache;
-using Sollavex.Gemeinsam.WPF.Tools;
-using Sollavex.Gemeinsam.WPF.ValueConverter;
-using Sollavex.KST;
-using Sollavex.KST.Geometrie;
-using Sollavex.KST.Geometrie.Projektion;
 
 
 // KST Plugins und Tools
-using KST_Main.Erweiterungen;
 
 
-using IsokorbKST.Einstellungen;
-using IsokorbKST.Werkzeug;
 using Sollavex.Gemeinsam.Allgemein;
 
 

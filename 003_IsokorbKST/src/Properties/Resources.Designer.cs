@@ -2597,5 +2597,59 @@ namespace IsokorbKST.Properties {
                 return ResourceManager.GetString("Zwischenablage", resourceCulture);
             }
         }
+        
+        public static string DateiEndungIstNichtDefiniert {
+            get {
+                return ResourceManager.GetString("DateiEndungIstNichtDefiniert", resourceCulture);
+            }
+        }
+        
+        public static string ExportPfadIstNichtGültig {
+            get {
+                return ResourceManager.GetString("ExportPfadIstNichtGültig", resourceCulture);
+            }
+        }
+        
+        public static string FehlerBeimLöschenDerSicherungskopie {
+            get {
+                return ResourceManager.GetString("FehlerBeimLöschenDerSicherungskopie", resourceCulture);
+            }
+        }
+        
+        public static string FehlerBeimSperrenDerDatei {
+            get {
+                return ResourceManager.GetString("FehlerBeimSperrenDerDatei", resourceCulture);
+            }
+        }
+        
+        public static string FehlerBeimSpeichernDerSicherungskopie {
+            get {
+                return ResourceManager.GetString("FehlerBeimSpeichernDerSicherungskopie", resourceCulture);
+            }
+        }
+        
+        public static string FehlerBeimSpeichernDesProjektes {
+            get {
+                return ResourceManager.GetString("FehlerBeimSpeichernDesProjektes", resourceCulture);
+            }
+        }
+        
+        public static string FehlerBeimÜbertragen {
+            get {
+                return ResourceManager.GetString("FehlerBeimÜbertragen", resourceCulture);
+            }
+        }
+        
+        public static string UnerwarteterFehler {
+            get {
+                return ResourceManager.GetString("UnerwarteterFehler", resourceCulture);
+            }
+        }
+        
+        public static string VerbindungsAufzählungenDesDateityps {
+            get {
+                return ResourceManager.GetString("VerbindungsAufzählungenDesDateityps", resourceCulture);
+            }
+        }
     }
 }

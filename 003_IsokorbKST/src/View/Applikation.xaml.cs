@@ -487,19 +487,19 @@ namespace IsokorbKST.View
             // -1 marks an unset unit system, which defaults to SI.
             if (einheitenSystemIndex == -1)
             {
-                IsokorbKST.Properties.Settings.Default.EinheitenSystemIndex = (int)EinheitenSystemEnum.SI;
+                IsokorbKST.Properties.Settings.Default.EinheitenSystemIndex = (int)Models.Einheiten.EinheitenModel.EinheitenSystem.metrisch;
             }
         }
 
         /// <summary>
-        /// Maps each comma-separated entry to its position; for example "de,en,fr" gives 0→de,
+        /// Maps each ";"-separated entry to its position, as LänderSprachen reads the same setting; for example "de;en;fr" gives 0→de,
         /// 1→en, 2→fr, and an empty string gives one empty entry at 0.
         /// </summary>
         private Dictionary<int, string> LadeSprachenDictionary(string unterstuetzteSparachen)
         {
             var index = 0;
             Dictionary<int, string> sprachen = new Dictionary<int, string>();
-            var einträge = unterstuetzteSparachen.Split(new[] { "," }, StringSplitOptions.None);
+            var einträge = unterstuetzteSparachen.Split(new[] { ";" }, StringSplitOptions.None);
             foreach (var eintrag in einträge)
             {
                 sprachen.Add(index, eintrag);

@@ -24,6 +24,7 @@ using IsokorbKST.Models.Einheiten;
 using IsokorbKST.Projekt;
 using IsokorbKST.Properties;
 using Ixlavio.Calculation.Isokorb.KST.Main;
+using Annotations = JetBrains.Annotations;
 
 namespace IsokorbKST.ViewModels
 {

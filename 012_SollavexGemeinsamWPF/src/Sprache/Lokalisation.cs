@@ -137,7 +137,7 @@ namespace Sollavex.Gemeinsam.WPF.Sprache
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
-        public static string GebeLaenderspezifischenText(string schluessel)
+        public static string GebeLaenderspezifischenText(this string schluessel)
         {
             string text = "";
             if (LocalizeDictionary.Instance != null)

@@ -8,7 +8,6 @@ namespace IsokorbKST.View.Steuerelemente
 	using System.Windows;
 	using System.Windows.Controls;
 	using System.Windows.Input;
-	using Sollavex.Gemeinsam.WPF.Caliburn.Steuerung;
 	using Sollavex.Gemeinsam.WPF.Konverter;
 	using IsokorbKST.ViewModels;
 	using RibbonButton = ActiproSoftware.Windows.Controls.Ribbon.Controls.Button;

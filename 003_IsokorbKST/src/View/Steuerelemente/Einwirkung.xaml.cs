@@ -7,7 +7,6 @@ namespace IsokorbKST.View.Steuerelemente
 	using System.Windows;
 	using System.Windows.Controls;
 	using System.Windows.Input;
-	using Sollavex.Gemeinsam.WPF.Caliburn.Steuerung;
 	using Sollavex.Gemeinsam.WPF.Konverter;
 	using Sollavex.Gemeinsam.WPF.Sprache;
 	using IsokorbKST;

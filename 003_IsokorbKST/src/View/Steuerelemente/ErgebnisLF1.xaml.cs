@@ -13,7 +13,6 @@ namespace IsokorbKST.View.Steuerelemente
 	using System.Windows.Data;
 	using Sollavex.Textformat.WPF;
 	using IsokorbKST.ViewModels;
-	using Sollavex.Gemeinsam.Allgemein.typedef;
 	using Sollavex.Gemeinsam.WPF.Sprache;
 	
 	public partial class ErgebnisLF1 : UserControl

@@ -177,7 +177,7 @@ namespace IsokorbKST.View.Steuerelemente
             var testWert = new Wert()
             {
                 ID = "20",
-                Kategorie = Wert.KategorieTyp.Zeichenkette,
+                Kategorie = Wert.KategorieTyp.Beschreibung,
                 Unterkategorie = Wert.UnterkategorieTyp.Kein,
                 LokalisierungsID = "",
                 Inhalt = "Update"
@@ -198,7 +198,7 @@ namespace IsokorbKST.View.Steuerelemente
             {
                 Beschreibung = "Update in Kombination mit AKR 1.13",
                 Name = "Isokorb_KST.msi",
-                Stabilität = InstallationsDatei.Stabilitäten.Veröffentlicht,
+                Stabilität = InstallationsDatei.Stabilitäten.Release,
                 VersionJahr = 2018,
                 VersionMonat = 5,
                 VersionFormat = 1,

@@ -30,6 +30,7 @@ using System.Globalization;
 using System.Drawing.Imaging;
 using IsokorbKST.Projekt;
 using Sollavex.Gemeinsam.WPF.Sprache;
+using KstModulParameter = Ixlavio.Calculation.Isokorb.KST.Main.KstModulParameter;
 
 
 namespace IsokorbKST.View.Steuerelemente.Drucken
