@@ -104,7 +104,8 @@ namespace Ixlavio.Calculation.Isokorb.KST.Main
         public string Projektort
         {
             get => _projektort;
-            set { if (!Kulturen.ContainsKey(value)) throw new ArgumentException("Projektort unbekannt: " + value); _projektort = value; }
+            // No location (null) keeps the current one; an unknown location is refused.
+            set { if (value == null) return; if (!Kulturen.ContainsKey(value)) throw new ArgumentException("Projektort unbekannt: " + value); _projektort = value; }
         }
         public string Kultur => Kulturen[_projektort];
         public string ProjectNorm { get; set; } = "";

@@ -225,7 +225,7 @@ namespace IsokorbKST.Properties {
         }
         
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute(@"de")]
+        [global::System.Configuration.DefaultSettingValueAttribute(@"de-DE")]
         public string Sprachkürzel {
             get {
                 return ((string)(this["Sprachkürzel"]));
@@ -236,7 +236,7 @@ namespace IsokorbKST.Properties {
         }
         
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute(@"de;en")]
+        [global::System.Configuration.DefaultSettingValueAttribute(@"de-DE;en-GB")]
         public string UnterstuetzteSparachen {
             get {
                 return ((string)(this["UnterstuetzteSparachen"]));

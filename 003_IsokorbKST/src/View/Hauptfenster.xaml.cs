@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using Sollavex.Gemeinsam.Allgemein;
+using Sollavex.Gemeinsam.WPF.Sprache;
 using IsokorbKST.Models;
 using IsokorbKST.ViewModels;
 
@@ -29,6 +30,8 @@ namespace IsokorbKST.View
         public Hauptfenster()
         {
             InitializeComponent();
+            // The program's own resources answer the text lookups.
+            Lokalisation.SetzeDefaultAssemblyAufParent();
 
             _model = new Model();
             _cadViewModel = new CADViewModel(_model);

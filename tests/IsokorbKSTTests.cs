@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Windows.Threading;
+using IsokorbKST.Models;
+using IsokorbKST.Projekt;
+using IsokorbKST.Properties;
+using Xunit;
+
+public class IsokorbKSTTests : IDisposable
+{
+	readonly string _ordner = Path.Combine(Path.GetTempPath(), "kst-" + Guid.NewGuid());
+
+	public IsokorbKSTTests()
+	{
+		// The model's activity timer is a DispatcherTimer; Mono needs the thread's dispatcher first.
+		var _ = Dispatcher.CurrentDispatcher;
+		Directory.CreateDirectory(_ordner);
+		// As the program's start and its settings give them: the template project and location.
+		Settings.Default.ProjektVorlageDatei = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Vorlage", "Vorlage.sta");
+		Settings.Default.ProjektOrt_Kultur = "de-DE";
+	}
+
+	public void Dispose() => Directory.Delete(_ordner, true);
+
+	static Model NeuesProjekt()
+	{
+		var model = new Model();
+		model.ErstelleNeuesProjekt();
+		return model;
+	}
+
+	[Fact]
+	public void ProjektMitZweiPositionenBehältNachSpeichernUndÖffnenSeinePositionen()
+	{
+		var model = NeuesProjekt();
+		model.SetzeMomentYLastfall1(12);
+		model.SetzeHöheTräger(240);
+		model.SetzeNeuePosition("Loggia");
+		model.SetzeNormalkraftLastfall2(-35);
+		model.SetzeSpalten(3);
+		var datei = Path.Combine(_ordner, "Projekt.sta");
+		// Save, as the file menu's SpeichereUnter does it: the model into the project, then the file.
+		model.SpeichereProjektInXML();
+		Einstellungen.SpeichereUnter(datei);
+
+		// Open, as the view model's LadeEigenesProjekt does it, into a model of a new start.
+		Einstellungen.LadeEigenesProjekt(datei);
+		var geöffnet = new Model();
+		geöffnet.LadeProjektAusXML(datei);
+
+		Assert.Equal(2, geöffnet.Projekt.Count);
+		Assert.Equal("Pos. 1", geöffnet.Projekt[0].ItemPosName);
+		Assert.Equal(12, geöffnet.Projekt[0].ItemLoadLf1My);
+		Assert.Equal(240, geöffnet.Projekt[0].ItemTraegerHoehe);
+		Assert.Equal("Loggia", geöffnet.Projekt[1].ItemPosName);
+		Assert.Equal(-35, geöffnet.Projekt[1].ItemLoadLf2Nx);
+		Assert.Equal(3, geöffnet.Projekt[1].ItemAnschlussSpalte);
+		Assert.Same(geöffnet.Projekt[0], geöffnet.KSTObject);
+	}
+
+	[Fact]
+	public void GeänderteLastenGebenDasErgebnisDerBerechnung()
+	{
+		var model = NeuesProjekt();
+		// Two modules share the moment; the stand-in's capacity is 10 per module.
+		model.SetzeMomentYLastfall1(16);
+		Assert.True(model.NachweisLf1Ok);
+		Assert.Equal(0.8, model.KSTObject.GesamtAusnutzungLf1, 3);
+
+		model.SetzeMomentYLastfall1(24);
+		Assert.False(model.NachweisLf1Ok);
+		Assert.False(model.NachweisMPOk);
+		Assert.Equal(1.2, model.KSTObject.GesamtAusnutzungLf1, 3);
+	}
+
+	[Fact]
+	public void DateiOhneProjektWirdNichtGeöffnet()
+	{
+		var model = NeuesProjekt();
+		model.SetzeMomentYLastfall1(12);
+		var datei = Path.Combine(_ordner, "Notiz.sta");
+		File.WriteAllText(datei, "kein Projekt");
+
+		// Serialisierung gives no project for it, and neither does the reader of the earlier version.
+		Assert.Null(new Serialisierung().Lade(datei));
+		Assert.False(model.LadeProjektAusAlterDatei(datei));
+		Assert.Equal(12, Assert.Single(model.Projekt).ItemLoadLf1My);
+	}
+}
