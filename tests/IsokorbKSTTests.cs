@@ -86,4 +86,33 @@ public class IsokorbKSTTests : IDisposable
 		Assert.False(model.LadeProjektAusAlterDatei(datei));
 		Assert.Equal(12, Assert.Single(model.Projekt).ItemLoadLf1My);
 	}
+
+	[Fact]
+	public void NormSchlüsselWirdInDenNormtextenNachgeschlagen()
+	{
+		Assert.Equal(NormResources.Ed, KSTÜbersetzer.ÜbersetzeNormOderSprachKey("NORM.Ed"));
+		Assert.Equal(NormResources.Rd, KSTÜbersetzer.FindeSprachOderNormÜbersetzung("norm.Rd"));
+	}
+
+	[Fact]
+	public void StücklisteZähltNurTeileDiePositionenBrauchen()
+	{
+		// The program's texts come from its own resources, as its main window sets it.
+		WPFLocalizeExtension.Providers.ResxLocalizationProvider.SetDefaultAssembly(WPFLocalizeExtension.Providers.ResxLocalizationProvider.Instance, "IsokorbKST");
+		var model = NeuesProjekt();
+		model.SetzeNeuePosition("Loggia");
+		model.SetzeKstTyp("M22");
+		model.SetzeSpalten(3);
+		var projekt = new IsokorbKST.ViewModels.ProjektViewModel(model, new IsokorbKST.ViewModels.CADViewModel(model));
+		var kultur = new System.Globalization.CultureInfo("de-DE");
+
+		// Per position its heading, then its parts: Sn, Sv and the pressure plates of its bolt size only.
+		var teile = projekt.StücklisteTabelle(kultur);
+		Assert.Equal(8, teile.Rows.Count);
+		Assert.Equal("Loggia", teile.Rows[4][0]);
+		Assert.Equal(3, teile.Rows[7][3]);
+
+		var summen = projekt.StücklisteSummenTabelle(kultur);
+		Assert.Equal(6, summen.Rows.Count);
+	}
 }

@@ -36,7 +36,7 @@ namespace IsokorbKST.Projekt
             // key throws here, and the two wrappers below catch that.
             if (key.ToUpper().StartsWith("NORM."))
             {
-                key = key.Substring(7);
+                key = key.Substring(5);
                 // The kultur argument is not used on this path. The norm lookup uses the culture
                 // last set on any NormTranslator, and returns null for a key with no norm
                 // resource.

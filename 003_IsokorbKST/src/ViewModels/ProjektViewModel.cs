@@ -388,7 +388,7 @@ namespace IsokorbKST.ViewModels
         tableStrg[0] = pos.ItemPosName;
         tableStrg[1] = pos.ItemPosNo;
         tableStrg[2] = "";
-        tableStrg[3] = "";
+        tableStrg[3] = DBNull.Value;
         tabelle.Rows.Add(tableStrg);
         // A part row is added only when its count is above zero, so parts a position does not use
         // do not appear.
