@@ -62,12 +62,14 @@ public class IsokorbKSTTests : IDisposable
 	public void GeänderteLastenGebenDasErgebnisDerBerechnung()
 	{
 		var model = NeuesProjekt();
+		// The loads input, as the main window joins it to the model.
+		var einwirkungen = new IsokorbKST.ViewModels.EinwirkungenViewModel(model, new IsokorbKST.ViewModels.HauptfensterViewModel(model));
 		// Two modules share the moment; the stand-in's capacity is 10 per module.
-		model.SetzeMomentYLastfall1(16);
+		einwirkungen.MomentYLastfall1 = 16;
 		Assert.True(model.NachweisLf1Ok);
 		Assert.Equal(0.8, model.KSTObject.GesamtAusnutzungLf1, 3);
 
-		model.SetzeMomentYLastfall1(24);
+		einwirkungen.MomentYLastfall1 = 24;
 		Assert.False(model.NachweisLf1Ok);
 		Assert.False(model.NachweisMPOk);
 		Assert.Equal(1.2, model.KSTObject.GesamtAusnutzungLf1, 3);
