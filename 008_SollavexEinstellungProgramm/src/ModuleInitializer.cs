@@ -17,6 +17,7 @@ namespace Sollavex.Einstellung.Programm
         /// Initializes the module.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
+        [ModuleInitializer]
         internal static void Run()
         {
             GUI.Programm einstellung = null;
@@ -61,5 +62,16 @@ namespace Sollavex.Einstellung.Programm
                 }
             }
         }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>
+    /// Marks the method that runs when the module is loaded (.NET Framework does not hold it).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }
