@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Threading;
 using IsokorbKST.Models;
 using IsokorbKST.Projekt;
@@ -116,5 +117,41 @@ public class IsokorbKSTTests : IDisposable
 
 		var summen = projekt.StücklisteSummenTabelle(kultur);
 		Assert.Equal(6, summen.Rows.Count);
+	}
+
+	[Fact]
+	public void ProjektortGiltFürAllePositionenUndZähltAlsÄnderung()
+	{
+		var model = NeuesProjekt();
+		model.SetzeNeuePosition("Loggia");
+		var projekt = new IsokorbKST.ViewModels.ProjektViewModel(model, new IsokorbKST.ViewModels.CADViewModel(model));
+		projekt.ProjektWurdeGeaendert = false;
+
+		projekt.ProjektOrt = "Österreich";
+
+		Assert.All(model.Projekt, position => Assert.Equal("Österreich", position.Projektort));
+		Assert.Equal("de-AT", Settings.Default.ProjektOrt_Kultur);
+		Assert.True(projekt.ProjektWurdeGeaendert);
+	}
+
+	[Fact]
+	public void NutzungsdatenEnthaltenJedePositionMitIhrenErgebnissen()
+	{
+		var model = NeuesProjekt();
+		model.SetzeNeuePosition("Loggia");
+		model.SetzeSpalten(3);
+		model.SpeichereProjektInXML();
+
+		Einstellungen.Blob(model.Projekt, true, "SpeichernAufruf");
+
+		var ordner = new DirectoryInfo(Path.Combine(Path.GetTempPath(), "blob-storage-sync.example", "blob", "KstCalculationProd", "Transaktionsdaten"));
+		var datensatz = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(ordner.GetFiles().OrderBy(f => f.LastWriteTimeUtc).Last().FullName));
+		Assert.Equal("SpeichernAufruf", (string)datensatz["Blob Event"]);
+		Assert.Equal(2, datensatz["PositionsListe"].Count());
+		// Each position carries the module results of its two load cases.
+		var ergebnisse = datensatz["PositionsListe"][1]["Result Limit State"];
+		Assert.Equal(2, ergebnisse.Count());
+		Assert.Equal("M16", (string)ergebnisse[1][0]["ModName"]);
+		Assert.Equal("de-DE", (string)datensatz["Daten Verbrauch"]["ProjektOrt_Kultur"]);
 	}
 }
