@@ -154,4 +154,55 @@ public class IsokorbKSTTests : IDisposable
 		Assert.Equal("M16", (string)ergebnisse[1][0]["ModName"]);
 		Assert.Equal("de-DE", (string)datensatz["Daten Verbrauch"]["ProjektOrt_Kultur"]);
 	}
+
+	[Fact]
+	public void PositionsformularLegtAnWähltUndLöschtPositionen()
+	{
+		var model = NeuesProjekt();
+		// The position form and the loads input, as the main window joins them to the model.
+		var positionen = new IsokorbKST.ViewModels.PositionViewModel(model);
+		var einwirkungen = new IsokorbKST.ViewModels.EinwirkungenViewModel(model, new IsokorbKST.ViewModels.HauptfensterViewModel(model));
+		positionen.Positionsname = "Balkon";
+		einwirkungen.MomentYLastfall1 = 12;
+
+		positionen.NeuePositionKommando.Execute(null);
+		Assert.Equal(2, model.Projekt.Count);
+		Assert.Same(model.Projekt[1], model.KSTObject);
+		Assert.Equal(1, positionen.IndexAktuellePosition);
+		Assert.Equal("Pos. 1", positionen.Positionsname);
+		Assert.Equal(0, einwirkungen.MomentYLastfall1);
+
+		positionen.IndexAktuellePosition = 0;
+		Assert.Equal("Balkon", model.KSTObject.ItemPosName);
+		Assert.Equal("Balkon", positionen.Positionsname);
+		Assert.Equal(12, einwirkungen.MomentYLastfall1);
+
+		// Deleting the last position makes the one before it current.
+		positionen.IndexAktuellePosition = 1;
+		positionen.LöschePositionKommando.Execute(null);
+		Assert.Same(Assert.Single(model.Projekt), model.KSTObject);
+		Assert.Equal(0, positionen.IndexAktuellePosition);
+		Assert.Equal("Balkon", positionen.Positionsname);
+		Assert.Equal(12, einwirkungen.MomentYLastfall1);
+	}
+
+	[Fact]
+	public void AnschlussUndStirnplatteÄndernDasErgebnis()
+	{
+		var model = NeuesProjekt();
+		var anschluss = new IsokorbKST.ViewModels.AnschlussViewModel(model);
+		var stirnplatte = new IsokorbKST.ViewModels.StirnplatteViewModel(model);
+		// Two modules at a capacity of 10 each fail for 24; three carry it.
+		model.SetzeMomentYLastfall1(24);
+		Assert.False(model.NachweisLf1Ok);
+
+		anschluss.Spalten = 3;
+		Assert.Equal(3, model.KSTObject.ItemAnschlussSpalte);
+		Assert.True(model.NachweisLf1Ok);
+
+		// An end plate lower than the 200 high beam fails its check.
+		stirnplatte.HöheStirnplatte = 180;
+		Assert.Equal(180, model.KSTObject.ItemStPlHoehe);
+		Assert.False(model.NachweisStirnplatteOk);
+	}
 }

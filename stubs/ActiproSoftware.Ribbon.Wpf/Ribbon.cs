@@ -23,7 +23,8 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
     public class Button : ContentControl
     {
         public string Label { get; set; }
-        public bool? IsChecked { get; set; }
+        public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register(nameof(IsChecked), typeof(bool?), typeof(Button));
+        public bool? IsChecked { get => (bool?)GetValue(IsCheckedProperty); set => SetValue(IsCheckedProperty, value); }
         public event System.EventHandler<ExecuteRoutedEventArgs> Click;
     }
 

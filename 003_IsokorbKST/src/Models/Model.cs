@@ -229,9 +229,8 @@ namespace IsokorbKST.Models
         /// </summary>
         public int PositionsAnzahl
         {
-            // Copied from KSTObject.ItemPosNo only in Initialisiere; the refresh does not reread
-            // it. After a position switch it keeps the value last given to SetzePositionsAnzahl or
-            // set at initialisation.
+            // Copied from KSTObject.ItemPosNo in Initialisiere and by each refresh, so after a
+            // position switch it holds the count of the position that is now current.
             get
             {
                 return _positionsAnzahl;
@@ -1786,6 +1785,11 @@ namespace IsokorbKST.Models
             änderung = VergleicheEigenschaft(ref _lastfall2Name, KSTObject.ItemLoadLf2Name) || änderung;
             // The earthquake flag is compared like the other bools through the generic overload.
             änderung = VergleicheEigenschaft(ref _erdbeben, KSTObject.Erdbeben) || änderung;
+
+            //Position
+            änderung = VergleicheEigenschaft(ref _positionsName, KSTObject.ItemPosName) || änderung;
+            änderung = VergleicheEigenschaft(ref _positionsBemerkung, KSTObject.ItemPosBem) || änderung;
+            änderung = VergleicheEigenschaft(ref _positionsAnzahl, KSTObject.ItemPosNo) || änderung;
 
             //anschluss
             if (KSTObject.ItemAnschlussM16Oder22List != null && _kstTypenListe != KSTObject.ItemAnschlussM16Oder22List)
@@ -3355,10 +3359,11 @@ namespace IsokorbKST.Models
         /// <param name="positionsName">Der angegebene Wert wird auf den Namen der Aktuellen Position gesetzt.</param>
         public bool SetzePositionsname(string positionsName)
         {
-            // Only the model field changes; saving reads names from each position's ItemPosName.
+            // The name goes to the current position's ItemPosName, which saving reads.
             if (positionsName != "")
             {
                 _positionsName = positionsName;
+                KSTObject.ItemPosName = positionsName;
                 return true;
             }
 
@@ -3371,10 +3376,11 @@ namespace IsokorbKST.Models
         /// <param name="positionsBemerkung">Der angegebene Wert wird auf die Bemerkung der Aktuellen Position gesetzt.</param>
         public bool SetzePositionsBemerkung(string positionsBemerkung)
         {
-            // The same empty-string rule; the remark is likewise kept only in the model field.
+            // The same empty-string rule; the remark goes to ItemPosBem, saved under PosBem.
             if (positionsBemerkung != "")
             {
                 _positionsBemerkung = positionsBemerkung;
+                KSTObject.ItemPosBem = positionsBemerkung;
                 return true;
             }
 

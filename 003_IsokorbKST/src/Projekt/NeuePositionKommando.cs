@@ -1,6 +1,6 @@
 /*
- * Command that stores the PositionViewModel it is built with. CanExecute always returns true, and
- * nothing in the shown code raises CanExecuteChanged.
+ * Command that makes a new position through the PositionViewModel it is built with. CanExecute
+ * always returns true, and nothing in the shown code raises CanExecuteChanged.
  */
 using IsokorbKST.ViewModels;
 using System;
@@ -23,6 +23,7 @@ namespace IsokorbKST.Projekt
 
         public void Execute(object parameter)
         {
+            _viewModel.NeuePosition();
         }
 
         public event EventHandler CanExecuteChanged;

@@ -30,6 +30,7 @@ using Sollavex.Gemeinsam.WPF.Sprache;
 using IsokorbKST.Projekt;
 using IsokorbKST.View.Steuerelemente;
 using Application = System.Windows.Application;
+using Position = IsokorbKST.View.Steuerelemente.Position;
 using TextBox = System.Windows.Controls.TextBox;
 
 namespace IsokorbKST.View

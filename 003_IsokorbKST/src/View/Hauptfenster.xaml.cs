@@ -41,6 +41,9 @@ namespace IsokorbKST.View
 
             AndockfensterTräger.DataContext = new TrägerViewModel(_model);
             EinwirkungEingabe.DataContext = new EinwirkungenViewModel(_model, hauptfensterViewModel);
+            AnschlussEingabe.DataContext = new AnschlussViewModel(_model);
+            StirnplatteEingabe.DataContext = new StirnplatteViewModel(_model);
+            PositionEingabe.DataContext = new PositionViewModel(_model);
             var ergebnisViewModel = new ErgebnisViewModel(_model);
             ErgebnisLf1.DataContext = ergebnisViewModel;
             ErgebnisLf2.DataContext = ergebnisViewModel;

@@ -654,15 +654,7 @@ namespace IsokorbKST.ViewModels
             }
 
             // Status columns exist only when no print culture is given; the row loop checks the
-            // same flag before writing to them.
-            if (!PrintCulture)
-            {
-                ClmId = new DataColumn();
-                ClmId.DataType = System.Type.GetType("System.String");
-                ClmId.ColumnName = "NachweisMod_OK";
-                Table.Columns.Add(ClmId);
-            }
-
+            // same flag before writing to them. NachweisMod_OK is among them.
             if (!PrintCulture)
             {
                 for (int i = 0; i < HeaderTags.Length; i++)
@@ -671,6 +663,15 @@ namespace IsokorbKST.ViewModels
                     ClmId.DataType = System.Type.GetType("System.String");
                     ClmId.ColumnName = HeaderTags[i] + "_OK";
                     Table.Columns.Add(ClmId);
+                }
+
+                // Each shown column has the companions that the LF1 and LF2 views read for the
+                // style of its cells: its name plus Style, and plus _BKG_COLOR.
+                int AnzahlSpalten = Table.Columns.Count;
+                for (int i = 0; i < AnzahlSpalten; i++)
+                {
+                    Table.Columns.Add(Table.Columns[i].ColumnName + "Style");
+                    Table.Columns.Add(Table.Columns[i].ColumnName + "_BKG_COLOR");
                 }
             }
 
@@ -782,6 +783,16 @@ namespace IsokorbKST.ViewModels
                             else
                             {
                                 NewTableRow["NachweisMod_OK"] = "Nein";
+                            }
+
+                            // A failed check names the not-OK style in both companions of its cell.
+                            foreach (string Spalte in HeaderTags)
+                            {
+                                if (NewTableRow[Spalte + "_OK"].ToString() == "Nein")
+                                {
+                                    NewTableRow[Spalte + "Style"] = "NachweisNichtOkStyle";
+                                    NewTableRow[Spalte + "_BKG_COLOR"] = "NachweisNichtOkStyle";
+                                }
                             }
                         }
 

@@ -62,7 +62,7 @@ namespace IsokorbKST.View.Steuerelemente
 		
 		void ErgebnisDataGrid_AutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
 		{
-			if (e.PropertyName.Contains("Style") || e.PropertyName == "HTMLFormatIndizes")
+			if (e.PropertyName.Contains("Style") || e.PropertyName.Contains("_BKG_COLOR") || e.PropertyName == "HTMLFormatIndizes")
 			{
 				e.Cancel = true;
 			}

@@ -71,8 +71,8 @@ namespace IsokorbKST.View.Steuerelemente
         void ErgebnisDataGrid_AutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
         {
             // Contains matches "ID" anywhere in the name, so every property with those letters in
-            // it is hidden, not only one named exactly "ID".
-            if (e.PropertyName.Contains("ID") || e.PropertyName == "Index")
+            // it is hidden, not only one named exactly "ID". The style companions are hidden too.
+            if (e.PropertyName.Contains("ID") || e.PropertyName == "Index" || e.PropertyName.Contains("Style") || e.PropertyName.Contains("_BKG_COLOR"))
             {
                 e.Cancel = true;
             }
