@@ -3533,6 +3533,7 @@ namespace IsokorbKST.Models
                 {
                     SetzeNeuePosition("");
                 }
+                SetzeIndexAktuellePosition(Math.Min(_indexAktuellePosition, this.Projekt.Count - 1));
                 _positionLöschen = false;
                 return true;
             }
