@@ -78,25 +78,29 @@ namespace IsokorbKST.Projekt
                 // Fehlerquelle: Projekt nur mit Positions gepeichert
                 if (Einstellungen.Projekt.PositionsListe.Count <= 0)
                 {
-                    // Used only when the loaded project has no positions. The JSON is still built
-                    // from _projekt, so this substitute affects only the ID loop.
-                    projekt = new Projekt();
+                    // Used only when the loaded project has no positions. The JSON is then built
+                    // from this substitute, with one position per entry of Positions.
+                    projekt = new Projekt { PositionsListe = new List<Position>() };
                     projekt.PositionsListe.Add(new Position());
+                    for (int pos = 1; pos < Positions.Count; pos++)
+                    {
+                        projekt.PositionsListe.Add(new Position());
+                    }
                 }
                 projekt.ProjektGUID = Projekt.ProjektGUID;
                 projekt.Name = Projekt.Name;
                 projekt.Beschreibung = Projekt.Beschreibung;
                 projekt.ID = Projekt.ID;
 
-                // Position IDs become "0", "1", … by their index in Positions. Every such index
-                // must exist in PositionsListe, or the exception ends in the catch below.
-                for (int pos = 0; pos < Positions.Count; pos++)
+                // Position IDs become "0", "1", … by their index in Positions. Indexes that do
+                // not exist in PositionsListe are skipped.
+                for (int pos = 0; pos < Positions.Count && pos < projekt.PositionsListe.Count; pos++)
                 {
                     projekt.PositionsListe[pos].ID = pos.ToString();
                 }
 
                 // StringEnumConverter writes enum values as their names instead of numbers.
-                var transaktionsdaten = Newtonsoft.Json.JsonConvert.SerializeObject(_projekt, new Newtonsoft.Json.Converters.StringEnumConverter());
+                var transaktionsdaten = Newtonsoft.Json.JsonConvert.SerializeObject(projekt, new Newtonsoft.Json.Converters.StringEnumConverter());
                 var jElements = Newtonsoft.Json.Linq.JObject.Parse(transaktionsdaten);
 
 
@@ -146,7 +150,11 @@ namespace IsokorbKST.Projekt
 
                     // "Result Limit State" is always a two-element array, first list then second.
                     // Three and two entries give [[r,r,r],[r,r]].
-                    jElements["PositionsListe"][j++]["Result Limit State"] = dim1;
+                    if (j < ((Newtonsoft.Json.Linq.JArray)jElements["PositionsListe"]).Count)
+                    {
+                        jElements["PositionsListe"][j]["Result Limit State"] = dim1;
+                    }
+                    j++;
                 }
                 //-------------------------------------------------------------------
                 jElements["created on"] = System.DateTime.Now.ToString();
@@ -193,10 +201,12 @@ namespace IsokorbKST.Projekt
         {
             get
             {
-                // Replace removes every occurrence, not just a trailing one. "C:\p\a.sta" becomes
-                // "C:\p\a".
-                string pfad = DateiName.Replace(Properties.Settings.Default.SicherheitsDateiSubstring, "");
-                pfad = pfad.Replace("." + DateiEndung, ""); 
+                // The substring is removed only from the file name, the extension only at the end.
+                // "C:\p\a.sta" becomes "C:\p\a".
+                int trenner = DateiName.LastIndexOfAny(new[] { '\\', '/' }) + 1;
+                string pfad = DateiName.Substring(0, trenner) + DateiName.Substring(trenner).Replace(Properties.Settings.Default.SicherheitsDateiSubstring, "");
+                if (pfad.EndsWith("." + DateiEndung))
+                    pfad = pfad.Substring(0, pfad.Length - DateiEndung.Length - 1);
                 return pfad;
             }
         }
