@@ -50,23 +50,22 @@ namespace IsokorbKST.Projekt
             {
                 _kulturDesc = value;
                 _kultuInfo = new CultureInfo(_kulturDesc);
-                // Raises the refresh for all bindings; the re-read texts differ only when the
-                // thread's CurrentUICulture has changed, since the lookups below do not read
-                // _kultuInfo.
+                // Raises the refresh for all bindings; the indexer re-reads the texts in the
+                // culture held in _kultuInfo.
                 Invalidate();
             }
         }
         public string this[string text]
         {
-            // No culture is passed, so ResourceManager resolves the key with the thread's
-            // CurrentUICulture; a missing key yields null.
-            get { return Properties.Resources.ResourceManager.GetString(text); }
+            // ResourceManager resolves the key with the culture chosen through KulturDesc;
+            // a missing key yields null.
+            get { return Properties.Resources.ResourceManager.GetString(text, _kultuInfo); }
         }
 
         public static string GetNormTranslation(string key)
         {
             // Reads Properties.Resources, the language table, not NormResources, and uses the
-            // thread's UI culture just as the indexer does.
+            // thread's UI culture.
             return Properties.Resources.ResourceManager.GetString(key);
         }
 
