@@ -69,7 +69,7 @@ namespace IsokorbKST.Projekt
                 // placeholders are already gone, that is the one this match found, as long as no
                 // inserted translation contains a brace pattern itself. For "{N.Ed} <= {Rd}", the
                 // first pass replaces {N.Ed} with the NEd text and the second pass replaces {Rd}.
-                text = rgx.Replace(text, tgl, 1);
+                text = rgx.Replace(text, tgl ?? v, 1);
             }
 
             return text;
