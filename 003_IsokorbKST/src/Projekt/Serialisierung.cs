@@ -30,9 +30,11 @@ namespace IsokorbKST.Projekt
                 deserializer.UnknownNode += new XmlNodeEventHandler(UnbekannterKnoten);
                 deserializer.UnknownAttribute += new XmlAttributeEventHandler(UnbekanntesAttribute);
 
-                FileStream fs = new FileStream(dateiName, FileMode.Open, FileAccess.Read);
-                Ergebnis = (Projekt) deserializer.Deserialize(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(dateiName, FileMode.Open, FileAccess.Read))
+                {
+                    Ergebnis = (Projekt) deserializer.Deserialize(fs);
+                    fs.Close();
+                }
             }
             catch (IOException exIo)
             {
@@ -57,10 +59,11 @@ namespace IsokorbKST.Projekt
                 XmlSerializer serializer = new XmlSerializer(typeof(Projekt));
                 // StreamWriter creates the file, or overwrites an existing one, and writes it as
                 // UTF-8.
-                TextWriter WriteFileStream = new StreamWriter(dateiName);
-
-                serializer.Serialize(WriteFileStream, projekt);
-                WriteFileStream.Close();
+                using (TextWriter WriteFileStream = new StreamWriter(dateiName))
+                {
+                    serializer.Serialize(WriteFileStream, projekt);
+                    WriteFileStream.Close();
+                }
             }
             catch (InvalidOperationException ioEx)
             {
