@@ -280,7 +280,7 @@ namespace IsokorbKST.View
                     // Compares OS major and minor version numbers against three accepted
                     // combinations; any other version fails the check.
                     var istWindows7 = Betriebssystem.MajorVersion == 6 && Betriebssystem.MinorVersion == 1;
-                    var istWindows81 = Betriebssystem.MajorVersion == 6 && Betriebssystem.MinorVersion == 2;
+                    var istWindows81 = Betriebssystem.MajorVersion == 6 && (Betriebssystem.MinorVersion == 2 || Betriebssystem.MinorVersion == 3);
                     var istWindows10 = Betriebssystem.MajorVersion == 10 && Betriebssystem.MinorVersion == 0;
                     var betriebsystemErfüllt = istWindows7 || istWindows81 || istWindows10;
 
