@@ -166,16 +166,19 @@ namespace IsokorbKST.View.Steuerelemente.Drucken
                     {
                         // Opening the queue throws if the name does not exist on that server. The
                         // catch below then reports it together with the printer name.
-                        PrintQueue pq = new PrintQueue(ps, pn);
-                        XpsDocumentWriter xpsdw = PrintQueue.CreateXpsDocumentWriter(pq);
+                        using (ps)
+                        using (PrintQueue pq = new PrintQueue(ps, pn))
+                        {
+                            XpsDocumentWriter xpsdw = PrintQueue.CreateXpsDocumentWriter(pq);
 
-                        // Prints the document currently shown in the viewer, so a report must
-                        // first be built by an InitialisiereReport method. If no document is set,
-                        // Document is null here and the resulting exception goes to the catch.
-                        DocumentPaginator paginator = documentViewer.Document.DocumentPaginator;
-                        // Write is the synchronous variant and sends all pages of the paginator as
-                        // one job before Drucke returns.
-                        xpsdw.Write(paginator);
+                            // Prints the document currently shown in the viewer, so a report must
+                            // first be built by an InitialisiereReport method. If no document is set,
+                            // Document is null here and the resulting exception goes to the catch.
+                            DocumentPaginator paginator = documentViewer.Document.DocumentPaginator;
+                            // Write is the synchronous variant and sends all pages of the paginator as
+                            // one job before Drucke returns.
+                            xpsdw.Write(paginator);
+                        }
                     }
                 }
                 else
