@@ -28,6 +28,8 @@ namespace IsokorbKST.View.Steuerelemente
 
         private readonly IDateiDownloader _dateiDownloader;
 
+        private bool _downloadLaeuft;
+
         private string QuellPfadAktuellInstalliert
         {
             get
@@ -167,6 +169,8 @@ namespace IsokorbKST.View.Steuerelemente
         private void StarteDownload()
         {
             //lade neue Version
+            if (_downloadLaeuft) return;
+            _downloadLaeuft = true;
             _dateiDownloader.DateiLadenFortschrittsÄnderung += OnDownloadProgressChanged;
             _dateiDownloader.LadeDateiAsync(new Uri(QuellPfad), this.ZielPfad);
         }
@@ -256,6 +260,7 @@ namespace IsokorbKST.View.Steuerelemente
 
 
 
+                if (!IstVersionsAbfrage) _downloadLaeuft = false;
                 int BuildNummerVerfügbar = 0;
                 if (eventArgs.Zustand == AbgeschlossenheitsZustand.Erfolgreich)
                 {
@@ -346,7 +351,7 @@ namespace IsokorbKST.View.Steuerelemente
             {
                 case 0:
                     if (iModel != null) iModel.AutomatischAktualisieren = true;
-                    if (VersionIstErfolgreich && !IstErfolgreich) StarteDownload();
+                    if (VersionIstErfolgreich && !IstErfolgreich && !_downloadLaeuft) Aktualisiere_OnClick(this, null);
 
                     break;
                 case 1:
