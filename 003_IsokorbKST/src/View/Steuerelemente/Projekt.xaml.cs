@@ -172,12 +172,13 @@ namespace IsokorbKST.View.Steuerelemente
 
             // Suppresses backups for the whole save; every return path below resets it to false.
             _keineSicherheitsKopie = true;
-            // If the current name is a backup file, that backup is deleted and the name is turned
-            // back into the real one, e.g. with substring S the name Plan + S + .ext becomes
-            // Plan.ext.
+            // If the current name is a backup file, the name is turned back into the real one and
+            // that backup is deleted once the save succeeds, e.g. with substring S the name
+            // Plan + S + .ext becomes Plan.ext.
+            var sicherheitsKopie = "";
             if (Einstellungen.DateiName.Contains(Properties.Settings.Default.SicherheitsDateiSubstring))
             {
-                LöscheSicherheitskopie(Einstellungen.DateiName);
+                sicherheitsKopie = Einstellungen.DateiName;
                 Einstellungen.DateiName = Einstellungen.DateiName.Replace(Properties.Settings.Default.SicherheitsDateiSubstring, "");
             }
 
@@ -186,6 +187,10 @@ namespace IsokorbKST.View.Steuerelemente
             if (!nachfragen && !echterSpeicherNameVergeben)
             {
                 r = SpeichereUnter();
+                if (r == DialogResult.Yes && sicherheitsKopie != "")
+                {
+                    LöscheSicherheitskopie(sicherheitsKopie);
+                }
                 _keineSicherheitsKopie = false;
                 return r;
             }
@@ -298,9 +303,22 @@ namespace IsokorbKST.View.Steuerelemente
                 {
                     // With a confirmed name the file is overwritten in place with no dialog;
                     // passing false moves the lock and clears the changed flag.
-                    r = SpeichereUnter(Einstellungen.DateiName, false);
+                    try
+                    {
+                        r = SpeichereUnter(Einstellungen.DateiName, false);
+                    }
+                    catch (Exception fehler)
+                    {
+                        Fehler.Info(Properties.Resources.FehlerBeimSpeichernDesProjektes, fehler, true);
+                        SperreDatei();
+                        r = DialogResult.Cancel;
+                    }
                 }
                 _hauptfenster.MRibbon.IsApplicationMenuOpen = false;
+            }
+            if (r == DialogResult.Yes && sicherheitsKopie != "")
+            {
+                LöscheSicherheitskopie(sicherheitsKopie);
             }
             _keineSicherheitsKopie = false;
             return r;
