@@ -74,6 +74,8 @@ namespace IsokorbKST.ViewModels
           _aktiveAnsicht = value;
           OnPropertyChanged();
           OnPropertyChanged(nameof(AnsichtVornAktive));
+          OnPropertyChanged(nameof(AnsichtSeitlichAktive));
+          OnPropertyChanged(nameof(AnsichtObenAktive));
           OnPropertyChanged(nameof(Fenstername));
         }
       }
