@@ -108,8 +108,8 @@ public class TrägerViewModel : ViewModelBasis
         get => _trägerForm;
         set
         {
-            // A null form is ignored and the previous form kept. U_Sichtbar, TW_Relevant and
-            // RundB_Relevant read the form, so they are notified along with it.
+            // A null form is ignored and the previous form kept. U_Sichtbar, TW_Relevant,
+            // RundB_Relevant and U_Relevant read the form, so they are notified along with it.
             if (value is null == false && !value.Equals(_trägerForm))
             {
                 _trägerForm = value;
@@ -119,6 +119,7 @@ public class TrägerViewModel : ViewModelBasis
                 OnPropertyChanged(nameof(ListenTräeger));
                 OnPropertyChanged(nameof(TW_Relevant));
                 OnPropertyChanged(nameof(RundB_Relevant));
+                OnPropertyChanged(nameof(U_Relevant));
             }
         }
     }
