@@ -106,9 +106,10 @@ namespace Sollavex.CAD.Basis
                 // A path ending in ".exe" is read as an application resource and decoded as an
                 // icon; every other path is loaded as an image file.
                 if (BildPfad.EndsWith(".exe")) {
-                    var iconStream = System.Windows.Application.GetResourceStream(new Uri(BildPfad)).Stream;
-                    var icon = new System.Drawing.Icon(iconStream);
-                    rueckgabe = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, new Int32Rect(0, 0, icon.Width, icon.Height), BitmapSizeOptions.FromEmptyOptions());
+                    using (var iconStream = System.Windows.Application.GetResourceStream(new Uri(BildPfad)).Stream)
+                    using (var icon = new System.Drawing.Icon(iconStream)) {
+                        rueckgabe = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, new Int32Rect(0, 0, icon.Width, icon.Height), BitmapSizeOptions.FromEmptyOptions());
+                    }
                 }
                 else { 
                     var image = new BitmapImage();
