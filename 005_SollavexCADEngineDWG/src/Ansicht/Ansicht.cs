@@ -286,9 +286,14 @@ namespace Sollavex.CAD.EngineDWG.Ansicht
                         var pbh = scene.FieldHeight;
                         var istZentr = scene.IsPerspective;
                         var verschiebung = scene.ViewOffset;
-                        // Only the view direction is replaced. All other SetView arguments come
-                        // from the scene as it was read.
+                        // The view direction is replaced. All other SetView arguments come from
+                        // the scene as it was read, except the up vector when it is parallel to
+                        // the new direction.
                         var pr = new Vector3d(richtung.X, richtung.Y, richtung.Z);
+                        if (pr.IsParallelTo(ph))
+                        {
+                            ph = pr.IsParallelTo(Vector3d.ZAxis) ? Vector3d.YAxis : Vector3d.ZAxis;
+                        }
                         scene.SetView(pz, pr, ph, pbr, pbh, istZentr, verschiebung);
                         doc.Commit();
                         Zeichnung.AktualisiereMinimal();
