@@ -95,8 +95,13 @@ namespace Sollavex.CAD.EngineDWG.Ansicht
         /// </summary>
         public void Dispose()
         {
-            // Only the list is emptied. Lines still in the view are not erased, so call Lösche
-            // first if the view should lose them.
+            // The lines are disposed and the list is emptied. Lines still in the view are not
+            // erased, so call Lösche first.
+            foreach (var line in Objekte)
+            {
+                line.Dispose();
+            }
+
             Objekte.Clear();
         }
 
