@@ -117,13 +117,23 @@ namespace Sollavex.CAD.EngineDWG.Ansicht
                   var overall = true;
                   var viewports =
                      from id in layout.GetViewports().Cast<object>()
-                     where overall
+                     where id is ObjectId
 
                      select id;
 
                   foreach (var obj in viewports)
                   {
-                     overall = false;
+                     if (overall)
+                     {
+                        overall = false;
+                        continue;
+                     }
+
+                     var viewport = ((ObjectId)obj).GetObject(OpenMode.ForRead) as Teigha.DatabaseServices.Viewport;
+                     if (null != viewport)
+                     {
+                        extents.AddExtents(viewport.GeometricExtents);
+                     }
                   }
 
                   extents.TransformBy(pView.ViewingMatrix);
@@ -131,7 +141,10 @@ namespace Sollavex.CAD.EngineDWG.Ansicht
                }
                else
                {
-                  extents = layout.Extents;
+                  if (null != layout)
+                  {
+                     extents = layout.Extents;
+                  }
                }
 
                bbox.Set(extents.MinPoint, extents.MaxPoint);
@@ -194,9 +207,9 @@ namespace Sollavex.CAD.EngineDWG.Ansicht
 
                Layout layout = (Layout)transaction.GetObject(blockTableRecord.LayoutId, OpenMode.ForWrite);
 
-               transaction.Commit();
-
                name = layout.LayoutName;
+
+               transaction.Commit();
 
             }
             catch (Teigha.Runtime.Exception exception)
