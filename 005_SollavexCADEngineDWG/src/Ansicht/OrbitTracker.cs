@@ -115,9 +115,10 @@ namespace Sollavex.CAD.EngineDWG.Ansicht
             }
          }
 
-         using (new AbstractViewPE(pView))
+         using (var viewPE = new AbstractViewPE(pView))
          {
             var extents = new BoundBlock3d();
+            viewPE.GetViewExtents(extents);
             var maximumPoint = extents.GetMaximumPoint();
             var minimumPoint = extents.GetMinimumPoint();
             var point3D2 = (maximumPoint + minimumPoint.GetAsVector()) / 2.0;
