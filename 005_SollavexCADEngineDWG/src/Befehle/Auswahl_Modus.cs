@@ -53,7 +53,7 @@ namespace Sollavex.CAD.EngineDWG.Befehle
             editor.Selektion.Lösche();
             editor.BearbeitungsModus.Deaktiviere();
             // The old manager is shut down before it is replaced.
-            editor.GripManager.Uninit();
+            editor.GripManager?.Uninit();
             // Stays null if the stored value matches none of the three modes. The null-conditional
             // Init below relies on that.
             editor.GripManager = null;
