@@ -45,20 +45,21 @@ namespace Sollavex.CAD.EngineDWG.Befehle {
          try {
             // The file name is proposed from the current drawing's name without its extension;
             // CheckFileExists keeps nonexistent paths out.
-            var zuÖffnen = new OpenFileDialog {
+            using ( var zuÖffnen = new OpenFileDialog {
                FileName = Path.GetFileNameWithoutExtension( Zeichnung.DateiPfadUndName ),
                Filter = BildAltDatentypenFilter,
                FilterIndex = 1,
                DefaultExt = ".png",
                AddExtension = true,
                CheckFileExists = true
-            };
+            } ) {
 
             // Cancelling the dialog leaves the editor mode unchanged and the command simply
             // finishes.
             if ( DialogResult.OK == zuÖffnen.ShowDialog() ) {
                Modus.Zeichnen.Bild bild = new Modus.Zeichnen.Bild(zuÖffnen.FileName );
                CADengineService.GibSingleton().CADeditorForm.BearbeitungsModus.AktiviereModus( bild );
+            }
             }
          }
          catch ( Exception ex ) {
