@@ -41,7 +41,7 @@ namespace Sollavex.CAD.EngineDWG.Befehle {
             }
          }
          catch ( System.Exception ex ) {
-            GibAus( Gemeinsam.WPF.Sprache.Lokalisierer.GibSingleton().LokalisiereText( "befehl-block-erstellen-fehler" ) );
+            GibAus( Gemeinsam.WPF.Sprache.Lokalisierer.GibSingleton().LokalisiereText( "befehl-block-sprengen-fehler" ) );
             Gemeinsam.Logbuch.Fehler.Info( ex, true );
          }
 
