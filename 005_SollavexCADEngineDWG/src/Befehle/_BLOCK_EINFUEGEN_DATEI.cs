@@ -50,7 +50,7 @@ namespace Sollavex.CAD.EngineDWG.Befehle {
                Elemente.Zeichnung.AktualisiereMinimal();
             }
             else {
-               GibAus( "general-error-file-does-not-exist" );
+               GibAus( Gemeinsam.WPF.Sprache.Lokalisierer.GibSingleton().LokalisiereText( "general-error-file-does-not-exist" ) );
             }
          }
          catch ( Exception ex ) {
