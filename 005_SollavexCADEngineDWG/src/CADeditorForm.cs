@@ -402,7 +402,7 @@ namespace Sollavex.CAD.EngineDWG
                 this.Selektion = new Sollavex.CAD.EngineDWG.Auswahl.Selektion();
                 // Undo stays off from here until InitializeGraphics succeeds. If graphics setup
                 // fails, the database keeps undo recording switched off.
-                HostApplicationServices.WorkingDatabase.DisableUndoRecording(false);
+                HostApplicationServices.WorkingDatabase.DisableUndoRecording(true);
             }
             catch (Teigha.Runtime.Exception ex)
             {
@@ -495,7 +495,7 @@ namespace Sollavex.CAD.EngineDWG
                                 // and background are set up. InitialisiereZeichnung switches it
                                 // off on the working database, so the setup steps are not
                                 // recorded.
-                                dataBase.DisableUndoRecording(true);
+                                dataBase.DisableUndoRecording(false);
                                 this.IstInitialisiert = true;
                             }
                             else
@@ -619,14 +619,14 @@ namespace Sollavex.CAD.EngineDWG
                     this.GripManager = null;
                 }
 
-                if (this.Graphics != null)
-                {
-                    this.Graphics.Dispose();
-                }
-
                 if (this.HelperDevice != null)
                 {
                     this.HelperDevice.Dispose();
+                }
+
+                if (this.Graphics != null)
+                {
+                    this.Graphics.Dispose();
                 }
             }
             catch (System.Exception ex)
