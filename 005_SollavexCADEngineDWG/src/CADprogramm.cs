@@ -48,7 +48,7 @@ namespace Sollavex.CAD.EngineDWG
       }
     /// <summary>
     /// Equality compares only the detected version, not the type. A null left operand yields false
-    /// for both == and !=.
+    /// for ==; for != it yields true when the right operand is not null.
     /// </summary>
     public static bool operator ==( CADprogramm vergleiche, CADprogramm mit )
       {
@@ -62,7 +62,7 @@ namespace Sollavex.CAD.EngineDWG
       {
       if ( ReferenceEquals( vergleiche, null ) == true )
         {
-        return false;
+        return !ReferenceEquals( mit, null );
         }
       return !vergleiche.Equals( mit );
       }
