@@ -122,8 +122,8 @@ namespace Sollavex.CAD.EngineDWG.Datei
           tr.Abort();
         }
       }
-      // Also reached after an exception, so the caller never sees false.
-      return true;
+      // Only reached after an exception, so the caller sees false.
+      return false;
     }
     /// <summary>
     /// Splits the facets into groups whose point numbers stay below the limit, numbered from 1 in
