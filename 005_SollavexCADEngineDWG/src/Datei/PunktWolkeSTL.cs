@@ -25,9 +25,9 @@ namespace Sollavex.CAD.EngineDWG.Datei
     /// </summary>
     public static void Öffne(string pfad)
     {
-      using (System.IO.Stream stream = new StreamReader((pfad)).BaseStream)
+      try
       {
-        try
+        using (System.IO.Stream stream = new StreamReader((pfad)).BaseStream)
         {
           if (stream != null)
           {
@@ -49,10 +49,10 @@ namespace Sollavex.CAD.EngineDWG.Datei
             Fehler.Info("Der Dateipfad ist ungültig!");
           }
         }
-        catch (System.Exception ex)
-        {
-          Fehler.Info(ex, true);
-        }
+      }
+      catch (System.Exception ex)
+      {
+        Fehler.Info(ex, true);
       }
     }
 
@@ -94,11 +94,10 @@ namespace Sollavex.CAD.EngineDWG.Datei
       Application.DoEvents();
 
       var t = new Tuple<ICollection<Facet>, ObjektID>(facets, layerId);
-      bw.RunWorkerAsync(t);
-
-      // This is set after RunWorkerAsync; the first ReportProgress throws
+      // This is set before RunWorkerAsync; the first ReportProgress throws
       // InvalidOperationException if it runs before this line does.
       bw.WorkerReportsProgress = true;
+      bw.RunWorkerAsync(t);
 
       return true;
     }
@@ -113,6 +112,10 @@ namespace Sollavex.CAD.EngineDWG.Datei
     {
       Zeichnung.AktualisiereMinimal();
       CADprogramm.DeinititialisiereFortschrittsanzeige();
+      if (e.Error != null)
+      {
+        Fehler.Info(e.Error, true);
+      }
     }
 
     /// <summary>
