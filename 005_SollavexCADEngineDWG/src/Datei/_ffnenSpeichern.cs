@@ -73,9 +73,8 @@ namespace Sollavex.CAD.EngineDWG.Datei {
 					if (dwg) {
 						database.SaveAs(dateiName, dwgVersion, true);
 					} else if (dxf) {
-						// DXF output always uses precision 16 and version AC1027, ignoring
-						// dwgVersion.
-						database.DxfOut(dateiName, 16, DwgVersion.AC1027);
+						// DXF output always uses precision 16 and the requested dwgVersion.
+						database.DxfOut(dateiName, 16, dwgVersion);
 					} else {
 						CADeditorForm.BearbeitungsModus.ZeichnungSpeichernFehler(Fehler.DateiFehler.Unbekannt);
 						Fehler.Info("Badasus");
@@ -293,16 +292,14 @@ namespace Sollavex.CAD.EngineDWG.Datei {
 
 					// And set current palette background
 					lhDevice.SetLogicalPalette(Teigha.GraphicsSystem.Device.LightPalette);
-					// Plot generation is still at its initial state here because SetPlotGeneration
-					// is called only later.
+					// A null plot style counts as no plot generation. Plot generation is set
+					// before the background is chosen from it.
+					ctx.SetPlotGeneration(parPlotstil ?? false);
 					lhDevice.BackgroundColor = ctx.IsPlotGeneration ? System.Drawing.Color.FromArgb(0, 0xFF, 0xFF, 0xFF) : System.Drawing.Color.FromArgb(0, 173, 174, 173);
 
 					// Define the output size ( should specifically be provided in raster images ... )
 					System.Drawing.Rectangle rectBounds = new System.Drawing.Rectangle(0, 0, parBreite, parHöhe);
 					lhDevice.OnSize(rectBounds);
-
-					// A null plot style counts as no plot generation.
-					ctx.SetPlotGeneration(parPlotstil ?? false);
 
 					// Execute the actual update of all device bitmaps in the main thread
 					// Note: time consuming operation
