@@ -81,8 +81,8 @@ namespace Sollavex.CAD.EngineDWG.Druck
             using (var properties = device.Properties)
             {
                 // These two reads discard their results; only the third read is used.
-                properties.At("BitsPerPixel");
-                properties.At("RasterImage");
+                properties.At("BitsPerPixel")?.Dispose();
+                properties.At("RasterImage")?.Dispose();
 
                 using (var obj = properties.At("RasterImage"))
                 {
@@ -259,11 +259,11 @@ namespace Sollavex.CAD.EngineDWG.Druck
                 // A separate GDI bitmap is created so it can be selected into the tile DC. It is
                 // deleted in finally so no GDI handle is leaked per tile.
                 var hBitmap = bitmap.GetHbitmap();
+                // The handle that was selected before is kept and restored in finally.
+                var hOldBitmap = NativeMethods.SelectObject(hdcTileGraphics, hBitmap);
 
                 try
                 {
-                    // The handle that was selected before is not kept or restored.
-                    NativeMethods.SelectObject(hdcTileGraphics, hBitmap);
 
                     NativeMethods.BitBlt(
                         hdcDest,
@@ -284,6 +284,7 @@ namespace Sollavex.CAD.EngineDWG.Druck
                 }
                 finally
                 {
+                    NativeMethods.SelectObject(hdcTileGraphics, hOldBitmap);
                     NativeMethods.DeleteObject(hBitmap);
                     grpTileBmp.ReleaseHdc(hdcTileGraphics);
                     graphics.ReleaseHdc(hdcDest);
