@@ -45,8 +45,8 @@ namespace Sollavex.CAD.EngineDWG.Druck
         /// <returns></returns>
         public static LayoutHelperDevice ErzeugeHelperDeviceFürBitmap(LayoutHelperDevice helperDevice,
         Database database, int sceneHeightInch, int sceneWidthInch) {
-            // The returned device has already been disposed when the using block closes, so
-            // callers get back a disposed object.
+            // The returned device is not disposed here, so callers own it and must dispose
+            // it.
             LayoutHelperDevice ourHelperDevice = null;
             // A 300 dpi scene of 8 by 6 inches becomes a 2400 by 1800 pixel render area.
             const double dpi = 300;
@@ -56,8 +56,9 @@ namespace Sollavex.CAD.EngineDWG.Druck
             using (GsModule gsModule = (GsModule) SystemObjects.DynamicLinker.LoadModule("WinBitmap.txv", false, true)) {
                 using (Device ourBmpDevice = gsModule.CreateBitmapDevice()) {
                     using (ContextForDbDatabase ctx = new ContextForDbDatabase(database)) {
-                        using (ourHelperDevice =
-                            LayoutHelperDevice.SetupActiveLayoutViews(ourBmpDevice, ctx)) {
+                        ourHelperDevice =
+                            LayoutHelperDevice.SetupActiveLayoutViews(ourBmpDevice, ctx);
+                        {
                             ourHelperDevice.SetLogicalPalette(Device.LightPalette);
                             ourHelperDevice.BackgroundColor = System.Drawing.Color.White;
                             var sceneHeight = (int) (sceneHeightInch * dpi);
@@ -132,7 +133,10 @@ namespace Sollavex.CAD.EngineDWG.Druck
                     try {
                         string tmpPath = Path.GetTempPath();
                         Export_Import.ExportBitmap(ourHelperDevice, tmpPath + "\\temp" + _imgCounter);
-                        bitmap = new Bitmap(tmpPath + "\\temp" + _imgCounter);
+                        using (Bitmap tmpBitmap = new Bitmap(tmpPath + "\\temp" + _imgCounter)) {
+                            bitmap = new Bitmap(tmpBitmap);
+                        }
+                        File.Delete(tmpPath + "\\temp" + _imgCounter);
                     }
                     catch (Teigha.Runtime.Exception exception) {
                         Fehler.Info(exception);
@@ -142,6 +146,8 @@ namespace Sollavex.CAD.EngineDWG.Druck
                     }
 
                     _imgCounter++;
+                    ourHelperDevice.Dispose();
+                    ctx.Dispose();
                     return bitmap;
                 }
             }
