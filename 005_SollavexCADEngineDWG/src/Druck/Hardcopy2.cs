@@ -67,9 +67,9 @@ namespace Sollavex.CAD.EngineDWG.Druck {
                                     // mirroring it.
                                     bmp.RotateFlip(RotateFlipType.Rotate180FlipX);
                                 }
-                                // When the property is missing, raster is null and this line
-                                // throws.
-                                raster.Dispose();
+                                // When the property is missing, raster is null and nothing
+                                // is disposed.
+                                raster?.Dispose();
                             }
 
                         }
