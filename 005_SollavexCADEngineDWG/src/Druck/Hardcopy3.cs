@@ -179,11 +179,15 @@ namespace Sollavex.CAD.EngineDWG.Druck
                     {
                         bool bOverall;
                         bOverall = true;
+                        bool bFirst = true;
                         foreach (object obj in from object id in layout.GetViewports().Cast<object>()
-                             where bOverall
                              select id)
                         {
-                            bOverall = false;
+                            if (bOverall) { bOverall = false; continue; }
+                            Viewport vp = ((ObjectId)obj).GetObject(OpenMode.ForRead) as Viewport;
+                            if (vp == null) continue;
+                            if (bFirst) { extents3d = vp.GeometricExtents; bFirst = false; }
+                            else extents3d.AddExtents(vp.GeometricExtents);
                         }
 
                         extents3d.TransformBy(pView.ViewingMatrix);
