@@ -38,7 +38,7 @@ namespace Sollavex.CAD.EngineDWG.Druck
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Swap<T>(T a, T b)
+        public void Swap<T>(ref T a, ref T b)
         {
             var t = a;
             a = b;
@@ -113,20 +113,20 @@ namespace Sollavex.CAD.EngineDWG.Druck
                         switch (plotRotation)
                         {
                             case PlotRotation.Degrees090:
-                                Swap<double>(top, right);
-                                Swap<double>(bottom, left);
-                                Swap<double>(bottom, top);
-                                Swap<double>(top, right);
+                                Swap<double>(ref top, ref right);
+                                Swap<double>(ref bottom, ref left);
+                                Swap<double>(ref bottom, ref top);
+                                Swap<double>(ref top, ref right);
                                 plotOrigin = new Point2d(-plotOrigin.X, -plotOrigin.Y);
                                 break;
                             case PlotRotation.Degrees180:
-                                Swap<double>(right, left);
+                                Swap<double>(ref right, ref left);
                                 plotOrigin = new Point2d(-plotOrigin.X, -plotOrigin.Y);
                                 break;
                             case PlotRotation.Degrees270:
-                                Swap<double>(top, right);
-                                Swap<double>(bottom, left);
-                                Swap<double>(bottom, top);
+                                Swap<double>(ref top, ref right);
+                                Swap<double>(ref bottom, ref left);
+                                Swap<double>(ref bottom, ref top);
                                 plotOrigin = new Point2d(plotOrigin.X, plotOrigin.Y);
                                 break;
                         }
@@ -283,10 +283,12 @@ namespace Sollavex.CAD.EngineDWG.Druck
                         _helperDevice.OnSize(clientRect);
                         // The printer's HDC is handed over only when the device offers a DeviceHDC
                         // property.
+                        IntPtr hdc = IntPtr.Zero;
                         if (_helperDevice.UnderlyingDevice.Properties.Contains("DeviceHDC"))
                         {
+                            hdc = b.Graphics.GetHdc();
                             _helperDevice.UnderlyingDevice.Properties.AtPut("DeviceHDC",
-                                new RxVariant((int) b.Graphics.GetHdc()));
+                                new RxVariant((int) hdc));
                         }
 
                         // Render errors are logged so they do not leave the page event as
@@ -298,6 +300,13 @@ namespace Sollavex.CAD.EngineDWG.Druck
                         catch (Exception ex)
                         {
                             Fehler.Info(ex,true);
+                        }
+                        finally
+                        {
+                            if (hdc != IntPtr.Zero)
+                            {
+                                b.Graphics.ReleaseHdc(hdc);
+                            }
                         }
 
                         avpev.Dispose();
@@ -332,6 +341,7 @@ namespace Sollavex.CAD.EngineDWG.Druck
                     printDocument.PrintPage += new PrintPageEventHandler(OnPrintPage);
                     var printDocument2 = new PrintDocument();
                     printDocument.PrinterSettings.PrinterName = printDocument2.PrinterSettings.PrinterName;
+                    printDocument2.Dispose();
                     var pageSettings = printDocument.DefaultPageSettings;
                     PlotRotation plotRotation = debugLayout.PlotRotation;
                     if (plotRotation == PlotRotation.Degrees090 || plotRotation == PlotRotation.Degrees270)
@@ -391,9 +401,11 @@ namespace Sollavex.CAD.EngineDWG.Druck
                         // The preview is modal and raises PrintPage itself.
                         if (bPreview)
                         {
-                            var pp = new System.Windows.Forms.PrintPreviewDialog();
-                            pp.Document = printDocument;
-                            pp.ShowDialog();
+                            using (var pp = new System.Windows.Forms.PrintPreviewDialog())
+                            {
+                                pp.Document = printDocument;
+                                pp.ShowDialog();
+                            }
                         }
                         else
                         {
@@ -401,11 +413,13 @@ namespace Sollavex.CAD.EngineDWG.Druck
                         }
 
                         // Cleared so later page events do not reach this database or view.
+                        _helperDevice?.Dispose();
                         _helperDevice = null;
                         _database = null;
                         _view = null;
                     }
 
+                    printDocument.Dispose();
                     return;
                 }
             }
@@ -482,21 +496,25 @@ namespace Sollavex.CAD.EngineDWG.Druck
 
                         if (bPreview)
                         {
-                            var pp = new System.Windows.Forms.PrintPreviewDialog();
-                            pp.Document = printDocument;
-                            pp.ShowDialog();
+                            using (var pp = new System.Windows.Forms.PrintPreviewDialog())
+                            {
+                                pp.Document = printDocument;
+                                pp.ShowDialog();
+                            }
                         }
                         else
                         {
                             printDocument.Print();
                         }
 
+                        _helperDevice?.Dispose();
                         _helperDevice = null;
                         _database = null;
                         _view = null;
                     }
 
 
+                    printDocument.Dispose();
                     return;
                 }
             }
