@@ -167,10 +167,11 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                             }
                             catch (Exception exception)
                             {
-                                // The exception is caught per property, so after one failure the
-                                // loop goes on reading further properties.
+                                // The exception is caught per property; after one failure the
+                                // transaction is aborted and no further properties are read.
                                 Fehler.Info("Es ist ein Fehler beim Lesen der erlaubten Parameterbereiche aufgetreten.", exception, true);
                                 transaction.Abort();
+                                break;
                             }
                         }
                     }
@@ -456,9 +457,10 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                             property.Value = inhalt;
 
                                         // Commit happens inside the loop on the first matching
-                                        // property name; the loop keeps running over the remaining
-                                        // properties of the same, already committed transaction.
+                                        // property name; the loop then ends, since the
+                                        // transaction is finished.
                                         transaction.Commit();
+                                        break;
                                     }
                                 }
                                 catch (Teigha.Runtime.Exception exception)
@@ -467,11 +469,13 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                     // error status can be appended to the message.
                                     Fehler.Info("Es ist ein Fehler beim Setzen von Werten des Elements aufgetreten." + exception.ErrorStatus, exception, true);
                                     transaction.Abort();
+                                    break;
                                 }
                                 catch (Exception exception)
                                 {
                                     Fehler.Info("Es ist ein Fehler beim Setzen von Werten des Elements aufgetreten.", exception, true);
                                     transaction.Abort();
+                                    break;
                                 }
                             }
                         }
