@@ -223,9 +223,9 @@ namespace Sollavex.CAD.EngineDWG.Elemente
             {
                 try
                 {
-                    // Only rotated dimensions are opened here; any other type gives null, and
+                    // Only dimensions are opened here; any other type gives null, and
                     // nothing changes.
-                    var element = transaction.GetObject(elementID.GibObjectID(), OpenMode.ForWrite) as Tdb.RotatedDimension;
+                    var element = transaction.GetObject(elementID.GibObjectID(), OpenMode.ForWrite) as Tdb.Dimension;
 
                     if ((element != null) && element.IsWriteEnabled)
                     {
