@@ -159,11 +159,11 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                             {
                                 this.skalierung = value;
 
-                                var xAxis = rasterImage.Orientation.Xaxis;
-                                var yAxis = rasterImage.Orientation.Yaxis;
+                                var xAxis = rasterImage.Orientation.Xaxis.GetNormal() * (rasterImage.ImageWidth * this.skalierung.X);
+                                var yAxis = rasterImage.Orientation.Yaxis.GetNormal() * (rasterImage.ImageHeight * this.skalierung.Y);
 
                                 rasterImage.Orientation = new CoordinateSystem3d(
-                                                this.skalierung.GibPoint3d(),
+                                                rasterImage.Orientation.Origin,
                                                 xAxis,
                                                 yAxis);
                             }
@@ -298,6 +298,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         public Bild(ObjektID objektID)
             : base(objektID)
         {
+            this.BildID = objektID;
             // Empty strings mark Name and Pfad as not yet read.
             this.pfad = string.Empty;
             this.name = string.Empty;
@@ -410,6 +411,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         {
             // This stays null unless the image was appended to the current space.
             ObjektID objID = null;
+            RasterImageDef rasterImageDef = null;
+            RasterImage rasterImage = null;
 
             // Ansaetze für die Entwicklung kommen von:
             // http://help.autodesk.com/view/OARX/2017/ENU/?guid=OARX-Managed_CommandLine_0105
@@ -448,7 +451,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                 }
 
                                 // Vorbereitungen: Weist die Eigenschaften zu und fügt es der Datenbank/dem Dictionairy hinzu
-                                RasterImageDef rasterImageDef = new RasterImageDef
+                                rasterImageDef = new RasterImageDef
                                 {
                                     SourceFileName = dateiPfadUndName
                                 };
@@ -459,7 +462,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                 rasterImageDef.Load();
 
                                 // Erstellung des RasterImages von der Dokumentation: http://help.autodesk.com/view/OARX/2017/ENU/?guid=OARX-ManagedRef_ApplicationsM__3
-                                RasterImage rasterImage = new RasterImage()
+                                rasterImage = new RasterImage()
                                 {
                                     ImageDefId = rasterImageDefId,
                                     ShowImage = true,
@@ -500,6 +503,11 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                         // space cannot be opened for writing, the method returns
                                         // null.
                                         rasterImage.SetDatabaseDefaults(database);
+                                        rasterImage.Color = farbe.GibColor();
+                                        if (layerId != null)
+                                        {
+                                            rasterImage.LayerId = layerId.GibObjectID();
+                                        }
                                         blockTableRecord.AppendEntity(rasterImage);
                                         rasterImage.AssociateRasterDef(rasterImageDef);
                                         objID = ObjektID.Gib(rasterImage.Id);
@@ -533,6 +541,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                 catch (Exception ex)
                 {
                     Fehler.Info("Fehler: Fehler beim hinzufügen einer Bilddatei.", ex, true);
+                    rasterImage?.Dispose();
+                    rasterImageDef?.Dispose();
                     transaction.Abort();
                 }
             }
@@ -621,6 +631,11 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                     if (blockTableRecord != null && blockTableRecord.IsWriteEnabled == true)
                                     {
                                         rasterImage.SetDatabaseDefaults(database);
+                                        rasterImage.Color = farbe.GibColor();
+                                        if (layerId != null)
+                                        {
+                                            rasterImage.LayerId = layerId.GibObjectID();
+                                        }
                                         blockTableRecord.AppendEntity(rasterImage);
                                         rasterImage.AssociateRasterDef(rasterImageDef);
                                         objID = ObjektID.Gib(rasterImage.Id);
@@ -720,7 +735,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                 Point3d vektorH = punkt4.GibPoint3d();
 
                                 // Setze die Einstellungen des Bildes durch den Punkt 1 als Einfuegepoint, Punkt 2 als Endpunkt der x-Achse und Punkt 4 als Endpunkt der y-Achse.
-                                if (punkt1.X > punkt2.X)
+                                if (punkt1.X < punkt2.X)
                                 {
                                     var xAxis = einFüge.GetVectorTo(vektor);           // Vector3d from InsertionPoint to point NE
                                     var yAxis = einFüge.GetVectorTo(vektorH);          // Vector3d from InsertionPoint to point NW
@@ -758,6 +773,10 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                     if (blockTableRecord != null && blockTableRecord.IsWriteEnabled == true)
                                     {
                                         rasterImage.SetDatabaseDefaults(database);
+                                        if (layerId != null)
+                                        {
+                                            rasterImage.LayerId = layerId.GibObjectID();
+                                        }
                                         blockTableRecord.AppendEntity(rasterImage);
                                         rasterImage.AssociateRasterDef(rasterImageDef);
                                         objID = ObjektID.Gib(rasterImage.Id);
@@ -879,6 +898,10 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                     if (blockTableRecord != null && blockTableRecord.IsWriteEnabled == true)
                                     {
                                         bild.SetDatabaseDefaults(database);
+                                        if (layerId != null)
+                                        {
+                                            bild.LayerId = layerId.GibObjectID();
+                                        }
                                         blockTableRecord.AppendEntity(bild);
                                         bild.AssociateRasterDef(rasterImageDef);
                                         objID = ObjektID.Gib(bild.Id);
