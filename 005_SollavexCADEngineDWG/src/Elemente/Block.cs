@@ -22,9 +22,9 @@ namespace Sollavex.CAD.EngineDWG.Elemente
             get { return GibEinfügePunkt(ObjektID); }
             set
             {
-                // Writes only when the point differs from the cached one. The getter always reads
-                // from the database.
-                if (value == _einfügePunkt) return;
+                // Writes only when the point differs from the one currently in the database, which
+                // the getter also reads.
+                if (value == GibEinfügePunkt(ObjektID)) return;
                 SetzeEinfügePunkt(ObjektID, value);
                 _einfügePunkt = value;
             }
@@ -225,7 +225,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                     DBObject dbObject = tr.GetObject(objektId.GibObjectID(), Teigha.DatabaseServices.OpenMode.ForRead);
                     if (dbObject != null && dbObject.IsReadEnabled)
                     {
-                        result = IstBlock(dbObject);
+                        result = IstBlockTableRecord(dbObject);
                     }
                     tr.Commit();
                 }
@@ -1002,7 +1002,6 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                             catch (Exception ex)
                             {
                                 Logbuch.Fehler.Info("Fehler", ex, true);
-                                tr.Abort();
                             }
                         }                     
                         goto stelleab;
@@ -1366,8 +1365,10 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
                     ObjectIdCollection obColl = Sollavex.CAD.EngineDWG.Elemente.ObjektID.Konvertiere(listeObjektIds);
                     // Erstelle ein WBlock mit Namen
-                    Database blockDef = database.Wblock(obColl, Point3d.Origin);
-                    if (blockDef != null) database.Insert(name, blockDef, true);
+                    using (Database blockDef = database.Wblock(obColl, Point3d.Origin))
+                    {
+                        if (blockDef != null) database.Insert(name, blockDef, true);
+                    }
                     tr.Commit();
                     // Stelle ab wenn getan!
                     goto stelleab;
@@ -1433,9 +1434,10 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                     Entity entity = tr.GetObject(id.GibObjectID(), OpenMode.ForWrite) as Entity;
                                     if (entity != null && entity.IsWriteEnabled)
                                     {
+                                        Entity kopie = (Entity)entity.Clone();
+                                        blkTblRec.AppendEntity(kopie);
+                                        tr.AddNewlyCreatedDBObject(kopie, true);
                                         entity.Erase(true);
-                                        tr.Commit();
-                                        blkTblRec.AppendEntity(entity);
                                     }
                                 }
 
@@ -1486,18 +1488,21 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                 {
                     ObjectIdCollection obColl = Sollavex.CAD.EngineDWG.Elemente.ObjektID.Konvertiere(listeObjektIds);
 
-                    Database blockDef = new Database(true, false);
-                    // The entities are written with the origin as base point. Duplicate records
-                    // are ignored, and the result is saved as a separate drawing file.
-                    acCurDb.Wblock(blockDef, obColl, Point3d.Origin, DuplicateRecordCloning.Ignore);
-                    blockDef.SaveAs(dateiNameUndPfad, DwgVersion.AC1027, true);
+                    using (Database blockDef = new Database(true, false))
+                    {
+                        // The entities are written with the origin as base point. Duplicate records
+                        // are ignored, and the result is saved as a separate drawing file.
+                        acCurDb.Wblock(blockDef, obColl, Point3d.Origin, DuplicateRecordCloning.Ignore);
+                        blockDef.SaveAs(dateiNameUndPfad, DwgVersion.AC1027, true);
+                    }
                     tr.Commit();
                     // Stelle ab wenn getan!
                     goto stelleab;
 
                 } // if there's an exception
-                catch (Teigha.Runtime.Exception)
+                catch (Teigha.Runtime.Exception mex)
                 {
+                    Logbuch.Fehler.Info(mex, true);
                     tr.Abort();
                     // Stelle ab wenn getan!
                     goto stelleab;
@@ -1657,6 +1662,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                     Position = einfügePunktLetztesAttribut.GibPoint3d(),
                                     Tag = attributName,
                                     Prompt = aufforderung,
+                                    TextString = grundEinstellung,
+                                    Height = texthoehe,
                                 };
                                 // schreiben in Block
                                 br.UpgradeOpen();
@@ -1695,8 +1702,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
             {
                 try
                 {
-                    BlockReference blockReference =  tr.GetObject(blockReferenceId.GibObjectID(), OpenMode.ForWrite) as BlockReference;
-                    if (blockReference != null && blockReference.IsWriteEnabled)
+                    BlockReference blockReference =  tr.GetObject(blockReferenceId.GibObjectID(), OpenMode.ForRead) as BlockReference;
+                    if (blockReference != null && blockReference.IsReadEnabled)
                     {
                         AttributeDefinition attributeDefinition = tr.GetObject(attributDefinitionId.GibObjectID(), OpenMode.ForRead) as AttributeDefinition;
                         if (attributeDefinition != null && attributeDefinition.IsReadEnabled)
@@ -1994,10 +2001,8 @@ stelleab2:
                        using (Teigha.DatabaseServices.BlockReference br =
                            new Teigha.DatabaseServices.BlockReference(Teigha.Geometry.Point3d.Origin, blkRecId))
                        {
-                           using (Teigha.DatabaseServices.Database spaceDatabase = space.Database)
-                           {
-                               br.SetDatabaseDefaults(spaceDatabase);
-                           }
+                           Teigha.DatabaseServices.Database spaceDatabase = space.Database;
+                           br.SetDatabaseDefaults(spaceDatabase);
                            space.AppendEntity(br);
 
                            br.Position = einfügePunkt.GibPoint3d();
@@ -2059,7 +2064,7 @@ stelleab2:
                     ObjectId importedObjectId;
                     using (BlockTable sourceBt = (BlockTable)fromDb.BlockTableId.GetObject(OpenMode.ForRead))
                     {
-                        importedObjectId = sourceBt[blockName];
+                        importedObjectId = sourceBt.Has(blockName) ? sourceBt[blockName] : ObjectId.Null;
                     }
                     // If the file contains an entry with the block's name, only that entry is
                     // cloned into the drawing, replacing one of the same name. Otherwise the whole
@@ -2360,22 +2365,26 @@ stelleab2:
         internal void SetzeXrecordExportiertAttributeDefinitionen(ObjektID objektId, byte exportiert)
         {
             Sollavex.CAD.EngineDWG.Xrecordly.XrecordWert xrec = new Sollavex.CAD.EngineDWG.Xrecordly.XrecordWert();
-            var bd = GibAttributDefinitionen(objektId, Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(ObjectId.Null));
-            if (bd.Count > 0)
+            using (Transaction tr = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
             {
-                foreach (var ad in bd)
+                var bd = GibAttributDefinitionen(objektId, Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(ObjectId.Null));
+                if (bd.Count > 0)
                 {
-                    // Setze xRecord = Ist bzw auch die Zeit dazu!
-                    ((Sollavex.CAD.EngineDWG.Xrecordly.XrecordExport)xrec).SetzeExportiert(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(ad.Id), exportiert);
-                    xrec.SetzeExportAktuell(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(ad.Id), exportiert);
-                    // Hole aktuellen Wert aus dem Attribut und schreibe es in den Xrecord, damit er später geholt werden kann
-                    string wert = ad.TextString;
-                    xrec.SetzeWertBeiLetztemAbgleich(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(ad.Id), wert);
+                    foreach (var ad in bd)
+                    {
+                        // Setze xRecord = Ist bzw auch die Zeit dazu!
+                        ((Sollavex.CAD.EngineDWG.Xrecordly.XrecordExport)xrec).SetzeExportiert(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(ad.Id), exportiert);
+                        xrec.SetzeExportAktuell(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(ad.Id), exportiert);
+                        // Hole aktuellen Wert aus dem Attribut und schreibe es in den Xrecord, damit er später geholt werden kann
+                        string wert = ad.TextString;
+                        xrec.SetzeWertBeiLetztemAbgleich(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(ad.Id), wert);
+                    }
                 }
-            }
-            else
-            {
-                Logbuch.Fehler.Info("Es sind keine Attribute in der Blockreferenz vorhanden!");
+                else
+                {
+                    Logbuch.Fehler.Info("Es sind keine Attribute in der Blockreferenz vorhanden!");
+                }
+                tr.Commit();
             }
         }
         /// <summary>
