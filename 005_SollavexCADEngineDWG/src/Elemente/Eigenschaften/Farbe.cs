@@ -208,9 +208,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
 
             if (!istGleich)
             {
-                // A direct cast: comparing with an object of another type throws instead of
-                // returning false.
-                Farbe vergleichsFarbe = (Farbe)vergleiche;
+                // A safe cast: an object of another type yields null and so false.
+                Farbe vergleichsFarbe = vergleiche as Farbe;
 
                 if (vergleichsFarbe != null && vergleichsFarbe.Typ == this.Typ)
                 {
@@ -256,8 +255,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
         {
             if ((object)vergleiche == null)
             {
-                // A null left operand yields false for both == and !=, so null == null is false.
-                return false;
+                // A null left operand equals only a null right operand.
+                return (object)mit == null;
             }
 
             return vergleiche.Equals(mit);
@@ -267,7 +266,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
         {
             if ((object)vergleiche == null)
             {
-                return false;
+                return (object)mit != null;
             }
 
             return !vergleiche.Equals(mit);
@@ -279,13 +278,14 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
         public object Clone()
         {
             // Typ is assigned last so the setters of R, G, B and Index do not override it. Alpha
-            // is not copied and comes out as 0.
+            // is copied as well.
             return new Farbe()
             {
                 R = this.R,
                 G = this.G,
                 B = this.B,
                 Index = this.Index,
+                A = this.A,
                 Typ = this.Typ
             };
         }
@@ -633,10 +633,10 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
             // Hat den System.Drawing ColorName Type am Anfang?
             if (rgb.StartsWith("Color ["))
             {
-                // Strips "Colo" and the trailing "]" from a text like "Color [A=255, R=1, G=2,
-                // B=3]"; the split below then has four parts, so nothing is set.
-                rgb = rgb.Remove(0, 4);
-                rgb = rgb.Remove(rgb.Length - 1, 1);
+                // Strips "Color [", the trailing "]", the alpha part and the channel names from a
+                // text like "Color [A=255, R=1, G=2, B=3]", leaving the three RGB values.
+                rgb = rgb.Substring(7).TrimEnd(']');
+                rgb = string.Join(",", rgb.Split(',').Where(teil => !teil.Trim().StartsWith("A=")).Select(teil => teil.Substring(teil.IndexOf('=') + 1)));
             }
 
             string[] rgbListe = rgb.Split(',');
