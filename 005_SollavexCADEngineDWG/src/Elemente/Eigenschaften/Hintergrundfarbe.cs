@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using Sollavex.CAD.EngineDWG.Modus;
 using Sollavex.Einstellung.Programm;
@@ -39,7 +40,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
             }
 
             // FromName with an unknown name gives a color with all channels 0.
-            return Farbe.Gib(System.Drawing.Color.FromName(((Dictionary<string, string>)Einstellungen.Programm.EigenschaftenListe.EigenschaftenString)["HintergrundFarbe"]));
+            return Farbe.Gib(LeseFarbe(((Dictionary<string, string>)Einstellungen.Programm.EigenschaftenListe.EigenschaftenString)["HintergrundFarbe"]));
         }
         /// <summary>
         /// Öffnet den Windowseigenen Dialog zum Abfragen einer Farbe.
@@ -51,7 +52,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
                 return;
             }
 
-            System.Drawing.Color hintergrundFarbe = System.Drawing.Color.FromName(((Dictionary<string, string>)Einstellungen.Programm.EigenschaftenListe.EigenschaftenString)["HintergrundFarbe"]);
+            System.Drawing.Color hintergrundFarbe = LeseFarbe(((Dictionary<string, string>)Einstellungen.Programm.EigenschaftenListe.EigenschaftenString)["HintergrundFarbe"]);
 
             ColorDialog dialog = new ColorDialog()
             {
@@ -62,6 +63,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
 
             if (dialog.ShowDialog() != DialogResult.OK)
             {
+                dialog.Dispose();
                 return;
             }
 
@@ -77,6 +79,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
 
 
             ((Dictionary<string, string>)Einstellungen.Programm.EigenschaftenListe.EigenschaftenString)["HintergrundFarbe"] = dialog.Color.Name;
+            dialog.Dispose();
 
             // Redraw so the new background and palette show at once.
             Zeichnung.Aktualisiere(true);
@@ -86,7 +89,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
         /// </summary>
         public static void Setze()
         {
-            System.Drawing.Color hintergrundFarbe = System.Drawing.Color.FromName(((Dictionary<string, string>)Einstellungen.Programm.EigenschaftenListe.EigenschaftenString)["HintergrundFarbe"]);
+            System.Drawing.Color hintergrundFarbe = LeseFarbe(((Dictionary<string, string>)Einstellungen.Programm.EigenschaftenListe.EigenschaftenString)["HintergrundFarbe"]);
 
             // An unknown or empty stored name leaves the device unchanged.
             if (!hintergrundFarbe.IsEmpty && (Teigha.Runtime.DisposableWrapper)CADengineService.GibSingleton().HelperDevice != null)
@@ -98,5 +101,16 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
             }
         }
         #endregion Methoden public static
+
+        private static System.Drawing.Color LeseFarbe(string name)
+        {
+            System.Drawing.Color farbe = System.Drawing.Color.FromName(name);
+            int argb;
+            if (!farbe.IsKnownColor && int.TryParse(name, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out argb))
+            {
+                farbe = System.Drawing.Color.FromArgb(argb);
+            }
+            return farbe;
+        }
     }
 }
