@@ -42,7 +42,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
             // creation below uses the working database.
             using (LinetypeTable linetypeTable = CADengineService.GibSingleton().DataBase.LinetypeTableId.GetObject(OpenMode.ForRead) as LinetypeTable)
             {
-                id = ObjektID.Gib(linetypeTable[name]);
+                id = linetypeTable.Has(name) ? ObjektID.Gib(linetypeTable[name]) : ObjektID.Null;
             }
             // Linientyp erzeugen
             if (id.IstNull)
@@ -322,9 +322,9 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
                                 {
                                     element = Parsen(linetypeTableRecord);
                                 }
-                                // If the layer's line type cannot be read, the previous loop's
-                                // element (or null on the first pass) is added again.
-                                auflistung.Add(element);
+                                // If the layer's line type cannot be read, no element is added.
+                                if (element != null) auflistung.Add(element);
+                                element = null;
                             }
                         }
                     }
@@ -443,10 +443,10 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
                         // den index bestimmnen, wo es loßgeht
                         int indx2 = 1;
                         //so lange durchgehen, wie Lehrzeichen erkannt und überspringen
-                        for (; beschreibung[indxx + indx2] == ' '; indx2++) ;
+                        for (; indxx + indx2 < beschreibung.Length && beschreibung[indxx + indx2] == ' '; indx2++) ;
                         indxx += indx2;
                         //überprüfen ob von dem Platz aus eines der zeichen stimmt
-                        gefunden = arr.Contains(beschreibung[indxx]);
+                        gefunden = indxx < beschreibung.Length && arr.Contains(beschreibung[indxx]);
                         if (gefunden)
                         {
                             LinientypMuster = beschreibung.Substring(indxx);
@@ -455,7 +455,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente.Eigenschaften
                         {
                             // A lone pattern character is dropped with everything before it and
                             // the search goes on in the rest.
-                            beschreibung = beschreibung.Substring(++indxx);
+                            beschreibung = beschreibung.Substring(Math.Min(++indxx, beschreibung.Length));
                         }
                     }
                     else
