@@ -104,6 +104,14 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                         Vector3d vektorA = BV - mittelpunktV;
                         Vector3d vektorB = AV - mittelpunktV;
 
+                        // The normal of the plane spanned by the axis points; the view direction is
+                        // only used when the points do not span a plane.
+                        Vector3d ebenenNormal = vektorA.CrossProduct(vektorB);
+                        if (!ebenenNormal.IsZeroLength())
+                        {
+                            normal = ebenenNormal;
+                        }
+
                         Vector3d hauptAchse;
                         double radiusVerhältnis;
 
