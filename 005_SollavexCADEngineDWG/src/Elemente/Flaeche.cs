@@ -464,13 +464,13 @@ namespace Sollavex.CAD.EngineDWG.Elemente
             Zeichnung eineZeichnung = new Zeichnung();
             XrecordFlaeche eineFlaeche = new XrecordFlaeche();
 
-            // This value is not reset for each area. An area without a record and without a
-            // property set inherits the previous area's type; the very first one gets
-            // NICHTBESTIMMT (0).
+            // This value is reset for each area. An area without a record and without a
+            // property set gets NICHTBESTIMMT (0).
             int xhFlaechenTyp = 0; // Zonenart der aktuellen Fläche aus dem X-Record
 
             foreach (ObjektID flaechenId in eineZeichnung.GibAlle_Flaechen())
             {
+                xhFlaechenTyp = (int)Flaechentyp.NICHTBESTIMMT;
                 if (eineFlaeche.GibtEsXrecordFuerObjekt(flaechenId))
                 {
                     xhFlaechenTyp = eineFlaeche.GibFlaechenTyp(flaechenId);
@@ -878,6 +878,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                     }
 
                     // Flächen im Block
+                    if (!istUmschliessendeFlaeche)
                     foreach (KeyValuePair<ObjektID, ObjektID> kvp in blockFlaechenIds)
                     {
                         istUmschliessendeFlaeche = IstPunktInFlaeche(kvp.Key, konstruktionsFlaechenMittelpunkt);
