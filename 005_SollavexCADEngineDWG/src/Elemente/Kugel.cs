@@ -42,10 +42,9 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                         {
                             var ecken = quader.GeometricExtents;
                             var size = ecken.MaxPoint - ecken.MinPoint;
-                            // This is the diagonal of the bounding box, not the radius: a sphere
-                            // of radius r has extents 2r per axis, so this yields 2r·sqrt(3) ≈
-                            // 3.46r.
-                            radius = size.Length;
+                            // A sphere of radius r has extents 2r per axis, so half of one edge
+                            // of the bounding box is the radius.
+                            radius = size.X / 2.0;
                         }
                     }
                     transaktion.Commit();
@@ -132,8 +131,9 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                     var einfügeP = new Point3d(einfügePunkt.X, einfügePunkt.Y, einfügePunkt.Z);
 
                     var kugel = new Solid3d { LayerId = layerId.GibObjectID(), Color = farbe.GibColor() };
-                    // Line weight and line type are ignored; this overload builds the same sphere
-                    // as the shorter one.
+                    // Line weight and line type are applied in addition to layer and colour.
+                    kugel.LineWeight = linienstärke;
+                    kugel.LinetypeId = linientypId.GibObjectID();
                     kugel.CreateSphere(radius);
                     var offset = Matrix3d.Displacement(einfügeP.GetAsVector());
                     kugel.TransformBy(offset);
