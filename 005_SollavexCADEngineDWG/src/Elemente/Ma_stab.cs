@@ -179,7 +179,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
             XrecordZeichnung xrzs = new XrecordZeichnung();
             double massstab = xrzs.GibMassstab();
 
-            if (massstab < 0)
+            if (massstab < 1)
             {
                 result = "1:" + (double)(1 / (double)massstab);
             }
@@ -203,7 +203,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
             if (tmassstab.IndexOf(",") != tmassstab.Length)
             {
-                tmassstab = tmassstab.Replace(",", ".");
+                tmassstab = tmassstab.Replace(".", ",");
             }
 
             foreach (string eintrag in MassstabsListeBezeichnung)
