@@ -63,11 +63,11 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
                 lVal = lXrecordMenge.GibBruttoFlaeche( lId );
                 // Gross area is formatted here with the fixed-point "F" format at the drawing
-                // precision, for example 12.3456 at precision 2 gives "12.35"; this call passes no
-                // change flag.
+                // precision, for example 12.3456 at precision 2 gives "12.35".
                 Attribut.SetzeInhalt(
                     (ObjektID)Block.GibAttribut( lId, 1 ).ObjektId,
-                    lVal.ToString( "F" + string.Format( "{0}", lMassgenauigkeit ) ) );
+                    lVal.ToString( "F" + string.Format( "{0}", lMassgenauigkeit ) ),
+                    ref lExport_AnzFlaeche );
 
                 lVal = lXrecordMenge.GibNettoFlaeche( lId );
                 Attribut.SetzeInhalt(
