@@ -268,6 +268,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                     if (!ObjektIdFlaeche.IstNull)
                     {
                         m_ObjektIDFlaeche = ObjektIdFlaeche;
+                        m_eFlaecheVerbunden = par_eFlaecheVerbunden;
                     }
                 }
                 else
@@ -277,8 +278,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
             }
             else
             {
-                // The link kind is set only through SetzeFlaeche. When the area id came from
-                // SetzeFlaeche, the kind returned here is the one passed in with it.
+                // The link kind is stored with the area id, by the lookup above or by SetzeFlaeche,
+                // and is returned here with it.
                 par_eFlaecheVerbunden = m_eFlaecheVerbunden;
             }
             return m_ObjektIDFlaeche;
@@ -305,7 +306,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         public string GibName()
         {
             SetzeNamen();
-            if (m_lNamen == null)
+            if (m_lNamen == null || m_lNamen.Count == 0)
             { return ""; }
             return m_lNamen[0];
         }
@@ -587,6 +588,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                 }
                 else if (par_eMengenTyp == Typ.EIGENSCHAFTSSATZ)
                 {
+                    m_lWerteNamen = new List<string>();
                     ADTEigenschaftsSatz.GibSingleton().GibEigenschaftenDefinitionen(GibName(), m_lWerteNamen);
                 }
                 else if (GibTyp() != Typ.ZEICHENELEMENT)
@@ -705,6 +707,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
             m_ObjektID = "";
             m_ObjektIDFlaeche = "";
             m_lWerte = null;
+            m_bWerteGeladen = false;
             m_lWerteNamen = null;
             m_lEigenschaft = null;
         }
@@ -733,6 +736,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                 ADTEigenschaftsSatz EigenschaftsSatzApp = ADTEigenschaftsSatz.GibSingleton();
                 if (m_lNamen == null)
                 {
+                    m_lNamen = new List<string>();
                     EigenschaftsSatzApp.GibEigenschaftsSatzNamen(m_ObjektID, m_lNamen);
                     m_lWerte = null;
                     m_lWerteNamen = null;
@@ -841,6 +845,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                     SetzeNamen();
                     ADTEigenschaftsSatz objADTEigenschaftsSatz = ADTEigenschaftsSatz.GibSingleton();
 
+                    if (m_lWerte == null)
+                    { m_lWerte = new List<Wert>(); }
                     objADTEigenschaftsSatz.GibEigenschaften(m_ObjektID, par_sEigenschaftsSatzName, m_lWerte);
                     break;
                 default:
