@@ -70,10 +70,9 @@ set => SetzeLayer(this.ObjektID, value);
 /// </summary>
 public ObjektID LayerName
 {
-  // The object's own id is passed to Layer.GibName, and the name is cast to ObjektID; it is not
-  // the id of the layer.
-  get => (ObjektID)Layer.GibName(this.ObjektID);
-  set => Layer.SetzeName(this.ObjektID, (string)value);
+  // The layer id of the object is passed to Layer.GibName, and the name is cast to ObjektID.
+  get => (ObjektID)Layer.GibName(this.LayerID);
+  set => Layer.SetzeName(this.LayerID, (string)value);
 }
 
 /// <summary>
@@ -1026,6 +1025,7 @@ public static void Lösche(ObjektID elementId)
   {
     CADengineService.GibSingleton().Selektion.WaehleKeins();
     Database zeichnung = HostApplicationServices.WorkingDatabase;
+    ObjectIdCollection aktuelleElemente = new();
     using (Transaction transaktion = zeichnung.TransactionManager.StartTransaction())
     {
       try
@@ -1034,12 +1034,9 @@ public static void Lösche(ObjektID elementId)
         {
           if (element != null && element.IsWriteEnabled)
           {
-            ObjectIdCollection aktuelleElemente = new();
-            // The id is added after Erase and memory is reclaimed inside the open transaction,
-            // before Commit.
+            // The id is added after Erase; memory is reclaimed after the transaction has ended.
             element.Erase();
             aktuelleElemente.Add( element.Id);
-            zeichnung.ReclaimMemoryFromErasedObjects(aktuelleElemente);
           }
         }
 
@@ -1049,8 +1046,10 @@ public static void Lösche(ObjektID elementId)
       {
         Fehler.Info(fehler);
         transaktion.Abort();
+        aktuelleElemente.Clear();
       }
     }
+    zeichnung.ReclaimMemoryFromErasedObjects(aktuelleElemente);
   }
 }
 
@@ -1065,6 +1064,7 @@ internal static void Lösche(ObjectId elementId)
   {
     CADengineService.GibSingleton().Selektion.WaehleKeins();
     Database zeichnung = HostApplicationServices.WorkingDatabase;
+    ObjectIdCollection aktuelleElemente = new();
     using (Transaction transaktion = zeichnung.TransactionManager.StartTransaction())
     {
       try
@@ -1073,10 +1073,8 @@ internal static void Lösche(ObjectId elementId)
         {
           if (element != null && element.IsWriteEnabled)
           {
-            ObjectIdCollection aktuelleElemente = new();
             element.Erase();
             aktuelleElemente.Add( element.Id);
-            zeichnung.ReclaimMemoryFromErasedObjects(aktuelleElemente);
           }
         }
 
@@ -1086,8 +1084,10 @@ internal static void Lösche(ObjectId elementId)
       {
         Fehler.Info(fehler);
         transaktion.Abort();
+        aktuelleElemente.Clear();
       }
     }
+    zeichnung.ReclaimMemoryFromErasedObjects(aktuelleElemente);
   }
 }
 
@@ -1468,9 +1468,10 @@ internal bool WaehleAus(ObjektID objektId)
         Entity element = transaktion.GetObject( datenobjektID.GibObjectID(), OpenMode.ForRead) as Entity;
         if (element != null && element.IsReadEnabled)
         {
-          // Highlighting changes only the display; the element is opened for reading and is not
-          // added to the selection.
+          // Highlighting changes only the display; the element is upgraded for writing to record
+          // the graphics change and is not added to the selection.
           element.Highlight();
+          element.UpgradeOpen();
           element.RecordGraphicsModified(true);
           highlightSuccess = true;
         }
@@ -1581,11 +1582,11 @@ internal static bool ZoomeMitAbstand(ObjektID objektId, double abstand, bool zoo
           Extents3d ausmasse = element.GeometricExtents;
           ausmassenMinimumspunkt = ausmasse.MinPoint;
           ausmassenMaximumspunkt = ausmasse.MaxPoint;
-          // The margin added on each side is the extent divided by abstand, so a smaller abstand
-          // gives a wider frame. Example: a width of 10 with abstand 0.2 adds 50 on each side, a
-          // window 110 wide; with abstand 1 it adds 10, a window 30 wide.
-          double zoomFaktorX = Math.Abs((ausmassenMaximumspunkt.X - ausmassenMinimumspunkt.X) / abstand);
-          double zoomFaktorY = Math.Abs((ausmassenMaximumspunkt.Y - ausmassenMinimumspunkt.Y) / abstand);
+          // The margin added on each side is the extent multiplied by abstand, so a larger abstand
+          // gives a wider frame. Example: a width of 10 with abstand 0.2 adds 2 on each side, a
+          // window 14 wide; with abstand 1 it adds 10, a window 30 wide.
+          double zoomFaktorX = Math.Abs((ausmassenMaximumspunkt.X - ausmassenMinimumspunkt.X) * abstand);
+          double zoomFaktorY = Math.Abs((ausmassenMaximumspunkt.Y - ausmassenMinimumspunkt.Y) * abstand);
           if (zoomeMitView)
           {
             // With zoomeMitView the window is set on the view directly; otherwise the same window
