@@ -183,10 +183,10 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         public static bool operator ==(ObjektID vergleiche, ObjektID mit)
         {
 
-            // When the left operand is null, both == and != return false, even when the right
+            // When the left operand is null, the result depends only on whether the right
             // operand is null too.
             if ((object)vergleiche == null)
-                return false;
+                return (object)mit == null;
             return (vergleiche.Equals(mit));
         }
 
@@ -196,20 +196,19 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         public static bool operator !=(ObjektID vergleiche, ObjektID mit)
         {
             if ((object)vergleiche == null)
-                return false;
+                return (object)mit != null;
             return (!vergleiche.Equals(mit));
         }
 
         public static bool operator <(ObjektID par_ObjektIDvergleiche, ObjektID par_ObjektIDmit)
         {
-            // Compares the stored ObjectId fields directly without resolving them first. An ID
-            // built from a string, number or handle still holds its default ObjectId here.
-            return par_ObjektIDvergleiche._mObjektID < par_ObjektIDmit._mObjektID;
+            // Resolves both ObjectIds from their current forms before comparing them.
+            return par_ObjektIDvergleiche.GibObjectID() < par_ObjektIDmit.GibObjectID();
         }
 
         public static bool operator >(ObjektID par_ObjektIDvergleiche, ObjektID par_ObjektIDmit)
         {
-            return par_ObjektIDvergleiche._mObjektID > par_ObjektIDmit._mObjektID;
+            return par_ObjektIDvergleiche.GibObjectID() > par_ObjektIDmit.GibObjectID();
         }
 
         public int CompareTo(ObjektID par_Vergleiche, ObjektID par_Mit)
@@ -221,13 +220,13 @@ namespace Sollavex.CAD.EngineDWG.Elemente
             if (nVergleich == 0)
             {
                 if(par_Vergleiche.m_bAktuell_ObjectId)
-                    nVergleich = m_nID.CompareTo(par_Vergleiche._mObjektID);
+                    nVergleich = par_Vergleiche < par_Mit ? -1 : (par_Vergleiche > par_Mit ? 1 : 0);
                 else if (par_Vergleiche.m_bAktuell_Handle)
-                    nVergleich = m_sID.CompareTo(par_Vergleiche.m_oHandle);
+                    nVergleich = GibAdresse(par_Vergleiche.m_oHandle).CompareTo(par_Mit.GibAdresse());
                 else if (par_Vergleiche.m_bAktuell_long)
-                    nVergleich = m_nID.CompareTo(par_Vergleiche.m_nID);
+                    nVergleich = par_Vergleiche.m_nID.CompareTo(par_Mit.GibAdresseLong());
                 else if (par_Vergleiche.m_bAktuell_string)
-                    nVergleich = m_sID.CompareTo(par_Vergleiche.m_sID);
+                    nVergleich = par_Vergleiche.m_sID.CompareTo(par_Mit.GibAdresse());
                 else
                     Gemeinsam.Logbuch.Fehler.Info("unbekannte Anforderung in ObjektID CompareTo");
             }
@@ -246,7 +245,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
             if (!bETrgb)
             {
-                ObjektID oMit = (ObjektID)mit;
+                ObjektID oMit = mit as ObjektID;
                 if (oMit != null)
                 {
                     // This branch runs only when the base comparison is false. The other side's
