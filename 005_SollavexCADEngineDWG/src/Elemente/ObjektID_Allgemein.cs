@@ -75,11 +75,11 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         }
 
         /// <summary>
-        /// Returns false whenever the left side is null, even when the right side is null too.
+        /// Returns true when both sides are null, and false when only the left side is null.
         /// </summary>
         public static bool operator ==(ObjektID_Allgemein vergleiche, ObjektID_Allgemein mit)
         {
-            bool bRueckgabewert_Equal = false;
+            bool bRueckgabewert_Equal = ReferenceEquals(mit, null);
 
             if (!ReferenceEquals(vergleiche, null))
             {
@@ -91,9 +91,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
         public static bool operator !=(ObjektID_Allgemein vergleiche, ObjektID_Allgemein mit)
         {
-            // Also false when the left side is null, so == and != can both be false for the same
-            // pair.
-            bool bRueckgabewert_NotEqual = false;
+            // When the left side is null, the sides differ only when the right side is not null.
+            bool bRueckgabewert_NotEqual = !ReferenceEquals(mit, null);
 
             if (!ReferenceEquals(vergleiche, null))
             {
@@ -107,11 +106,11 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         {
             bool bRueckgabewert = false;
 
-            // These null checks go through the overloaded !=. Ordering reads m_nID directly and
-            // never converts, so an identifier created from text orders as 0.
+            // These null checks go through the overloaded !=. Ordering compares the numeric forms,
+            // converting text where needed.
             if (vergleiche != null && mit != null)
             {
-                bRueckgabewert = vergleiche.m_nID < mit.m_nID;
+                bRueckgabewert = vergleiche.GibAdresseLong() < mit.GibAdresseLong();
             }
 
             return bRueckgabewert;
@@ -123,7 +122,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
             if (vergleiche != null && mit != null)
             {
-                bRueckgabewert = vergleiche.m_nID > mit.m_nID;
+                bRueckgabewert = vergleiche.GibAdresseLong() > mit.GibAdresseLong();
             }
 
             return bRueckgabewert;
@@ -177,11 +176,11 @@ namespace Sollavex.CAD.EngineDWG.Elemente
             // culture-sensitive String.Compare, and a null second argument throws.
             if (vergleiche.m_bAktuell_long == true)
             {
-                rRueckgabewert = vergleiche.m_nID.CompareTo(mit.m_nID);
+                rRueckgabewert = vergleiche.m_nID.CompareTo(mit.GibAdresseLong());
             }
             else if (vergleiche.m_bAktuell_string == true)
             {
-                rRueckgabewert = String.Compare(vergleiche.m_sID, mit.m_sID);
+                rRueckgabewert = String.Compare(vergleiche.m_sID, mit.GibAdresse());
             }
 
             return rRueckgabewert;
@@ -325,7 +324,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
         internal virtual void Setze_long()
         {
-            if (m_bAktuell_long == false && m_bAktuell_long == true)
+            if (m_bAktuell_long == false && m_bAktuell_string == true)
             {
                 m_nID = GibAdresseLong(m_sID);
                 m_bAktuell_long = true;
