@@ -443,18 +443,19 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
                 using (var tr = datenbank.TransactionManager.StartTransaction())
                 {
+                    Polyline poly = null;
                     try
                     {
-                        Polyline poly = new Polyline();
+                        poly = new Polyline();
                         poly.LayerId = layerId.GibObjectID();
                         poly.Color = farbe.GibColor();
                         // Compares with the Punkt equality operator. The repeated last point is
-                        // still added as its own vertex, so a closed result carries a duplicate
-                        // endpoint.
+                        // not added as its own vertex; the closing segment is implied by Closed.
                         if (punkte.First() == punkte.Last())
                             poly.Closed = true;
+                        int anzahl = poly.Closed && punkte.Count > 1 ? punkte.Count - 1 : punkte.Count;
                         int i = 0;
-                        foreach (var punkt in punkte)
+                        foreach (var punkt in punkte.Take(anzahl))
                         {
                             // Vertices are appended in list order with zero width and bulge.
                             poly.AddVertexAt(i, punkt.GibPoint2d(), 0, 0, 0);
@@ -469,6 +470,11 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                             tr.AddNewlyCreatedDBObject(poly, true);
                             layerblock = ObjektID.Gib(poly.Id);
                         }
+                        else
+                        {
+                            poly.Dispose();
+                            poly = null;
+                        }
                         tr.Commit();
 
                         // Runs only after the commit, so the refresh sees the new entity.
@@ -477,6 +483,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                     catch (Exception ex)
                     {
                         Gemeinsam.Logbuch.Fehler.Info(ex, true);
+                        if (poly != null && poly.ObjectId.IsNull)
+                            poly.Dispose();
                         tr.Abort();
                     }
                 }
