@@ -172,6 +172,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
                 line.UpgradeOpen();
                 line.InsertVertexAt(objektID, point);
+                tr.AddNewlyCreatedDBObject(point, true);
                 line.RecordGraphicsModified(true);
                 
                 tr.Commit();
