@@ -53,13 +53,12 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                 }
             }
             // On an exception the error is logged and the last cached value is still returned.
-            return _einfügePunkt;
+            return ((object)_einfügePunkt != null) ? new Punkt(_einfügePunkt.X, _einfügePunkt.Y, _einfügePunkt.Z) : null;
         }
         private void _SetzeEinfügePunkt(Punkt value)
         {
-            // Writes only when the value differs from the cached one; a null value is ignored
-            // because != with a null left side is false.
-            if (value != _einfügePunkt)
+            // Writes only when the value differs from the cached one; a null value is ignored.
+            if (((object)value != null) && (value != _einfügePunkt))
             {
                 using (Transaction transaction = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
                 {
@@ -166,7 +165,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         /// <param name="vergleiche">Zu vergleichendes Objekt</param>
         /// <param name="mit">Das was verglichen wird</param>
         /// <returns>True bei Gleichheit</returns>
-        public static bool operator ==(Punkt vergleiche, Punkt mit) { return (((object)vergleiche != null) && (vergleiche.Equals(mit))); }
+        public static bool operator ==(Punkt vergleiche, Punkt mit) { return (((object)vergleiche == null) ? ((object)mit == null) : vergleiche.Equals(mit)); }
 
         /// <summary>
         /// Überladung zum prüfen auf Ungleichheit.
@@ -174,7 +173,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         /// <param name="vergleiche">Zu vergleichendes Objekt</param>
         /// <param name="mit">Das was verglichen wird</param>
         /// <returns>True bei Ungleichheit</returns>
-        public static bool operator !=(Punkt vergleiche, Punkt mit) { return (((object)vergleiche != null) && (!vergleiche.Equals(mit))); }
+        public static bool operator !=(Punkt vergleiche, Punkt mit) { return !(vergleiche == mit); }
 
         /// <summary>
         /// Prüft Punkt auf Gleichheit
@@ -198,8 +197,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
             {
                 for (int indexPunkt = 0; indexPunkt < vergleicheListe.Count; indexPunkt++)
                 {
-                    // Compares element by element in order with the != operator, so a null entry
-                    // in the first list never counts as a difference.
+                    // Compares element by element in order with the != operator; two null entries
+                    // count as equal.
                     if (vergleicheListe[indexPunkt] != mitListe[indexPunkt])
                     {
                         gleich = false;
