@@ -69,6 +69,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         ObjektID FügeEin(Punkt einfügePunkt, double radius, ObjektID layerId, Farbe farbe)
         {
             ObjektID elementID = null;
+            Solid3d quader = null;
             var datenbank = HostApplicationServices.WorkingDatabase;
 
             using (var transaktion = datenbank.TransactionManager.StartTransaction())
@@ -77,7 +78,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                 {
                     var einfügeP = new Point3d(einfügePunkt.X, einfügePunkt.Y, einfügePunkt.Z);
 
-                    var quader = new Solid3d { LayerId = layerId.GibObjectID(), Color = farbe.GibColor() };
+                    quader = new Solid3d { LayerId = layerId.GibObjectID(), Color = farbe.GibColor() };
                     // All three edges use radius, so the box is a cube of edge radius, not 2 ×
                     // radius.
                     quader.CreateBox(radius, radius, radius);
@@ -111,6 +112,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                     transaktion.Abort();
                 }
             }
+            if (quader != null && quader.ObjectId.IsNull)
+                quader.Dispose();
             // Null means nothing was inserted, either because the space was not writable or
             // because an exception was logged.
             return elementID;
@@ -135,9 +138,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                 {
                     var einfügeP = new Point3d(einfügePunkt.X, einfügePunkt.Y, einfügePunkt.Z);
 
-                    // Line weight and line type are accepted but not applied; the solid gets only
-                    // layer and colour, exactly as in the shorter overload.
-                    var quader = new Solid3d { LayerId = layerId.GibObjectID(), Color = farbe.GibColor() };
+                    // Line weight and line type are applied in addition to layer and colour.
+                    var quader = new Solid3d { LayerId = layerId.GibObjectID(), Color = farbe.GibColor(), LineWeight = linienstärke, LinetypeId = linientypId.GibObjectID() };
                     quader.CreateBox(radius, radius, radius);
                     var offset = Matrix3d.Displacement(einfügeP.GetAsVector());
                     quader.TransformBy(offset);
