@@ -151,9 +151,10 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                                 {
                                     if ((currentSpace != null) && currentSpace.IsWriteEnabled)
                                     {
-                                        // Database defaults such as layer are set before
-                                        // appending; the layerId parameter is not applied here.
+                                        // Database defaults are set before appending; the layer
+                                        // is then taken from the layerId parameter.
                                         newRasterImage.SetDatabaseDefaults(database);
+                                        newRasterImage.LayerId = layerId.GibObjectID();
                                         currentSpace.AppendEntity(newRasterImage);
                                         // Association with the definition happens after the image
                                         // is appended and has an id.
