@@ -69,7 +69,7 @@ switch (position)
 							break;
 
 						case "SW":
-							point3D = new Point3d(extents3D.MinPoint.X + offsetWidth, extents3D.MaxPoint.Y - offsetHeight, 0);
+							point3D = new Point3d(extents3D.MinPoint.X, extents3D.MinPoint.Y, 0);
 							break;
 
 						case "W":
@@ -83,7 +83,7 @@ switch (position)
 							break;
 
 						case "Center":
-							point3D = new Point3d(extents3D.MaxPoint.X, extents3D.MinPoint.Y, 0);
+							point3D = new Point3d(extents3D.MinPoint.X + offsetWidth, extents3D.MinPoint.Y + offsetHeight, 0);
 							break;
 
 						case "Position7":
