@@ -110,7 +110,8 @@ Database database = HostApplicationServices.WorkingDatabase;
 
 using(Transaction transaction = database.TransactionManager.StartTransaction())
 {
-AttributeDefinition attributeDefinition = new AttributeDefinition();
+AttributeDefinition defaultAttributeDefinition = new AttributeDefinition();
+AttributeDefinition attributeDefinition = defaultAttributeDefinition;
 
 try 
 {
@@ -155,6 +156,10 @@ catch(Exception exception)
 {
     Fehler.Info(exception.Message, exception, true);
     transaction.Abort();
+}
+finally
+{
+    defaultAttributeDefinition.Dispose();
 }
 }
 }
