@@ -45,7 +45,9 @@ internal class LHBlockTableRecord
             {
                 // A failed cast or lookup leaves the fresh empty record in place, so the result is
                 // never null.
-                blockTableRecord = (BlockTableRecord)tr.GetObject(objectId.GibObjectID(), OpenMode.ForWrite);
+                var geladen = (BlockTableRecord)tr.GetObject(objectId.GibObjectID(), OpenMode.ForWrite);
+                blockTableRecord.Dispose();
+                blockTableRecord = geladen;
 
                 tr.Commit();
             }
@@ -119,7 +121,9 @@ internal class LHBlockTableRecord
                 }
                 else
                 {
-                    btr = (BlockTableRecord)tr.GetObject(bt[blockName], OpenMode.ForWrite);
+                    var vorhanden = (BlockTableRecord)tr.GetObject(bt[blockName], OpenMode.ForWrite);
+                    btr.Dispose();
+                    btr = vorhanden;
                 }
 
                 tr.Commit();
@@ -131,7 +135,12 @@ internal class LHBlockTableRecord
             }
 
             // If the add failed, btr is the unsaved record and its Id may be null.
-            return ObjektID.Gib(btr.Id);
+            var id = ObjektID.Gib(btr.Id);
+            if (btr.Id.IsNull) btr.Dispose();
+            if (ents != null)
+                foreach (Entity ent in ents)
+                    if (ent.Id.IsNull) ent.Dispose();
+            return id;
         }
     }
 
