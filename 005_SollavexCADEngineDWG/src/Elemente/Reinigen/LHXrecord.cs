@@ -110,8 +110,8 @@ internal class LHXrecord
                             return value.Value.ToString();
                         case 280:
                         case 90:
-                            // A 90 value outside the Int16 range throws OverflowException here.
-                            return Convert.ToInt16(value.Value).ToString();
+                            // Both int16 and int32 values are read as Int32.
+                            return Convert.ToInt32(value.Value).ToString();
                     }
 
                 sKey++;
