@@ -169,15 +169,14 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 						if (dbObject.Drawable.Bounds.HasValue)
 						{
 							var ausdehnung = blockReferenz.GeometricExtents;
-							// Each bound moves away from the extents by 0.2 % of its own
-							// coordinate, so the frame only grows where coordinates are positive;
-							// a bound at 0 stays unchanged, and a negative MinPoint is moved
-							// inward. For MinPoint.X = 1000 the frame starts at 998, for
-							// MaxPoint.X = 2000 it ends at 2004.
-							double minX = ausdehnung.MinPoint.X - ausdehnung.MinPoint.X / 100d * 0.2;
-							double minY = ausdehnung.MinPoint.Y - ausdehnung.MinPoint.Y / 100d * 0.2;
-							double maxX = ausdehnung.MaxPoint.X + ausdehnung.MaxPoint.X / 100d * 0.2;
-							double maxY = ausdehnung.MaxPoint.Y + ausdehnung.MaxPoint.Y / 100d * 0.2;
+							// Each bound moves outward by 0.2 % of the width or height of the
+							// extents, so the frame grows on every side regardless of the sign of
+							// the coordinates. For MinPoint.X = 1000 and MaxPoint.X = 2000 the
+							// frame runs from 998 to 2002.
+							double minX = ausdehnung.MinPoint.X - (ausdehnung.MaxPoint.X - ausdehnung.MinPoint.X) / 100d * 0.2;
+							double minY = ausdehnung.MinPoint.Y - (ausdehnung.MaxPoint.Y - ausdehnung.MinPoint.Y) / 100d * 0.2;
+							double maxX = ausdehnung.MaxPoint.X + (ausdehnung.MaxPoint.X - ausdehnung.MinPoint.X) / 100d * 0.2;
+							double maxY = ausdehnung.MaxPoint.Y + (ausdehnung.MaxPoint.Y - ausdehnung.MinPoint.Y) / 100d * 0.2;
 
 							rahmen.AddVertexAt(rahmen.NumberOfVertices, new Point2d(minX, minY), 0d, 0d, 0d);
 							rahmen.AddVertexAt(rahmen.NumberOfVertices, new Point2d(maxX, minY), 0d, 0d, 0d);
@@ -393,7 +392,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 		private static void FügeInAktuellenBereichEin(Entity entity)
 		{
 			var db = HostApplicationServices.WorkingDatabase;
-			// This transaction is neither committed nor disposed here. The append only takes
+			// This transaction is committed and disposed here. The append then only takes
 			// effect through the caller's transaction, which is still open.
 			var transaction = db.TransactionManager.StartTransaction();
 
@@ -402,12 +401,18 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 				var btr = (BlockTableRecord)transaction.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
 				btr.AppendEntity(entity);
 				transaction.AddNewlyCreatedDBObject(entity, true);
+				transaction.Commit();
 			}
 
 			catch (Teigha.Runtime.Exception e)
 			{
 				Fehler.Info(e);
 				transaction.Abort();
+			}
+
+			finally
+			{
+				transaction.Dispose();
 			}
 		}
 
@@ -487,6 +492,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 					schraffur.Normal = Vector3d.ZAxis;
 
 					var objId = btr.AppendEntity(schraffur);
+					transaction.AddNewlyCreatedDBObject(schraffur, true);
 					// The loop is taken from the element's own Id, so the element must already
 					// belong to the database.
 					var idCollection = new ObjectIdCollection { objektId.GibObjectID() };
@@ -558,8 +564,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
 					schraffur.AppendLoop(HatchLoopTypes.Default, idCollection);
 					schraffur.EvaluateHatch(true);
-					// Unlike the overload without scale, this one registers the hatch with the
-					// transaction before the draw order is changed.
+					// The hatch is registered with the transaction before the draw order is
+					// changed.
 					transaction.AddNewlyCreatedDBObject(schraffur, true);
 					Sortierung.SetzeReihenfolge(ObjektID.Gib(objId),
 						Sortierung.Reihenfolge.HinterAlle);
@@ -603,7 +609,6 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
 						hatch.AppendLoop(HatchLoopTypes.Default, idCollection);
 						hatch.EvaluateHatch(true);
-						transaction.AddNewlyCreatedDBObject(hatch, true);
 						// Commit happens only inside the check. When the check fails, the using
 						// block disposes the transaction without a commit.
 						transaction.Commit();
