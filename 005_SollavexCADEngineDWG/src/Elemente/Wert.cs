@@ -94,10 +94,10 @@ namespace Sollavex.CAD.EngineDWG.Elemente
 
         public static bool operator ==(Wert vergleiche, Wert mit)
         {
-            // Null on the left yields false, even against null.
+            // Null on the left yields true only against null.
             if (ReferenceEquals(vergleiche, null))
             {
-                return false;
+                return ReferenceEquals(mit, null);
             }
 
             return vergleiche.Equals(mit);
@@ -107,8 +107,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         {
             if (ReferenceEquals(vergleiche, null))
             {
-                // Also false for a null left side, so neither operator reports true there.
-                return false;
+                // Null on the left differs from anything but null.
+                return !ReferenceEquals(mit, null);
             }
             return !vergleiche.Equals(mit);
         }
