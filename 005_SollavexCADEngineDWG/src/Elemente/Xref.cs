@@ -111,17 +111,20 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                 {
                     // Status is the enum member name of the xref state, unlike the image and PDF
                     // entries which use fixed texts.
-                    XrefElement referenz = new XrefElement() { Name = node.Name, Status = System.Enum.GetName(typeof(XrefStatus), node.XrefStatus), Datum = node.Database.Tduupdate.ToString(new CultureInfo(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(17430))), Pfad = node.Database.Filename };
+                    XrefElement referenz = new XrefElement() { Name = node.Name, Status = System.Enum.GetName(typeof(XrefStatus), node.XrefStatus), Datum = node.Database?.Tduupdate.ToString(new CultureInfo(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(17430))), Pfad = node.Database?.Filename };
 
                     // A missing file still yields an entry, only without size.
-                    FileInfo referenzDatei = new FileInfo(node.Database.Filename);
-
-                    if (referenzDatei.Exists)
+                    if (node.Database != null)
                     {
-                        referenz.Größe = Gemeinsam.Allgemein.Datei.GibDateigröße(referenzDatei.Length);
+                        FileInfo referenzDatei = new FileInfo(node.Database.Filename);
+
+                        if (referenzDatei.Exists)
+                        {
+                            referenz.Größe = Gemeinsam.Allgemein.Datei.GibDateigröße(referenzDatei.Length);
+                        }
+                        // Extension is taken from the path even when the file does not exist.
+                        referenz.Typ = referenzDatei.Extension;
                     }
-                    // Extension is taken from the path even when the file does not exist.
-                    referenz.Typ = referenzDatei.Extension;
                     dateiReferenzen.Add(referenz);
 
                     // Depth-first: a child's own attachments follow it directly in the list.
