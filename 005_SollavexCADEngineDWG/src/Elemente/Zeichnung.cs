@@ -552,8 +552,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
       // The values come from the viewer panel's bounds in screen coordinates and are converted to
       // world coordinates by Punkt.GibWCS.
       System.Drawing.Rectangle r = CADengineService.GibSingleton().CADeditorForm.panelViewer.Bounds;
-      max = Punkt.GibWCS(r.Bottom, r.Left);
-      min = Punkt.GibWCS(r.Top, r.Right);
+      min = Punkt.GibWCS(r.Left, r.Bottom);
+      max = Punkt.GibWCS(r.Right, r.Top);
     }
 
     [MethodImplAttribute(MethodImplOptions.NoInlining)]
