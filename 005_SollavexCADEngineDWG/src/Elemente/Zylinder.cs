@@ -42,10 +42,9 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                         {
                             var ecken = quader.GeometricExtents;
                             var size = ecken.MaxPoint - ecken.MinPoint;
-                            // The value is the bounding-box diagonal, not the cylinder radius:
-                            // with radius r and height r the extents are 2r × 2r × r, so the
-                            // result is 3r.
-                            radius = size.Length;
+                            // The extents span 2r across the x axis, so half of that width is
+                            // the radius.
+                            radius = size.X / 2.0;
                         }
                     }
                     transaktion.Commit();
@@ -70,6 +69,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         ObjektID FügeEin(Punkt einfügePunkt, double radius, ObjektID layerId, Farbe farbe)
         {
             ObjektID elementID = null;
+            Solid3d zylinder = null;
             var datenbank = HostApplicationServices.WorkingDatabase;
 
             using (var transaktion = datenbank.TransactionManager.StartTransaction())
@@ -78,7 +78,7 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                 {
                     var einfügeP = new Point3d(einfügePunkt.X, einfügePunkt.Y, einfügePunkt.Z);
 
-                    var zylinder = new Solid3d { LayerId = layerId.GibObjectID(), Color = farbe.GibColor() };
+                    zylinder = new Solid3d { LayerId = layerId.GibObjectID(), Color = farbe.GibColor() };
                     // The height is always 10; radius is used for the x radius, the y radius and
                     // the top radius, which gives a round cylinder of height 10 centred on the
                     // origin.
@@ -111,6 +111,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                     transaktion.Abort();
                 }
             }
+            if (zylinder != null && zylinder.ObjectId.IsNull)
+                zylinder.Dispose();
             // Null is returned when the current space could not be opened for write or when an
             // exception was logged.
             return elementID;
