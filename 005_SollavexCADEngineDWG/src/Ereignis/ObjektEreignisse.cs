@@ -200,7 +200,7 @@ namespace Sollavex.CAD.EngineDWG.Ereignis
 
         private void BeiAuswahlGeändert(List<ObjektID> a)
         {
-            if (_IstAusgabeDebugInfo) a.Aggregate("", (current, objektID) => current + (string)objektID + "\r\n");
+            if (_IstAusgabeDebugInfo) Debug.WriteLine(a.Aggregate("", (current, objektID) => current + (string)objektID + "\r\n"));
             // VorgemerkteIDSelektiertEreignis
             if ((ObjektSelektiertEreignis) != null)
             {
