@@ -92,9 +92,9 @@ namespace Sollavex.CAD.EngineDWG.Layerly
                 SetzeName(ObjektID, value);
 
                 // The database rename happens first, and the cache follows afterwards. If
-                // SetzeName logs a failure, _name still takes the new value, and the cached name
-                // no longer matches the record.
-                _name = value;
+                // the record does not carry the new name afterwards, _name keeps its old value.
+                if (ObjektID == null || ObjektID.IstNull || GibName(ObjektID) == value)
+                    _name = value;
             }
         }
 
@@ -132,10 +132,9 @@ namespace Sollavex.CAD.EngineDWG.Layerly
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool operator ==(Layer vergleiche, Layer mit)
         {
-            // A null left side always gives false, for both == and !=. So "null == null" is false,
-            // and "null != x" is also false.
+            // A null left side equals only a null right side, for both == and !=.
             if ((object) vergleiche == null)
-                return false;
+                return (object) mit == null;
 
             return vergleiche.Equals(mit);
         }
@@ -145,7 +144,7 @@ namespace Sollavex.CAD.EngineDWG.Layerly
         public static bool operator !=(Layer vergleiche, Layer mit)
         {
             if ((object) vergleiche == null)
-                return false;
+                return (object) mit != null;
 
             return !vergleiche.Equals(mit);
         }
@@ -164,10 +163,10 @@ namespace Sollavex.CAD.EngineDWG.Layerly
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetHashCode()
         {
-            // The hash depends on _name, so _name must not be null. A freshly constructed Layer
-            // whose name was never set throws here. Changing the name while the instance sits in a
+            // The hash depends on _name. A freshly constructed Layer whose name was never set
+            // hashes to 0. Changing the name while the instance sits in a
             // hash set or dictionary key breaks the lookup.
-            return _name.GetHashCode();
+            return _name?.GetHashCode() ?? 0;
         }
 
         #endregion
@@ -649,8 +648,10 @@ namespace Sollavex.CAD.EngineDWG.Layerly
                 {
                     objectId = GibID(layerName);
                     // GibID already returns a non-null ObjektID. Erzeuge opens its own
-                    // transaction, so the outer one only wraps the calls and is never committed.
+                    // transaction, nested in the outer one, which is committed afterwards.
                     if ((objectId == null) || objectId.IstNull) objectId = Erzeuge(layerName);
+
+                    transaction.Commit();
                 }
                 catch (System.Exception e)
                 {
