@@ -78,6 +78,10 @@ namespace Sollavex.CAD.EngineDWG.Legende
                     Fehler.Info(exception, true);
                     transaction.Abort();
                 }
+                finally
+                {
+                    database2.Dispose();
+                }
             }
         }
 
@@ -169,7 +173,6 @@ namespace Sollavex.CAD.EngineDWG.Legende
                             // A failure on one entity is logged, and the loop then moves on to the
                             // next entity.
                             Fehler.Info(exception, true);
-                            transaction.Abort();
                         }
                     }
                     // Reached only once every entity has been visited. Settings assigned before a
