@@ -75,6 +75,7 @@ namespace Sollavex.CAD.EngineDWG.Modus
 			{
 				case MouseButtons.Left:
 					CADengineService.GibSingleton().StartSelPoint = new Teigha.Geometry.Point2d(e.X, e.Y);
+					PunktAlt = new System.Drawing.Point(e.X, e.Y);
 					Zeichnung.Aktualisiere(true);
 					break;
 				case MouseButtons.Right:
