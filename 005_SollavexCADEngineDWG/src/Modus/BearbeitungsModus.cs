@@ -158,7 +158,7 @@ namespace Sollavex.CAD.EngineDWG.Modus
                 { ModusTyp.Zoomen, new Zoomen() },
                 { ModusTyp.AnsichtVerschieben, new AnsichtVerschieben() },
                 { ModusTyp.Orbit, new Orbit() },
-                { ModusTyp.Zeichnen, new RoteLinie() },
+                { ModusTyp.Zeichnen, Zeichnen },
                 { ModusTyp.SchaltflächeAuslösen, new SchaltflächeAuslösen() },
                 { ModusTyp.ElementVerschieben, new ElementVerschieben() },
                 { ModusTyp.ElementBearbeiten, new ElementBearbeiten() }
@@ -191,6 +191,7 @@ namespace Sollavex.CAD.EngineDWG.Modus
         {
             // Only the event handlers are detached here. The modes themselves are not deactivated.
             Deinitialisiere();
+            CADeditorForm.MouseWheel -= OnMouseWheel;
         }
 
         /// <summary>
@@ -482,9 +483,9 @@ namespace Sollavex.CAD.EngineDWG.Modus
         {
             if (modusTyp == ModusTyp.CADBefehlDauereingabe)
             {
-                // Detaching checks Aktiv in the same way. It only takes effect if the mode is
-                // active at this moment too.
-                if (hintergrundModi[ModusTyp.CADBefehlDauereingabe] is CADBefehlDauereingabe dauereingabe && dauereingabe.Aktiv)
+                // Detaching does not check Aktiv. It also takes effect if the mode was
+                // deactivated in the meantime.
+                if (hintergrundModi[ModusTyp.CADBefehlDauereingabe] is CADBefehlDauereingabe dauereingabe)
                 {
                     dauereingabe.TasteGedrücktEreignis -= befehlCAD.TasteGedrücktEreignis;
                 }
