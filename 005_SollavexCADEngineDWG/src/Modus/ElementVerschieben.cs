@@ -78,7 +78,11 @@ namespace Sollavex.CAD.EngineDWG.Modus
 				}
 				else
 				{
-					BeendeVerschiebung(aktuellerPunkt.X, aktuellerPunkt.Y);
+					if (neustartAusstehend == false)
+					{
+						BeendeVerschiebung(aktuellerPunkt.X, aktuellerPunkt.Y);
+					}
+					neustartAusstehend = false;
 					Zeichnung.AktualisiereMinimal();
 				}
 				VerschiebenAktiv = false;
@@ -98,6 +102,7 @@ namespace Sollavex.CAD.EngineDWG.Modus
 		private void StarteVerschiebung(int a, int b)
 		{
 			startPunkt = new Point(a, b);
+			aktuellerPunkt = new Point(a, b);
 			GripManager.VerschiebeAlleStart(a, b);
 			VerschiebenAktiv = true;
 
