@@ -99,6 +99,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Fang
                 // Old markers must be erased first, otherwise they would build up with every mouse
                 // move.
                 LöscheEntityFangPunkte();
+                AktuellerFangPunkt = null;
 
                 foreach (ObjektID objektID in BerührteElemente)
                 {
