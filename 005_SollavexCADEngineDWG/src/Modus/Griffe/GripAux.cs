@@ -105,6 +105,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
                     if (!first)
                     {
                         Teigha.DatabaseServices.Viewport vp = (Teigha.DatabaseServices.Viewport)vpId.GetObject(OpenMode.ForRead);
+                        ext.AddExtents(vp.GeometricExtents);
                     }
                     else
                     {
