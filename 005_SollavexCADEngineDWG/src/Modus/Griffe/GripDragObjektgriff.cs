@@ -361,8 +361,9 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
                 // with the entity id.
                 Fehler.Info(Sollavex.CAD.EngineDWG.Properties.Resources.AC_CreateAndMoveGrips_Ohnegrip1 + EntityId());
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                Fehler.Info(ex.ToString() + " " + EntityId());
             }
         }
 
