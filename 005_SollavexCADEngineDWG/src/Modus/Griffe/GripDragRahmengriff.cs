@@ -283,7 +283,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
 		{
 			_ = CheckDragGripPoints(out IntegerCollection vertexNums);
 
-			if (vertexNums.Count > 0)
+			if (vertexNums != null && vertexNums.Count > 0)
 			{
 
 				Matrix3d dragMat = vertexNums.Contains(0)
@@ -332,7 +332,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
 
 					// A factor of zero or less would collapse or mirror the element past the fixed
 					// corner, so it falls back to 1, i.e. no change.
-					if (dSkallierung <= 0)
+					if (!(dSkallierung > 0) || double.IsInfinity(dSkallierung))
 					{
 						dSkallierung = 1;
 					}
@@ -350,7 +350,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
 					double dUntenLinks = (_ptEntityOffset3D.Y + displacement.Y) / _ptEntityOffset3D.Y;
 					double dSkallierung = dObenRechts > dUntenLinks ? dObenRechts : dUntenLinks;
 
-					if (dSkallierung <= 0)
+					if (!(dSkallierung > 0) || double.IsInfinity(dSkallierung))
 					{
 						dSkallierung = 1;
 					}
@@ -368,7 +368,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
 					double dUntenRechts = (_ptEntityOffset3D.Y + displacement.Y) / _ptEntityOffset3D.Y;
 					double dSkallierung = dObenLinks > dUntenRechts ? dObenLinks : dUntenRechts;
 
-					if (dSkallierung <= 0)
+					if (!(dSkallierung > 0) || double.IsInfinity(dSkallierung))
 					{
 						dSkallierung = 1;
 					}
@@ -384,7 +384,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
 					double dObenLinks = (_ptEntityOffset3D.Y - displacement.Y) / _ptEntityOffset3D.Y;
 					double dSkallierung = dUntenRechts > dObenLinks ? dUntenRechts : dObenLinks;
 
-					if (dSkallierung <= 0)
+					if (!(dSkallierung > 0) || double.IsInfinity(dSkallierung))
 					{
 						dSkallierung = 1;
 					}
