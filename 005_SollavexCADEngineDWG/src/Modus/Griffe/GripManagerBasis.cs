@@ -262,11 +262,15 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
             foreach (var pair in GripDataDict)
             {
                 LocateGripsAtInt(x, y, ref aRes, pair.Value.DataArray, ptFirst, tol, bFindGripPoint);
+                if (aRes.Count > 0)
+                    ptFirst = aRes[0].Point;
 
                 // Sub-entity grips are searched after the entity's own grips.
                 foreach (GripDataSubentity subentityGripData in pair.Value.DataSub)
                 {
                     LocateGripsAtInt(x, y, ref aRes, subentityGripData.SubData, ptFirst, tol, bFindGripPoint);
+                    if (aRes.Count > 0)
+                        ptFirst = aRes[0].Point;
                 }
             }
         }
