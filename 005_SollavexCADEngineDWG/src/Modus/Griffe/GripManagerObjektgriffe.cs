@@ -291,8 +291,8 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
 
                     foreach (GripData data in item.Value.DataArray)
                     {
-                        // This adds one drag object per marked grip, so an object with several hot
-                        // grips gets several drag objects.
+                        // This adds one drag object for the first marked grip, so an object with
+                        // several hot grips still gets a single drag object.
                         if (GripDrawType.DragImageGrip == data.Status)
                         {
                             bAssigned = true;
@@ -301,6 +301,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
                             m_aDrags.Add(
                                 new GripDragObjektgriff(item.Key, this)
                             );
+                            break;
                         }
                     }
 
