@@ -202,11 +202,10 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
                         griffPunkte.Add(Punkt.BerechneMittelpunkt(Punkt.GibPunkt(minPunkt), Punkt.GibPunkt(maxPunkt)).GibPoint3d());
                         griffPunkte.Add(minPunkt);
                         griffPunkte.Add(maxPunkt);
-                        // The two mixed corners are put at Z = 0 instead of taking the extents' Z,
-                        // so on a box that is not at zero height they do not match the min and max
-                        // corners.
-                        griffPunkte.Add(new Point3d(minPunkt.X, maxPunkt.Y, 0));
-                        griffPunkte.Add(new Point3d(maxPunkt.X, minPunkt.Y, 0));
+                        // The two mixed corners take their Z from the max and min corners, so they
+                        // lie in the same plane as the min and max corners.
+                        griffPunkte.Add(new Point3d(minPunkt.X, maxPunkt.Y, maxPunkt.Z));
+                        griffPunkte.Add(new Point3d(maxPunkt.X, minPunkt.Y, minPunkt.Z));
                         griffPunkte.Add(linieEnde);
                         GripDataExt dataExt = new GripDataExt();
                         // The loop index is cast to GriffInfo.GriffTyp, so the order of
@@ -526,9 +525,9 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe
             _linienPunkte = new Point3dCollection();
             _linienPunkte.Add(linieAnfang);
             _linienPunkte.Add(maxPunkt);
-            _linienPunkte.Add(new Point3d(maxPunkt.X, minPunkt.Y, 0));
+            _linienPunkte.Add(new Point3d(maxPunkt.X, minPunkt.Y, minPunkt.Z));
             _linienPunkte.Add(minPunkt);
-            _linienPunkte.Add(new Point3d(minPunkt.X, maxPunkt.Y, 0));
+            _linienPunkte.Add(new Point3d(minPunkt.X, maxPunkt.Y, maxPunkt.Z));
             _linienPunkte.Add(linieAnfang);
             _linienPunkte.Add(linieEnde);
         }
