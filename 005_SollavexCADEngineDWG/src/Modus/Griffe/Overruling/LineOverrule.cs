@@ -27,10 +27,10 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe.Overruling
                 // StretchPoint startendpoint
                 if (indexcount > 1 || indices[0] == 2)
                 {
-                    // Several selected grips, or the middle grip, move both ends by half the
-                    // offset each, so the line shifts by offset/2, not by offset.
-                    line.StartPoint = line.StartPoint + (offset / 2);
-                    line.EndPoint = line.EndPoint + (offset / 2);
+                    // Several selected grips, or the middle grip, move both ends by the full
+                    // offset each, so the whole line shifts by offset.
+                    line.StartPoint = line.StartPoint + offset;
+                    line.EndPoint = line.EndPoint + offset;
                 }
                 // Stretchpoint Startpunkt
                 else
