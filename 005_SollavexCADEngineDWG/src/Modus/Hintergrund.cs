@@ -89,7 +89,10 @@ namespace Sollavex.CAD.EngineDWG.Modus
 			{
 				// Pans by the distance since the last move event, which is usually zero unless the
 				// release lands at a new position.
-				CADeditorForm.Dolly(CADengineService.GibSingleton().HelperDevice.ActiveView, e.X - PunktAlt.X, e.Y - PunktAlt.Y);
+				using (var teigha = CADengineService.GibSingleton().HelperDevice.ActiveView)
+				{
+					CADeditorForm.Dolly(teigha, e.X - PunktAlt.X, e.Y - PunktAlt.Y);
+				}
 				Zeichnung.Aktualisiere(true);
 			}
 		}
