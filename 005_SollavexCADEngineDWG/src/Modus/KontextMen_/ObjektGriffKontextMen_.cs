@@ -21,6 +21,8 @@ namespace Sollavex.CAD.EngineDWG.Modus.KontextMenü
 
         private ContextMenuStrip KontextMenü;
 
+        private ContextMenuStrip leeresKontextMenü;
+
         /// <summary>
         /// One entry per property value shown in the menu. In Kurzform and Dynamischerblock menus
         /// its list index matches the item index in the menu.
@@ -121,6 +123,13 @@ namespace Sollavex.CAD.EngineDWG.Modus.KontextMenü
         /// </summary>
         private void ErzeugeMenü(MenüTyp typ, int x, int y)
         {
+            if (KontextMenü != null)
+            {
+                KontextMenü.ItemClicked -= MenüItemAnklicken;
+                KontextMenü.Closed -= MenüSchließen;
+                KontextMenü.Dispose();
+            }
+
             menüTyp = typ;
 
             KontextMenü = new ContextMenuStrip
@@ -312,7 +321,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.KontextMenü
                 KontextMenü.Closed -= MenüSchließen;
             }
 
-            CADeditorForm.PanelViewer.ContextMenuStrip = new ContextMenuStrip();
+            CADeditorForm.PanelViewer.ContextMenuStrip = leeresKontextMenü ?? (leeresKontextMenü = new ContextMenuStrip());
             attributAuswahlen.Clear();
             menüTyp = MenüTyp.Dynamischerblock;
         }
