@@ -91,7 +91,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.KontextMenü
                 eingabeMenü = new ObjektGriffKontextMenüEingabe1();
             }
 
-            // The result is never null; a base menu without a KontextMenü throws when shown.
+            // The result is never null; a base menu without a KontextMenü is not shown.
             return eingabeMenü ?? new ObjektGriffKontextMenüEingabe();
         }
 
@@ -115,6 +115,10 @@ namespace Sollavex.CAD.EngineDWG.Modus.KontextMenü
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool ZeigeKontextMenü(int x, int y)
         {
+            if (KontextMenü == null)
+            {
+                return false;
+            }
             KontextMenü.BackColor = Farbe.GibHintergrundFarbe();
 
             // The menu is placed in the viewer panel, so coordinates are panel-relative.
@@ -147,6 +151,10 @@ namespace Sollavex.CAD.EngineDWG.Modus.KontextMenü
         {
             IstAktiv = false;
             // Focus returns to the viewer panel so keyboard input goes back to the drawing.
+            if (KontextMenü?.Parent != null)
+            {
+                KontextMenü.Parent.Click -= Parent_Click;
+            }
             KontextMenü?.Schliesse();
             CADengineService.GibSingleton().CADeditorForm.PanelViewer.Focus();
         }
