@@ -74,7 +74,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                     // of 2.345 gives 4.69.
                     durchmesser = Math.Round(2 * statDurchmesser, 2);
 
-                    tx = (int)Math.Floor(Math.Log10(durchmesser) + 1);
+                    tx = durchmesser > 0 ? (int)Math.Floor(Math.Log10(durchmesser) + 1) : 1;
 
                     // This centres the label over the line, shifted left by (tx+2)/2 text heights,
                     // where tx is the digit count of the integer part.
