@@ -76,8 +76,8 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                     durchmesser = Math.Round(2 * statDurchmesser, 2);
 
                     // tx is the number of digits before the decimal point, for example 123.4 gives
-                    // 3. When the diameter is zero, Log10 returns negative infinity.
-                    tx = (int)Math.Floor(Math.Log10(durchmesser) + 1);
+                    // 3. A zero diameter counts as one digit.
+                    tx = durchmesser > 0 ? (int)Math.Floor(Math.Log10(durchmesser) + 1) : 1;
 
                     // This shifts the label left from the line centre by (tx+2)/2 text heights, so
                     // longer numbers stay roughly centred.
