@@ -141,14 +141,12 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
             // Points are transformed to eye coordinates because PolylineEye expects them there.
             pts[0] = w2e * this.Punkt1.GibPoint3d();
             pts[1] = w2e * this.Punkt2.GibPoint3d();
-            // Computed from eye coordinates, so the length shown equals the world length only when
-            // the transform has no scaling.
-            var richtung = pts[1] - pts[0];
+            // Computed from world coordinates, so the length shown is the world length.
+            var richtung = this.Punkt2.GibPoint3d() - this.Punkt1.GibPoint3d();
 
             Vector3d kameraRichtung = HelperDevice.ActiveView.Position.GetVectorTo(HelperDevice.ActiveView.Target);
             
-            // Mixes a world point with an eye-space vector; the midpoint is correct only when the
-            // transform leaves distances and directions unchanged.
+            // World point minus half the world direction gives the midpoint of the line.
             Teigha.Geometry.Vector3d textPosMitte = this.Punkt2.GibVector3d() - richtung * 0.5;
             Teigha.Geometry.Point3dCollection punkteCollection = new Teigha.Geometry.Point3dCollection(pts);
             vg.PolylineEye(punkteCollection);
