@@ -79,7 +79,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                 {
                     // Digit count of the integer part, e.g. 123.45 gives 3; the label is shifted
                     // left by that many text heights plus two so it ends before the line.
-                    int Kommastellen = (int)Math.Floor(Math.Log10(deltaX) + 1);
+                    int Kommastellen = deltaX > 0 ? (int)Math.Floor(Math.Log10(deltaX) + 1) : 1;
                     textX = letzterPunkt.X - (Kommastellen + 2) * textHöhe;
                 }
                 zusätzlicherPunkt = new Punkt(textX, textY, vorletzterPunkt.Z);
