@@ -193,6 +193,12 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
                         // In continuous mode the tool stays active after the ellipse is finished.
                         if (!IstKontinuierlich)
                             BeendeModus();
+                        else
+                        {
+                            // Ready for the next ellipse
+                            Zustand = ZustandEllipse.PunktErsten;
+                            EllipsePunkte.Clear();
+                        }
                     }
                     // The clicked point becomes the fixed end of the next preview segment.
                     PunktAlt = Punkt;
