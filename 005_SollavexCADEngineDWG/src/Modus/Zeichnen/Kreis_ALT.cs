@@ -18,9 +18,9 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 		{
 			Elemente.Punkt wCS = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punktAlt.X, punktAlt.Y);
 			Elemente.Punkt wCS2 = Sollavex.CAD.EngineDWG.Elemente.Punkt.GibWCS(punkt.X, punkt.Y);
-			// The radius is the larger of the two axis offsets, not the Euclidean distance. From
-			// (0,0) to (3,4) the radius is 4, not 5.
-			double radius = Math.Max(Math.Abs(wCS2.X - wCS.X), Math.Abs(wCS2.Y - wCS.Y));
+			// The radius is the Euclidean distance from the centre to the second point. From
+			// (0,0) to (3,4) the radius is 5.
+			double radius = Math.Sqrt((wCS2.X - wCS.X) * (wCS2.X - wCS.X) + (wCS2.Y - wCS.Y) * (wCS2.Y - wCS.Y));
 			return Sollavex.CAD.EngineDWG.Elemente.Kreis.FügeEin(wCS, radius, base.LayerId, Farbe);
 		}
 
@@ -57,8 +57,8 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
 			if (Aktiv && !IstErsterPunkt)
 			{
 				Punkt = new Point(e.X, e.Y);
-				// In right-angle mode only the larger offset is kept. Because of the max() above,
-				// the radius stays the same.
+				// In right-angle mode only the larger offset is kept, so the radius equals that
+				// offset.
 				if (IstRechtwinklig)
 				{
 					if (Math.Abs(PunktAlt.X - e.X) < Math.Abs(PunktAlt.Y - e.Y))
