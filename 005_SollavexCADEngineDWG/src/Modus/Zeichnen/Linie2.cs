@@ -148,6 +148,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
                             // The entity is added to the current space before the style and
                             // vertices are set.
                             record.AppendEntity(erzeugteMline);
+                            transaction.AddNewlyCreatedDBObject(erzeugteMline, true);
 
                             DBDictionary dictMliStyle = (DBDictionary)db.MLStyleDictionaryId.GetObject(OpenMode.ForRead);
 
