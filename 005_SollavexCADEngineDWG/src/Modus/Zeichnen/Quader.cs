@@ -66,6 +66,8 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
                     }
                     else
                     {
+                        if (Punkte2D.Count < 2)
+                            Punkte2D.Add(new Point(e.X, e.Y));
                         Zustand = ZeichnenZustand.Fertig;
                         Zeichne();
                         if (!IstKontinuierlich)
