@@ -67,9 +67,16 @@ namespace Sollavex.CAD.EngineDWG.Modus.Zeichnen
                     else
                     {
                         Zustand = ZeichnenZustand.Fertig;
+                        if (Punkte2D.Count == 1)
+                            Punkte2D.Add(new Point(e.X, e.Y));
                         Zeichne();
                         if (!IstKontinuierlich)
                             BeendeModus();
+                        else
+                        {
+                            Zustand = ZeichnenZustand.KeinPunkt;
+                            Punkte2D.Clear();
+                        }
                     }
                     break;
                 case MouseButtons.Right:
