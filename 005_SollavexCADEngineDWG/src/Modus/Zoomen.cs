@@ -107,9 +107,10 @@ namespace Sollavex.CAD.EngineDWG.Modus
             // The finally block disposes it even if ZoomExtents throws.
             DBObject oActiveViewPort = GripAux.ActiveViewportId(CADengineService.GibSingleton().DataBase)
                 .GetObject(OpenMode.ForWrite);
+            AbstractViewportData vpa = null;
             try
             {
-                var vpa = new AbstractViewportData(oActiveViewPort);
+                vpa = new AbstractViewportData(oActiveViewPort);
                 var pView = vpa.GsView;
                 if (pView != null)
                 {
@@ -127,6 +128,7 @@ namespace Sollavex.CAD.EngineDWG.Modus
             }
             finally // Sicherheit
             {
+                vpa?.Dispose();
                 oActiveViewPort?.Dispose();
             }
         }
@@ -302,13 +304,13 @@ namespace Sollavex.CAD.EngineDWG.Modus
 
         private static void _zoomObjekt(Extents3d box, double prozentPlus)
         {
-            // The margin is 0.2 * prozentPlus percent of each coordinate's own value, not of the
-            // box size. Example: with prozentPlus 16 the margin is 3.2 percent, so MinPoint.X 100
-            // becomes 96.8 and MaxPoint.X 200 becomes 206.4.
-            var xMin = box.MinPoint.X - box.MinPoint.X / 100.0 * (0.2 * prozentPlus);
-            var yMin = box.MinPoint.Y - box.MinPoint.Y / 100.0 * (0.2 * prozentPlus);
-            var xMax = box.MaxPoint.X + box.MaxPoint.X / 100.0 * (0.2 * prozentPlus);
-            var yMax = box.MaxPoint.Y + box.MaxPoint.Y / 100.0 * (0.2 * prozentPlus);
+            // The margin is 0.2 * prozentPlus percent of each coordinate's own absolute value, not
+            // of the box size. Example: with prozentPlus 16 the margin is 3.2 percent, so
+            // MinPoint.X 100 becomes 96.8 and MaxPoint.X 200 becomes 206.4.
+            var xMin = box.MinPoint.X - Math.Abs(box.MinPoint.X) / 100.0 * (0.2 * prozentPlus);
+            var yMin = box.MinPoint.Y - Math.Abs(box.MinPoint.Y) / 100.0 * (0.2 * prozentPlus);
+            var xMax = box.MaxPoint.X + Math.Abs(box.MaxPoint.X) / 100.0 * (0.2 * prozentPlus);
+            var yMax = box.MaxPoint.Y + Math.Abs(box.MaxPoint.Y) / 100.0 * (0.2 * prozentPlus);
 
             // Z is dropped, so only the X/Y extents decide the zoom window.
             _zoomen(new Point3d(xMin, yMin, 0), new Point3d(xMax, yMax, 0));
