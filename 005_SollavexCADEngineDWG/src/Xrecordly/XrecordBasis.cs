@@ -191,7 +191,7 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
         if (ergebnisSpeicher[ergebnisSpeicherIndex].Value is sbyte)
         {
           ergebnisSpeicher[ergebnisSpeicherIndex] = new TypedValue((int)ergebnisSpeicher[ergebnisSpeicherIndex].TypeCode, 
-                                                                   Convert.ToByte(ergebnisSpeicher[ergebnisSpeicherIndex].Value));
+                                                                   unchecked((byte)(sbyte)ergebnisSpeicher[ergebnisSpeicherIndex].Value));
         }
       }
     }
@@ -1029,8 +1029,8 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
                 {
                   indexZaehler++;
 
-                  inhalt = dbde.Value.ToString();
-                  // An entry is chosen when the string form of its id contains xrecordTeilName, or
+                  inhalt = dbde.Key;
+                  // An entry is chosen when its key contains xrecordTeilName, or
                   // for every entry when the proxy flag is set. Only entries that open as Entity
                   // are processed further.
                   if ((!string.IsNullOrEmpty(inhalt) && inhalt.IndexOf(xrecordTeilName) != -1) || loescheDictionaryMitXrecordsFallsProxie)
@@ -1167,6 +1167,7 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
                 // Die Einträge (XRecord) erstellen
                 Xrecord infoData = new Xrecord();
                 zeichnungsDBDictionary.SetAt(xrecordSchluessel, infoData);
+                tr.AddNewlyCreatedDBObject(infoData, true);
                 // The data is assigned after the Xrecord has been added to the dictionary, within
                 // the same transaction.
                 infoData.Data = GibGrundeinstellung();
@@ -1481,6 +1482,7 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
               if ((zeichnungsDBDictionary != null) && zeichnungsDBDictionary.IsWriteEnabled)
               {
                 // die einzelnen Dictionaries löschen
+                status = ErrorStatus.OK;
                 foreach (DBDictionaryEntry dbde in zeichnungsDBDictionary)
                 {
                   // Einzelnen Eintrag holen
@@ -1500,21 +1502,12 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
                       Fehler.Info("objXrecord ungültig bzw. WasOpenForRead");
                     }
                   }
-                  else
-                  {
-                    status = ErrorStatus.OK;
-                  }
                 }
 
                 // löschen des Dictionary
                 if (loescheDictionaryMitXrecords)
                 {
                   zeichnungsDBDictionary.Erase();
-                  status = ErrorStatus.OK;
-                }
-                else
-                {
-                  status = ErrorStatus.OK;
                 }
 
                 // freigeben
