@@ -167,7 +167,7 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
                 EinstellungenFallsNochNichtVorhanden(Schluessel.Eigenschaften);
 
                 // Reads slot 12, which defaults to 0.0.
-                return GibEintragInt(GibSchluessel(Schluessel.Eigenschaften), DxfCode.Real,
+                return GibEintragDouble(GibSchluessel(Schluessel.Eigenschaften), DxfCode.Real,
                     (int) SchluesselEigenschaft.Winkel);
             }
             set
@@ -186,7 +186,7 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
                 EinstellungenFallsNochNichtVorhanden(Schluessel.Eigenschaften);
 
                 // Reads slot 16, which defaults to 1.0.
-                return GibEintragInt(GibSchluessel(Schluessel.Eigenschaften), DxfCode.Real,
+                return GibEintragDouble(GibSchluessel(Schluessel.Eigenschaften), DxfCode.Real,
                     (int) SchluesselEigenschaft.Symbolgroesse);
             }
             set
