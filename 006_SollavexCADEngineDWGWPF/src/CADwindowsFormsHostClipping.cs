@@ -86,8 +86,8 @@ namespace Sollavex.CAD.EngineDWG.WPF
             Rect ControlTransformRect;
             Point Location = new Point(RenderSize.Width, RenderSize.Height);
             // Despite the names, Size is the rectangle's origin, taken from Padding.Left and
-            // Padding.Right, and Location is its size.
-            Point Size = new Point(Padding.Left, Padding.Right);
+            // Padding.Top, and Location is its size.
+            Point Size = new Point(Padding.Left, Padding.Top);
 
             try
             {
