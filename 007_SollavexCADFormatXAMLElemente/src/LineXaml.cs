@@ -32,10 +32,10 @@ namespace Sollavex.CAD.Format.XAML.Elemente
                 // the pattern is dash 5, gap 2, dot 1, gap 2.
                 path.StrokeDashArray = new System.Windows.Media.DoubleCollection()
                 {
-                    5 * standardLinienStärke,
-                    standardLinienStärke * 2,
+                    5,
+                    2,
                     1,
-                    standardLinienStärke * 2
+                    2
                 };
             }
             System.Windows.Media.PathGeometry geometry = new System.Windows.Media.PathGeometry();
