@@ -52,7 +52,7 @@ namespace Sollavex.CAD.Format.XAML.Elemente
                 element.GeometricExtents.MinPoint.Y) / 2;
             p = new System.Windows.Point(original_punkt.X, original_punkt.Y);
             FormattedText formattedText = new FormattedText(text, CultureInfo.CurrentCulture,
-                System.Windows.FlowDirection.LeftToRight, new Typeface(schriftart.Name),
+                System.Windows.FlowDirection.LeftToRight, GibTypeface(schriftart),
                 h, brush);
             // Um die passende Schrift-Höhe zu ermitteln, muss ich auf die Geometrie
             // gehen, da es keine andere Methode gibt.
@@ -63,12 +63,14 @@ namespace Sollavex.CAD.Format.XAML.Elemente
             Geometry g = formattedText.BuildGeometry(p);
             Rect b = g.Bounds;
             // This is the scale from WPF glyph height to the CAD height. Example: ActualHeight 10
-            // with measured bounds 8 gives a factor of 1.25. Empty text gives zero-size bounds and
-            // so a division by zero.
+            // with measured bounds 8 gives a factor of 1.25. Empty text gives zero-size bounds, and
+            // the factor then stays 1.
             double verhaeltnisHoehe = height / b.Size.Height;
+            if (double.IsNaN(verhaeltnisHoehe) || double.IsInfinity(verhaeltnisHoehe) || verhaeltnisHoehe <= 0)
+                verhaeltnisHoehe = 1;
             formattedText = new FormattedText(text, CultureInfo.CurrentCulture,
                 System.Windows.FlowDirection.LeftToRight,
-                new Typeface(schriftart.Name), h * verhaeltnisHoehe, brush);
+                GibTypeface(schriftart), h * verhaeltnisHoehe, brush);
             if (element.Attachment == AttachmentPoint.BottomCenter ||
                 element.Attachment == AttachmentPoint.MiddleCenter ||
                 element.Attachment == AttachmentPoint.TopCenter)
@@ -112,6 +114,14 @@ namespace Sollavex.CAD.Format.XAML.Elemente
             g.Transform = transform;
             path.Data = g;
             return path;
+        }
+
+        private static Typeface GibTypeface(Schriftart s)
+        {
+            return new Typeface(new System.Windows.Media.FontFamily(s.Name),
+                s.IstKursiv ? System.Windows.FontStyles.Italic : System.Windows.FontStyles.Normal,
+                s.IstFett ? System.Windows.FontWeights.Bold : System.Windows.FontWeights.Normal,
+                System.Windows.FontStretches.Normal);
         }
 
         /// <summary>
