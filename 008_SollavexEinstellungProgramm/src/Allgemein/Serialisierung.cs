@@ -57,9 +57,10 @@ namespace Sollavex.Einstellung.Programm.Allgemein
       {
         #region Objekt-Daten in XML Datei speichern
         var serializer = new XmlSerializer(typeof(GUI.Programm));
-        TextWriter textWriter = new StreamWriter(dateiName);
-        serializer.Serialize(textWriter, programm);
-        textWriter.Close();
+        using (TextWriter textWriter = new StreamWriter(dateiName))
+        {
+          serializer.Serialize(textWriter, programm);
+        }
         #endregion
       }
       catch (InvalidOperationException ex)
