@@ -31,27 +31,26 @@ namespace Sollavex.Einstellung.Programm.Allgemein
         #region XML-List-Collection-Objekt aus Datei prüfen
         var serialisierung = new XmlSerializer(typeof(GUI.Programm));
 
-        TextReader tr = new StreamReader(dateiName);
-        serialisierung.Deserialize(tr);
-        tr.Close();
+        using (TextReader tr = new StreamReader(dateiName))
+        {
+          serialisierung.Deserialize(tr);
+          tr.Close();
+        }
 
         #endregion
       }
       catch (Exception ex)
       {
-        if (Sollavex.Gemeinsam.Allgemein.Debuggen.IstDebug)
+        if (ex.InnerException != null)
         {
-          if (ex.InnerException != null)
+          var innerException = ex.InnerException as XmlException;
+          if (innerException != null && innerException.LineNumber == 1 && innerException.LinePosition == 1)
           {
-            var innerException = ex.InnerException as XmlException;
-            if (innerException != null && innerException.LineNumber == 1 && innerException.LinePosition == 1)
-            {
-              hatGeklappt = true;
-            }
-            else
-            {
-              Sollavex.Gemeinsam.Logbuch.Fehler.Info(ex, false);
-            }
+            hatGeklappt = true;
+          }
+          else if (Sollavex.Gemeinsam.Allgemein.Debuggen.IstDebug)
+          {
+            Sollavex.Gemeinsam.Logbuch.Fehler.Info(ex, false);
           }
         }
       }
@@ -117,6 +116,10 @@ namespace Sollavex.Einstellung.Programm.Allgemein
           Sollavex.Gemeinsam.Logbuch.Fehler.Info("Exception", ex, false);
         }
       }
+      finally
+      {
+        reader.Close();
+      }
       return gui;
     }
 
@@ -139,6 +142,7 @@ namespace Sollavex.Einstellung.Programm.Allgemein
       }
       catch (InvalidOperationException ex)
       {
+        streamVerschlüsselt = null;
         if (Sollavex.Gemeinsam.Allgemein.Debuggen.IstDebug)
         {
           Sollavex.Gemeinsam.Logbuch.Fehler.Info("Die XML Datei, in der gespeichert werden , soll ist fehlerhaft.", ex, false);
@@ -146,6 +150,7 @@ namespace Sollavex.Einstellung.Programm.Allgemein
       }
       catch (Exception ex)
       {
+        streamVerschlüsselt = null;
         if (Sollavex.Gemeinsam.Allgemein.Debuggen.IstDebug)
         {
           Sollavex.Gemeinsam.Logbuch.Fehler.Info("Exception", ex, false);
@@ -177,7 +182,10 @@ namespace Sollavex.Einstellung.Programm.Allgemein
       if (programm != null)
       {
         SpeichereUnverschlüsselt(programm);
-        VerschlüsselndeDateiKopieren(dateiName, schlüssel);
+        if (streamVerschlüsselt != null)
+        {
+          VerschlüsselndeDateiKopieren(dateiName, schlüssel);
+        }
       }
       else
       {
@@ -224,17 +232,18 @@ namespace Sollavex.Einstellung.Programm.Allgemein
       {
         var rijndael = CreateRijndael(schlüssel);
         var decryptor = rijndael.CreateDecryptor();
-        var fileStream = new FileStream(dateiName, FileMode.Open, FileAccess.Read);
-        var cryptoStream = new CryptoStream(fileStream, decryptor, CryptoStreamMode.Read);
+        using (var fileStream = new FileStream(dateiName, FileMode.Open, FileAccess.Read))
+        using (var cryptoStream = new CryptoStream(fileStream, decryptor, CryptoStreamMode.Read))
+        {
+          streamVerschlüsselt = new MemoryStream();
+          cryptoStream.CopyTo(streamVerschlüsselt);
+          streamVerschlüsselt.Position = 0;
 
-        var buffer = new Byte[fileStream.Length];
-        cryptoStream.Read(buffer, 0, (int)fileStream.Length);
-
-        streamVerschlüsselt = new MemoryStream(buffer);
-        streamVerschlüsselt.Flush();
-        rijndael.Clear();
-        cryptoStream.Close();
-        fileStream.Close();
+          streamVerschlüsselt.Flush();
+          rijndael.Clear();
+          cryptoStream.Close();
+          fileStream.Close();
+        }
       }
       catch (System.Security.Cryptography.CryptographicException ex)
       {
