@@ -177,7 +177,7 @@ namespace Sollavex.Gemeinsam.Allgemein
                     // File.Open with FileMode.Open asks for read/write access and no sharing. An
                     // IOException therefore means another handle holds the file. Other exceptions,
                     // such as missing rights, are not caught here.
-                    using (File.Open(dateiname, FileMode.Open))
+                    using (File.Open(LöseVerzeichnis(dateiname), FileMode.Open))
                     {
                     }
                 }
@@ -247,7 +247,7 @@ namespace Sollavex.Gemeinsam.Allgemein
         internal static string ErsetzeDateiname(string path, string fileName)
         {
             // erkenn den Pfad
-            int index = LöseVerzeichnis(path).ToUpper().IndexOf(LöseVerzeichnis(fileName).ToUpper(), StringComparison.InvariantCulture);
+            int index = LöseVerzeichnis(path).ToUpper().LastIndexOf(LöseVerzeichnis(fileName).ToUpper(), StringComparison.InvariantCulture);
             
             // entferne den Namen aus dem Pfad
             if (index != -1)
@@ -309,7 +309,7 @@ namespace Sollavex.Gemeinsam.Allgemein
             string inhalt = LöseVerzeichnis(pfad);
             sTrenner = inhalt.IndexOf(@"\") > -1 ? @"\" : @"/";
             // Only one trailing separator is removed. Example: "C:\Temp\\" becomes "C:\Temp\".
-            if (inhalt[inhalt.Length - 1] == sTrenner[0])
+            if (inhalt.Length > 0 && inhalt[inhalt.Length - 1] == sTrenner[0])
             {
                 int index = inhalt.Length - 1;
                 if (index >= 0)
@@ -457,7 +457,7 @@ namespace Sollavex.Gemeinsam.Allgemein
                 // directory test sees the path without it.
                 pfad = VerzeichnisOhneTrennerAmEnde(pfad, ref sTrenner);
 
-                if (IstVerzeichnisVorhanden(pfad))
+                if (pfad.Length > 0 && IstVerzeichnisVorhanden(pfad))
                 {
                     pfad += sTrenner;
                     sPfad = pfad;
