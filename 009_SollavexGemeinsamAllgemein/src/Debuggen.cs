@@ -130,11 +130,10 @@ namespace Sollavex.Gemeinsam.Allgemein
                             // optimizer turned on counts as finished.
                             fertig = !attributeDebug.IsJITOptimizerDisabled;
                             ergebnis = attributeDebug.IsJITOptimizerDisabled;
-                            // The DEBUG/RELEASE label comes only from the Default bit of the
-                            // debugging modes. It is set separately from the result, so the two
-                            // can disagree.
+                            // The DEBUG/RELEASE label comes from the JIT optimizer setting, the
+                            // same source as the result, so the two always agree.
                             compilerOptimierung =
-                                (attributeDebug.DebuggingFlags & DebuggableAttribute.DebuggingModes.Default) != 0 ? "DEBUG" : "RELEASE";
+                                attributeDebug.IsJITOptimizerDisabled ? "DEBUG" : "RELEASE";
                         }
                     }
                 }
