@@ -292,16 +292,16 @@ namespace Sollavex.Gemeinsam.Basis.Allgemein
                 // those the list method produces.
                 if (!File.Exists(exe.DirectoryName + @"\" + datei))
                 {
-                    // EndsWith is case-sensitive here, so ".DLL" is not counted.
-                    if (datei.EndsWith(".exe"))
+                    // EndsWith ignores case here, so ".DLL" is counted as well.
+                    if (datei.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
                     {
                         anzmissigeExeDateien++;
                     }
-                    else if (datei.EndsWith(".dll"))
+                    else if (datei.EndsWith(".dll", StringComparison.OrdinalIgnoreCase))
                     {
                         anzmissigeDllDateien++;
                     }
-                    else if (datei.EndsWith(".ttf"))
+                    else if (datei.EndsWith(".ttf", StringComparison.OrdinalIgnoreCase))
                     {
                         anzmissigeTtfDateien++;
                     }
