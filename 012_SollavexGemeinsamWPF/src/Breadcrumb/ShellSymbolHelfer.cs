@@ -85,9 +85,11 @@ namespace Sollavex.Gemeinsam.WPF.Breadcrumb
             var cbFileInfo = Marshal.SizeOf(shfi);
             var uFlags = SHGFI_ICON | SHGFI_SMALLICON;
 
-            // The return value is not checked. If the call fails, hIcon stays IntPtr.Zero and the
-            // conversion below gets a null handle.
+            // The return value is not checked. If the call fails, hIcon stays IntPtr.Zero and no
+            // bitmap is returned.
             SHGetFileInfo(pszPath, 0, ref shfi, cbFileInfo, uFlags);
+            if (shfi.hIcon == IntPtr.Zero)
+                return null;
             // The bitmap is copied from the icon here, which is why the handle can be destroyed
             // straight afterwards.
             var quelle = Imaging.CreateBitmapSourceFromHIcon(shfi.hIcon, System.Windows.Int32Rect.Empty,
