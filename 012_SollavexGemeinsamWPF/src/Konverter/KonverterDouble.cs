@@ -55,7 +55,7 @@ namespace Sollavex.Gemeinsam.WPF.Konverter
             if (textBox.SelectionLength > 0)
             {
                 //alle ausgewählten Zeichen ersetzen
-                textBox.Text = "-";
+                textBox.Text = textBox.Text.Remove(startPosition, textBox.SelectionLength).Insert(startPosition, "-");
                 // The caret goes one place to the right of the old start, after the inserted "-".
                 textBox.SelectionStart = startPosition + 1;
             }
