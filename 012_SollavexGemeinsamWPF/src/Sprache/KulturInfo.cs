@@ -19,9 +19,11 @@ namespace Sollavex.Gemeinsam.WPF.Sprache
                 // NativeName is cut at the first space, so "Deutsch (Deutschland)" gives
                 // "Deutsch".
                 var sprachUndLand = CultureInfo.NativeName.Split(new string[] { " " }, StringSplitOptions.None)[0];
-                // Takes the region part of the name, so "de-DE" gives "Deutsch DE)". A neutral
-                // name without "-" such as "de" throws IndexOutOfRangeException.
-                sprachUndLand += " " + CultureInfo.Name.Split(new string[] { "-" }, StringSplitOptions.None)[1] + ")";
+                // Takes the region part of the name, so "de-DE" gives "Deutsch (DE)". A neutral
+                // name without "-" such as "de" gives only the language.
+                var namensTeile = CultureInfo.Name.Split(new string[] { "-" }, StringSplitOptions.None);
+                if (namensTeile.Length > 1)
+                    sprachUndLand += " (" + namensTeile[1] + ")";
                 return sprachUndLand;
             }
         }
