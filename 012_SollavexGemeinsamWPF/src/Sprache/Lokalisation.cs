@@ -162,8 +162,16 @@ namespace Sollavex.Gemeinsam.WPF.Sprache
             string text = "";
             if (LocalizeDictionary.Instance != null)
             {
-                // A missing key makes ToString throw NullReferenceException here.
-                text = LocalizeDictionary.Instance.GetLocalizedObject(schluessel, null, kultur).ToString();
+                // A key that is not found returns an empty string and is logged.
+                var obj = LocalizeDictionary.Instance.GetLocalizedObject(schluessel, null, kultur);
+                if (obj != null)
+                {
+                    text = obj.ToString();
+                }
+                else
+                {
+                    Fehler.Info("Keine Übersetzung gefunden für den Schlüssel: " + schluessel);
+                }
             }
             return text;
         }
