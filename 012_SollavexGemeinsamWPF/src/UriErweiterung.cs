@@ -23,9 +23,9 @@ namespace Sollavex.Gemeinsam.WPF
                 Uri fileUri = new Uri(pfad + dateiname, UriKind.Relative);
                 try
                 {
-                    // The returned stream is thrown away; only whether the call throws decides the
+                    // The returned stream is closed at once; only whether the call throws decides the
                     // result.
-                    Application.GetResourceStream(fileUri);
+                    Application.GetResourceStream(fileUri)?.Stream?.Dispose();
 
                     istGültig = true;
                 }
