@@ -46,7 +46,7 @@ namespace Sollavex.Service.Befehle
             if (this.Parameter != null)
                 s = this.Parameter.Aggregate(s, (current, parameter) => current + parameter.ToString("Parameter:"));
 
-            return s;
+            return s + "]";
         }
 
         #endregion
