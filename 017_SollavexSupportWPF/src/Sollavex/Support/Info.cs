@@ -128,10 +128,9 @@ namespace Sollavex.Support
                     eMailNachricht += nachrichtenInhalt.TeilnachrichtnListe[i].Titel + " Geräte: ";
                     eMailNachricht += nachrichtenInhalt.TeilnachrichtnListe[i].Inhalt + "                                                           ";
                 }
-                // Only line breaks produced so far are escaped as CR LF for the mailto body;
-                // breaks inside program info added below stay raw. Other reserved characters such
-                // as & or ? in user text are not escaped and would cut the body short.
-                eMailNachricht = eMailNachricht.Replace(Environment.NewLine, "%0D%0A");
+                // All text produced so far is percent-escaped for the mailto body, line breaks
+                // becoming CR LF; program info added below stays raw.
+                eMailNachricht = Uri.EscapeDataString(eMailNachricht);
                 eMailNachricht += "                                                                                               " + Gemeinsam.WPF.Sprache.Lokalisation.GebeLaenderspezifischenText("Technische Informationen: ");
                 eMailNachricht += "                                                                                               ";
 
