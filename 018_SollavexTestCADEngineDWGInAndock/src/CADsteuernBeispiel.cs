@@ -433,7 +433,7 @@ namespace Sollavex.Test.CAD.EngineDWG.InAndockfensterViaAPIsteuern
         public void MeldeEreignisseAb()
         {
             //Achtung! Diese Zeile ist wichtig!
-            objEreignisse.MeldeEventsAn();
+            objEreignisse.MeldeEventsAb();
 
             //Die Ereignisse, für die sich diese Editieranwendung interssiert, werden als Methoden 'meldeAb' von den CAD-Symbolen gelöst..
 
