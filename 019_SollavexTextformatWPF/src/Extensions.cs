@@ -34,15 +34,24 @@ namespace Sollavex.Textformat.WPF
             if (datagridrow != null)
             {
                 // The cell generator lives on the row's cells presenter, found by depth-first
-                // search of the row's visual tree. No null check follows, so a row without a
-                // realized presenter throws here.
+                // search of the row's visual tree. A row without a realized presenter gets its
+                // template applied before a second search; if none is found, null is returned.
                 System.Windows.Controls.Primitives.DataGridCellsPresenter presenter = GetVisualChild<System.Windows.Controls.Primitives.DataGridCellsPresenter>(datagridrow); 
+                if (presenter == null)
+                {
+                    datagridrow.ApplyTemplate();
+                    presenter = GetVisualChild<System.Windows.Controls.Primitives.DataGridCellsPresenter>(datagridrow);
+                }
+                if (presenter == null)
+                {
+                    return null;
+                }
                 System.Windows.Controls.DataGridCell cell = (System.Windows.Controls.DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(colindex);
                 if (cell == null)
                 {
                     // Scrolling to the column realizes the cell when column virtualization left it
                     // unrealized; the second lookup can still return null.
-                    grid.ScrollIntoView(datagridrow, grid.Columns[colindex]);
+                    grid.ScrollIntoView(datagridrow.Item, grid.Columns[colindex]);
                     cell = (System.Windows.Controls.DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(colindex);
                 }
                 return cell;
