@@ -299,14 +299,14 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
         public static bool operator ==(Befehl vergleiche, Befehl mit)
         {
             if (ReferenceEquals(null, vergleiche))
-                return false;
+                return ReferenceEquals(null, mit);
             else
                 return vergleiche.Equals(mit);
         }
         public static bool operator !=(Befehl vergleiche, Befehl mit)
         {
             if (ReferenceEquals(null, vergleiche))
-                return false;
+                return !ReferenceEquals(null, mit);
             else
                 return !vergleiche.Equals(mit);
         }
