@@ -153,6 +153,13 @@ public class IsokorbKSTTests : IDisposable
 		Assert.Equal(2, ergebnisse.Count());
 		Assert.Equal("M16", (string)ergebnisse[1][0]["ModName"]);
 		Assert.Equal("de-DE", (string)datensatz["Daten Verbrauch"]["ProjektOrt_Kultur"]);
+
+		// A project that holds no stored positions yet, as the template gives it, still sends both.
+		Einstellungen.LadeEigenesProjekt(Settings.Default.ProjektVorlageDatei);
+		Einstellungen.Blob(model.Projekt, false, "OhneGespeichertePositionen");
+		datensatz = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(ordner.GetFiles().OrderBy(f => f.LastWriteTimeUtc).Last().FullName));
+		Assert.Equal("OhneGespeichertePositionen", (string)datensatz["Blob Event"]);
+		Assert.Equal(2, datensatz["PositionsListe"].Count());
 	}
 
 	[Fact]
