@@ -118,7 +118,10 @@ public class CADEngineTests
 	public void EinePolylinieMitGleichemAnfangUndEndeIstGeschlossen()
 	{
 		var punkte = new List<Punkt> { new Punkt(0, 0, 0), new Punkt(4, 0, 0), new Punkt(4, 3, 0), new Punkt(0, 0, 0) };
-		Assert.True(Lies<Polyline>(Polylinie.FügeEin(punkte, Layer.GibAktuellen(), new Farbe(2))).Closed);
+		var polylinie = Lies<Polyline>(Polylinie.FügeEin(punkte, Layer.GibAktuellen(), new Farbe(2)));
+		Assert.True(polylinie.Closed);
+		// The closing segment comes from Closed; the repeated end point is no vertex of its own.
+		Assert.Equal(3, polylinie.NumberOfVertices);
 	}
 
 	[Fact]
