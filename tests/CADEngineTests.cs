@@ -15,7 +15,7 @@ using Teigha.GraphicsSystem;
 using Xunit;
 
 // The engine's element layer on the stand-in database of stubs/Teigha. The commands and drawing
-// modes above it derive from WPF classes (010's console) or need the editor's cursors, which Mono
+// modes above it derive from WPF classes (SollavexGemeinsamBasis's console) or need the editor's cursors, which Mono
 // cannot load; the editor's graphics stand behind the licence check, so the tests begin behind
 // it, with the view set up as CADeditorForm.InitializeGraphics does. The editor control itself is
 // associated without running its constructor, which holds the WPF progress bar of the console.

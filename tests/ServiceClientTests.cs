@@ -8,7 +8,7 @@ using Sollavex.Service.Host;
 using Sollavex.Service.Schnittstelle;
 using Xunit;
 
-// 016's clients against the stand-in service (stubs/SollavexService), both at the address of the setting LokaleIPAdresse.
+// SollavexService's clients against the stand-in service (stubs/SollavexService), both at the address of the setting LokaleIPAdresse.
 public class ServiceClientTests
 {
 	class Client : SollavexClient, IBefehlHandler

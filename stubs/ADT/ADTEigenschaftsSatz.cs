@@ -1,5 +1,5 @@
 // Stand-in for the access to the property sets of the architecture add-on of the host CAD
-// program (not served), which 005 calls by this name. A drawing here has no property sets: the
+// program (not served), which SollavexCADEngineDWG calls by this name. A drawing here has no property sets: the
 // stand-in is not initialised, finds none and writes none.
 using System.Collections.Generic;
 using Sollavex.CAD.EngineDWG.Elemente;

@@ -1,5 +1,5 @@
 // Stand-in for the product and profile library Girder_Data (the maker's product ratings, not in
-// the project), with only the members that 002 calls. These are not the maker's formulas: a
+// the project), with only the members that KSCalculation calls. These are not the maker's formulas: a
 // product is rated by its design moment over its moment capacity for that sign (AmRdy1C20 for a
 // positive, AmRdy2C20 for a negative moment; the C20 values for every concrete class), and its own
 // deflection comes from the moment through the rotational stiffness that the product holds.

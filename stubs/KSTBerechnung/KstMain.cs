@@ -1,5 +1,5 @@
 // Stand-in for the design calculation of the KST connection (Ixlavio.Calculation.Isokorb.KST, the
-// maker's product library, not in the project), with only the members that 003 calls. These are
+// maker's product library, not in the project), with only the members that IsokorbKST calls. These are
 // not the maker's formulas: the load of a load case is shared equally by the modules of the
 // connection (one row of ItemAnschlussSpalte modules), and each module is checked against the
 // capacities this stand-in states (KstModulData.Widerstand*). Each module is one Sn part (upper)

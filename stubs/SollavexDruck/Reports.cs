@@ -1,5 +1,5 @@
 // Stand-in for the report library Sollavex.Druck (the maker's, not in the project), with only the
-// members 003 calls. A template (XamlData) is a FlowDocument in XAML. For each ReportData:
+// members IsokorbKST calls. A template (XamlData) is a FlowDocument in XAML. For each ReportData:
 // - a Run or TextBlock whose Name is a key of ReportDocumentValues shows that value;
 // - a Run or TextBlock whose Tag is a text is a label: GetLocKeysList lists these keys, and the
 //   label shows the text ReportDocumentLocValues holds for it;

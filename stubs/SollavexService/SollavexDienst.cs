@@ -1,5 +1,5 @@
 // Stand-in for the Sollavex service, another program that is not in the project: it hosts
-// ISollavexDuplexService at net.tcp://<LokaleIPAdresse>:3200/WCF_Duplex_Service, written from 016's
+// ISollavexDuplexService at net.tcp://<LokaleIPAdresse>:3200/WCF_Duplex_Service, written from SollavexService's
 // calls and callbacks. It keeps each client's callback under its name, hands a command on to the
 // client named in Ziel and numbers it; it executes no command itself.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the hidden string table of the first commit's code, which no file holds.
+// Stand-in for the hidden string table of the project's code, which no file holds.
 // Nothing is decoded: each entry is given back as its number.
 namespace btFy13pd5uf4WC4h18
 {
@@ -8,7 +8,7 @@ namespace btFy13pd5uf4WC4h18
     }
 }
 
-// Stand-in for the start call that the obfuscation of the build puts into constructors (005);
+// Stand-in for the start call that the obfuscation of the build puts into constructors (SollavexCADEngineDWG);
 // no file holds it, and there is nothing for it to do here.
 namespace cJxwT5Abi5ieaPFhYb
 {
@@ -18,7 +18,7 @@ namespace cJxwT5Abi5ieaPFhYb
     }
 }
 
-// Stand-ins for the hidden text tables that 005 reads by number (Zeichenketten, GlobaleText,
+// Stand-ins for the hidden text tables that SollavexCADEngineDWG reads by number (Zeichenketten, GlobaleText,
 // VerschluesselteTexte) and no file holds. Nothing is decoded: each entry is given back as its
 // number. DWK.Init is a start call that no file holds; it has nothing to do here.
 namespace Sollavex.CAD.EngineDWG
@@ -45,7 +45,7 @@ namespace Sollavex.CAD.EngineDWG
 }
 
 // Stand-ins for the hidden key table (Schluessel.G) and the numbered language texts (Sprache)
-// that 005 reads and no file holds: each entry is its own name; nothing is decoded.
+// that SollavexCADEngineDWG reads and no file holds: each entry is its own name; nothing is decoded.
 namespace Sollavex.CAD.EngineDWG
 {
     internal static class Schluessel
