@@ -2336,7 +2336,7 @@ stelleab2:
                     foreach (ObjectId objectId in ac)
                     {
                         // Setze xRecord = Ist bzw auch die Zeit dazu also setze Exportiert
-                        ((Sollavex.CAD.EngineDWG.Xrecordly.XrecordExport)xrec).SetzeExportiert(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(objectId), exportiert);
+                        xrec.SetzeExportiert(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(objectId), exportiert);
                         xrec.SetzeExportAktuell(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(objectId), exportiert);
                         // Hole aktuellen Wert aus dem Attribut und schreibe es in den Xrecord, damit er später geholt werden kann
                         try
@@ -2373,7 +2373,7 @@ stelleab2:
                     foreach (var ad in bd)
                     {
                         // Setze xRecord = Ist bzw auch die Zeit dazu!
-                        ((Sollavex.CAD.EngineDWG.Xrecordly.XrecordExport)xrec).SetzeExportiert(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(ad.Id), exportiert);
+                        xrec.SetzeExportiert(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(ad.Id), exportiert);
                         xrec.SetzeExportAktuell(Sollavex.CAD.EngineDWG.Elemente.ObjektID.Gib(ad.Id), exportiert);
                         // Hole aktuellen Wert aus dem Attribut und schreibe es in den Xrecord, damit er später geholt werden kann
                         string wert = ad.TextString;

@@ -135,7 +135,7 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
                                                                         // Export aktuell
                                                                         new TypedValue((int) DxfCode.Int8, (byte) 0),
                                                                         // Synchronisation Zeitpunkt
-                                                                        new TypedValue((int) DxfCode.Real, (double) 0.0),
+                                                                        new TypedValue((int) DxfCode.Real, 0.0),
                                                                         // ID im DB-Programm
                                                                         new TypedValue((int) DxfCode.Text, ""),
                                                                         // GUID
@@ -147,13 +147,13 @@ namespace Sollavex.CAD.EngineDWG.Xrecordly
                                                                         // Massberechnung
                                                                         new TypedValue((int) DxfCode.Int8, (byte) 0),
                                                                         // Bruttofläche
-                                                                        new TypedValue((int) DxfCode.Real, (double) 0.0),
+                                                                        new TypedValue((int) DxfCode.Real, 0.0),
                                                                         // Nettofläche
-                                                                        new TypedValue((int) DxfCode.Real, (double) 0.0),
+                                                                        new TypedValue((int) DxfCode.Real, 0.0),
                                                                         // Konstruktionsfläche
-                                                                        new TypedValue((int) DxfCode.Real, (double) 0.0),
+                                                                        new TypedValue((int) DxfCode.Real, 0.0),
                                                                         // Der Umfang
-                                                                        new TypedValue((int) DxfCode.Real, (double) 0.0)
+                                                                        new TypedValue((int) DxfCode.Real, 0.0)
                                                                     }));
                         break;
 

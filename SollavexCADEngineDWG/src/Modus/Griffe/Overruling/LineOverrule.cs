@@ -67,7 +67,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Griffe.Overruling
             gripPoints.Add(line.EndPoint);
 
             // Mittlerer Griff
-            gripPoints.Add(gripPoints[objectNumber] + ((gripPoints[objectNumber + 1] - gripPoints[objectNumber]) / (double)2));
+            gripPoints.Add(gripPoints[objectNumber] + ((gripPoints[objectNumber + 1] - gripPoints[objectNumber]) / 2));
         }
     }
 }
