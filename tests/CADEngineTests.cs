@@ -165,4 +165,23 @@ public class CADEngineTests
 		Assert.Equal(Teigha.Runtime.ErrorStatus.InvalidOpenState, basis.SetzeXrecord_Eintrag(ref puffer, 0, DxfCode.Bool, 1, 0, ""));
 		Assert.Equal("a", puffer.AsArray()[0].Value);
 	}
+
+	[Fact]
+	public void KörperGebenIhrenEinfügepunktZurück()
+	{
+		var punkt = new Punkt(5, 6, 7);
+		Zylinder.GibPunkte(Zylinder.FügeEin(punkt, 2, Layer.GibAktuellen(), new Farbe(1)), out var zylinder, out _);
+		Kugel.GibPunkte(Kugel.FügeEin(punkt, 2, Layer.GibAktuellen(), new Farbe(1)), out var kugel, out _);
+		Quader.GibPunkte(Quader.FügeEin(punkt, 2, Layer.GibAktuellen(), new Farbe(1)), out var quader, out _);
+		foreach (var p in new[] { zylinder, kugel, quader })
+			Assert.Equal(new[] { 5.0, 6.0, 7.0 }, new[] { p.X, p.Y, p.Z });
+	}
+
+	[Fact]
+	public void EineFehlendeMengeIstGleichNull()
+	{
+		Menge menge = null;
+		Assert.True(menge == null);
+		Assert.False(menge != null);
+	}
 }

@@ -66,5 +66,22 @@ public class KSCalculationTests
 		auswahl.SetProdukthoehen(ProduktHoehe.H200Plus25);
 		auswahl.BemesseUndWähleProdukt();
 		Assert.Same(mitZusatz, auswahl.BemessenesProdukt);
+
+		// No result has 225 in all: the first result is taken.
+		auswahl = Auswahl(1.0, Katalog[0]);
+		auswahl.Deckendicke = 250;
+		auswahl.SetProdukthoehen(ProduktHoehe.H200Plus25);
+		auswahl.BemesseUndWähleProdukt();
+		Assert.Same(Katalog[0], auswahl.BemessenesProdukt);
+
+		// The preset type QS1 fails, with and without a height preset: the placeholder product.
+		foreach (var höhe in new[] { ProduktHoehe.Auto, ProduktHoehe.H200 })
+		{
+			auswahl = Auswahl(1.75, P(Ksqs.KS2, 200, 15), P(Ksqs.QS1, 200, 8));
+			auswahl.ProduktnameVorgabe = Ksqs.QS1;
+			auswahl.SetProdukthoehen(höhe);
+			auswahl.BemesseUndWähleProdukt();
+			Assert.Equal(Ksqs.Auto, auswahl.BemessenesProdukt.ProdukttypEnum);
+		}
 	}
 }

@@ -18,11 +18,12 @@ public class OpenXmlToolsTests
 			var mappe = dok.AddWorkbookPart();
 			mappe.Workbook = new Workbook();
 			var strings = mappe.AddNewPart<SharedStringTablePart>();
-			strings.SharedStringTable = new SharedStringTable(new SharedStringItem(new Text("Profil")), new SharedStringItem(new Text("true")));
+			strings.SharedStringTable = new SharedStringTable(new SharedStringItem(new Text("Profil")), new SharedStringItem(new Text("true")), new SharedStringItem(new Text("0")));
 			var blatt = mappe.AddNewPart<WorksheetPart>();
 			var zeile = new Row(new Cell { CellValue = new CellValue("0"), DataType = CellValues.SharedString },
 				new Cell { CellValue = new CellValue("1.5") },
-				new Cell { CellValue = new CellValue("1"), DataType = CellValues.SharedString });
+				new Cell { CellValue = new CellValue("1"), DataType = CellValues.SharedString },
+				new Cell { CellValue = new CellValue("2"), DataType = CellValues.SharedString });
 			blatt.Worksheet = new Worksheet(new SheetData(zeile));
 			mappe.Workbook.AppendChild(new Sheets(new Sheet { Id = mappe.GetIdOfPart(blatt), SheetId = 1, Name = "Daten" }));
 		}
@@ -38,6 +39,8 @@ public class OpenXmlToolsTests
 		Assert.Equal("Profil", tools.GetStringVonXml(zellen[0]));
 		Assert.Equal(1.5, XmlTools.GetZahlVonXml(zellen[1]));
 		Assert.True(tools.GetBoolVonXml(zellen[2]));
+		// A shared string "0" means false, whatever its index.
+		Assert.False(tools.GetBoolVonXml(zellen[3]));
 	}
 
 	[Fact]

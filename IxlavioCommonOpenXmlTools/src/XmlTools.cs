@@ -232,10 +232,9 @@ namespace Ixlavio.Common.OpenXmlTools
 			{
 				return res;
 			}
-			// Fallback when the shared string is not "true"/"false": the decision rests on the
-			// index itself, not on the text, so only index 0 gives false and every other index
-			// gives true.
-			return idWert == 0 ? false : true;
+			// Fallback when the shared string is not "true"/"false": only the text "0" gives false
+			// and every other text gives true.
+			return StringTabelle.Elements<SharedStringItem>().ElementAt(idWert).InnerText == "0" ? false : true;
 		}
 		#endregion
 

@@ -540,9 +540,10 @@ namespace KS_Calculation
             // The order comes from Produkt's own comparison; the selection below relies on it by
             // taking the first group and the first matches.
             Ergebnisse.Sort();
-            // With nothing left, a placeholder product rated with C20 and length 0 is stored and
-            // the method returns, so the option lists and deflections keep their previous values.
-            if (Ergebnisse.Count == 0)
+            // With nothing left, or nothing of the preset type, a placeholder product rated with
+            // C20 and length 0 is stored and the method returns, so the option lists and
+            // deflections keep their previous values.
+            if (Ergebnisse.Count == 0 || (ProduktnameVorgabe != Ksqs.Auto && !Ergebnisse.Any(p => p.ProdukttypEnum == ProduktnameVorgabe)))
             {
                 BemessenesProdukt = new Produkt();
                 BemessenesProdukt.ProduktBemessung = new ProduktBemessung(BemessenesProdukt, VEdz, MEdy, MedGzG, 0, 0, Beton.C20);
@@ -560,10 +561,10 @@ namespace KS_Calculation
           
                     // The first group is searched for a total height of Produkthoehe plus
                     // Zusatzhoehe; otherwise the first product among all results with that total
-                    // height is taken.
+                    // height is taken, or the first result when none has it.
                     BemessenesProdukt = Ergebnisse.GroupBy(p => p.NationaleTragstufenBezeichnung).First().Any(p=>p.Hoehe + p.Ueberhoehung== Produkthoehe + Zusatzhoehe)
                         ? Ergebnisse.GroupBy(p => p.NationaleTragstufenBezeichnung).First().Where(p=>p.Hoehe + p.Ueberhoehung== Produkthoehe + Zusatzhoehe).ToList()[0]
-                        : Ergebnisse.First(p => p.Hoehe + p.Ueberhoehung == Produkthoehe + Zusatzhoehe);
+                        : Ergebnisse.FirstOrDefault(p => p.Hoehe + p.Ueberhoehung == Produkthoehe + Zusatzhoehe) ?? Ergebnisse.First();
                 }
             }
             else // Vorgabe des Produktes liegen vor

@@ -95,7 +95,8 @@ namespace Sollavex.CAD.EngineDWG
     /// <returns>true wenn CAD nach der Bereinigung in maßgeblicher Zeichnung neu geladen werden muss.</returns>
     public static bool IstServicePackGeaendert( )
       {
-      string sVersion = "";
+      // The running version is that of this engine's assembly.
+      string sVersion = Assembly.GetExecutingAssembly( ).GetName( ).Version.ToString( );
       string sVersionAltesProgramm;
       bool ret = false;
 

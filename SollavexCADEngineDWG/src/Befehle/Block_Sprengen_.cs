@@ -45,9 +45,9 @@ namespace Sollavex.CAD.EngineDWG.Befehle {
             Gemeinsam.Logbuch.Fehler.Info( ex, true );
          }
 
-         // The command is ended with a message instead of the finishing call the other commands
-         // use.
          GibAus( Meldung );
+         // Runs after success, no blocks or an exception alike, so the command is always ended.
+         FühreAusFertig();
       }
    }
 }

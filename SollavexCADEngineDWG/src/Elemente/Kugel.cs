@@ -28,8 +28,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         public static
         void GibPunkte(ObjektID elementID, out Punkt einfügePunkt, out double radius)
         {
-            // The insertion point is never read back and stays a default Punkt; radius stays 0.0
-            // on any failure or for a non-solid id.
+            // The insertion point stays a default Punkt and radius stays 0.0 on any failure or
+            // for a non-solid id.
             einfügePunkt = new Punkt();
             radius = 0.0;
             using (var transaktion = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
@@ -45,6 +45,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                             // A sphere of radius r has extents 2r per axis, so half of one edge
                             // of the bounding box is the radius.
                             radius = size.X / 2.0;
+                            // The sphere is inserted centred on its insertion point.
+                            einfügePunkt = new Punkt(ecken.MinPoint.X + size.X / 2.0, ecken.MinPoint.Y + size.Y / 2.0, ecken.MinPoint.Z + size.Z / 2.0);
                         }
                     }
                     transaktion.Commit();

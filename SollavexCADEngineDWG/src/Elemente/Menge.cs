@@ -133,14 +133,13 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         #region Operatoren
 
         /// <summary>
-        /// Returns false whenever the left side is null, even when both sides are null. Both == and
-        /// != are false in that case.
+        /// A null left side equals only null.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool operator ==(Menge vergleiche, Menge mit)       { return (object)vergleiche != null && vergleiche.Equals(mit); }
+        public static bool operator ==(Menge vergleiche, Menge mit)       { return (object)vergleiche == null ? (object)mit == null : vergleiche.Equals(mit); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool operator !=(Menge vergleiche, Menge mit)       { return (object)vergleiche != null && !vergleiche.Equals(mit); }
+        public static bool operator !=(Menge vergleiche, Menge mit)       { return !(vergleiche == mit); }
 
         #endregion Operatoren
 

@@ -341,9 +341,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                         {
                             var point = new PolylineVertex3d(punkt.GibPoint3d());
                             // Vertices are appended in list order. That order defines the indices
-                            // used by the instance methods.
+                            // used by the instance methods. The polyline owns each vertex then.
                             polyline.AppendVertex(point);
-                            point.Dispose();
                         }
 
                         // When the current space cannot be opened for write, the polyline is not

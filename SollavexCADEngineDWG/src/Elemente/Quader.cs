@@ -28,8 +28,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         public static
         void GibPunkte(ObjektID elementID, out Punkt einfügePunkt, out double radius)
         {
-            // The insertion point is never read back; it stays a default Punkt, and radius stays
-            // 0.0 when the id is not a Solid3d or an error occurs.
+            // The insertion point stays a default Punkt, and radius stays 0.0 when the id is not a
+            // Solid3d or an error occurs.
             einfügePunkt = new Punkt();
             radius = 0.0;
             using (var transaktion = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
@@ -45,6 +45,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                             // Radius is the length of the bounding-box diagonal, not an edge: a
                             // box of edge 2 gives sqrt(2²+2²+2²) ≈ 3.46.
                             radius = size.Length;
+                            // The box is inserted centred on its insertion point.
+                            einfügePunkt = new Punkt(ecken.MinPoint.X + size.X / 2.0, ecken.MinPoint.Y + size.Y / 2.0, ecken.MinPoint.Z + size.Z / 2.0);
                         }
                     }
                     transaktion.Commit();

@@ -99,10 +99,11 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         /// <param name="transaktion">aktuelle Datenbanktransaktion</param>
         /// <param name="elementVonBaum">Element in der iteration</param>
         /// <param name="dateiReferenzen">Liste der Dateireferenzen</param>
-        private static void GibAlleXrefReferezen(Transaction transaktion, GraphNode elementVonBaum, ref List<XrefElement> dateiReferenzen)
+        private static void GibAlleXrefReferezen(Transaction transaktion, GraphNode elementVonBaum, ref List<XrefElement> dateiReferenzen, List<GraphNode> pfad = null)
         {
             // Recursion into each child also records nested attachments; a drawing reached along
-            // several paths is added once per path.
+            // several paths is added once per path. pfad holds the drawings above this one.
+            pfad = pfad ?? new List<GraphNode> { elementVonBaum };
             for (int numerator = 0; numerator < elementVonBaum.NumOut; numerator++)
             {
                 XrefGraphNode node = elementVonBaum.Out(numerator) as XrefGraphNode;
@@ -127,8 +128,14 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                     }
                     dateiReferenzen.Add(referenz);
 
-                    // Depth-first: a child's own attachments follow it directly in the list.
-                    GibAlleXrefReferezen(transaktion, node, ref dateiReferenzen);
+                    // Depth-first: a child's own attachments follow it directly in the list. A
+                    // drawing already on the path closes a cycle and is not descended into again.
+                    if (!pfad.Contains(node))
+                    {
+                        pfad.Add(node);
+                        GibAlleXrefReferezen(transaktion, node, ref dateiReferenzen, pfad);
+                        pfad.Remove(node);
+                    }
                 }
             }
         }

@@ -28,8 +28,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
         public static
         void GibPunkte(ObjektID elementID, out Punkt einfügePunkt, out double radius)
         {
-            // The insertion point is not filled in; it stays a default Punkt, and radius stays 0.0
-            // if the id is not a Solid3d or reading fails.
+            // The insertion point stays a default Punkt, and radius stays 0.0 if the id is not a
+            // Solid3d or reading fails.
             einfügePunkt = new Punkt();
             radius = 0.0;
             using (var transaktion = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
@@ -45,6 +45,8 @@ namespace Sollavex.CAD.EngineDWG.Elemente
                             // The extents span 2r across the x axis, so half of that width is
                             // the radius.
                             radius = size.X / 2.0;
+                            // The cylinder is inserted centred on its insertion point.
+                            einfügePunkt = new Punkt(ecken.MinPoint.X + size.X / 2.0, ecken.MinPoint.Y + size.Y / 2.0, ecken.MinPoint.Z + size.Z / 2.0);
                         }
                     }
                     transaktion.Commit();

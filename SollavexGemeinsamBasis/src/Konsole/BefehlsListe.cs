@@ -216,8 +216,8 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 			var bl = this;
 			befehl.Assoziiere(ref mBefehlsZeile, ref mBefehlsAnzeige, ref mFortschrittsanzeige, ref bl);
 
-			// Each call adds one more handler, so associating the same Befehl again raises the
-			// event once per association.
+			// The handler is removed first, so associating the same Befehl again keeps one handler.
+			befehl.BefehlFühreAusEreignis -= BefehlFühreAusEreignis;
 			befehl.BefehlFühreAusEreignis += BefehlFühreAusEreignis;
 		}
 
@@ -327,9 +327,10 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
 		/// </summary>
 		public void SpeichereProtokoll()
 		{
-			// The file name contains the current short date, so saving twice on one day overwrites
-			// the earlier file. The writer is not disposed if a write throws.
-			var xmlTextWriter = new System.Xml.XmlTextWriter(ProtokollVerzeichnis + SprachResource.Protokoll_XMLDatei + DateTime.Now.ToShortDateString() + SprachResource.XmlDATEI_ERWEITERUNG, System.Text.Encoding.Unicode)
+			// The file name contains the current date with dots under every culture, so saving
+			// twice on one day overwrites the earlier file. The writer is not disposed if a write
+			// throws.
+			var xmlTextWriter = new System.Xml.XmlTextWriter(ProtokollVerzeichnis + SprachResource.Protokoll_XMLDatei + DateTime.Now.ToString("dd.MM.yyyy") + SprachResource.XmlDATEI_ERWEITERUNG, System.Text.Encoding.Unicode)
 			{
 				Namespaces = false,
 				Indentation = 5,

@@ -282,6 +282,8 @@ namespace Sollavex.Gemeinsam.Basis.Konsole
         public Befehl()
         {
             Name                    = this.GetType().Name;
+            Kürzel                  = "";
+            Tastenkürzel            = "";
             IstHauptbefehl           = true;
             IstWarteAufBefehlseingabe = false;
             IstWarteAufWerteingabe  = false;

@@ -131,11 +131,6 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
 
                 // Radians to degrees, e.g. pi/4 gives 45.
                 double winkel = Math.Round(360 / (2 * Math.PI) * winkelRad, 2);
-                // A horizontal segment would show 0, so 90 is shown instead.
-                if (winkel == 0)
-                {
-                    winkel = 90;
-                }
 
                 textY = vorletzterPunkt.Y + (letzterPunkt.Y - vorletzterPunkt.Y) * 1.0/8.0;
                 if (vorletzterPunkt.X < letzterPunkt.X)
@@ -146,7 +141,7 @@ namespace Sollavex.CAD.EngineDWG.Modus.Vorschau
                 {
                     // Shifted left by digit count plus three text heights to leave room for the
                     // degree sign.
-                    int Kommastellen = (int)Math.Floor(Math.Log10(winkel) + 1);
+                    int Kommastellen = winkel > 0 ? (int)Math.Floor(Math.Log10(winkel) + 1) : 1;
                     textX = arcEnde.X - (Kommastellen + 3) * textHöhe;
                 }
                 zusätzlicherPunkt = new Punkt(textX, textY, vorletzterPunkt.Z);
